@@ -76,13 +76,35 @@ public class MapLoad : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Builds this level into the scene, as the editor did before saving each level scene.
+    /// </summary>
     public void Build()
     {
+        if (_mapState == null)
+        {
+            _mapState = new MapState();
+        }
+        if (_mapState._gameScreen == null)
+        {
+            _mapState._gameScreen = new GameScreen();
+        }
+        _mapState.levelIndex = levelIndex;
+        _mapState.tilePath = tilePath;
+        // As after the editor's bake, the game keeps the previous gMapState (Start takes it over)
+        // and the fire power the state was given, which the build resets.
+        MapState previous = gMapState;
+        int firef = _mapState._firef;
+        _mapState.Build();
+        _mapState._firef = firef;
+        gMapState = previous;
     }
 
     public void BuildScene(string tilePath, int curlevelindex)
     {
-        
+        this.tilePath = tilePath;
+        levelIndex = curlevelindex;
+        Build();
     }
 
     private void CombineManaged()

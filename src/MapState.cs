@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
+using Vector2 = UnityEngine.Vector2;
 
 /// <summary>
 /// Level state kept across reloads: score, lives, fire and star values are copied from the previous
@@ -61,6 +62,7 @@ public class MapState
     public List<SimpleBall> _simpleBall = new List<SimpleBall>();
     public List<SmallSkull> _smallSkull = new List<SmallSkull>();
     public List<KingSkull> _kingSkull = new List<KingSkull>();
+    public List<StarDoor> _starDoor = new List<StarDoor>();
 
 
     public MapState()
@@ -130,6 +132,10 @@ public class MapState
         {
             kingSkull.Reset();
         }
+        foreach (StarDoor starDoor in _starDoor)
+        {
+            starDoor.Reset();
+        }
         _acid.Clear();
         _spider.Clear();
         _spiderKing.Clear();
@@ -138,11 +144,9 @@ public class MapState
         _skull.Clear();
         _smallSkull.Clear();
         _kingSkull.Clear();
+        _starDoor.Clear();
         _map.Reset();
 
-        // Level files are chosen by _currentlevel, e.g. levelIndex 3 reads
-        // Content/Levels/LEVEL3.txt and LEVEL3C.txt.
-        _currentlevel = levelIndex;
         // Allocated but never read; the key table used below is _levelKeys.
         int[, ,] wLevelKeys = new int[90, 90, 2];
         // Cleared again so Load only fills empty lists; _fire is not cleared here and is rebuilt
@@ -152,6 +156,10 @@ public class MapState
         _spiderKing.Clear();
         _ball.Clear();
         _wizard.ResetValues();
+        // Level files are chosen by _currentlevel, e.g. levelIndex 3 reads
+        // Content/Levels/LEVEL3.txt and LEVEL3C.txt. Set after ResetValues, which sets
+        // _currentlevel to 1 on this same object.
+        _currentlevel = levelIndex;
         _level = new Level();
         string file = String.Format("Content/Levels/LEVEL{0}.txt", _currentlevel);    
         using (Stream stream = TitleContainer.OpenStream(file))
@@ -237,6 +245,18 @@ public class MapState
 
         // Map.Load needs both the key links and the colours, so it runs after both files are read.
         _map.Load(graphicsDevice, _level, _levelKeys, _levelColour);
+
+        // One StarDoor per Star_Door cell; SetStars opens or colours them when the level starts.
+        for (int x = 0; x < 90; x++)
+        {
+            for (int y = 0; y < 90; y++)
+            {
+                if (_level.GetConvertedValue(x, y) == (int)Map.tileType.Star_Door)
+                {
+                    _starDoor.Add(new StarDoor(new UnityEngine.Vector2(x * 16, y * 16), _level.GetFloorValue(x, y)));
+                }
+            }
+        }
     
         _fire.Clear();
         // Inclusive bound: creates 11 inactive fires with wobject_on set to 0.
@@ -387,6 +407,10 @@ public class MapState
         {
             kingSkull.Reset();
         }
+        foreach (StarDoor starDoor in _starDoor)
+        {
+            starDoor.Reset();
+        }
         _acid.Clear();
         _spider.Clear();
         _spiderKing.Clear();
@@ -395,6 +419,7 @@ public class MapState
         _skull.Clear();
         _smallSkull.Clear();
         _kingSkull.Clear();
+        _starDoor.Clear();
         _map.Reset();
 
         this._wizard.Reset();

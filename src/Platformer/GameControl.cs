@@ -35,10 +35,24 @@ namespace Platformer
             Down = Input.GetKey(KeyCode.DownArrow);
             Left = Input.GetKey(KeyCode.LeftArrow);
             Right = Input.GetKey(KeyCode.RightArrow);
+            MouseDown = Input.GetMouseButton(0);
 
             if (booPlaying == true)
             {
                 SetKeyStatesJoy();
+                // With no on-screen stick chosen, held touches and the held mouse button press
+                // the keys of their touch zones.
+                if (!VirtualJoystickRegion.VJEnabled && !VirtualJoystickRegion.VJFollow)
+                {
+                    foreach (var touch in Input.touches)
+                    {
+                        SetKeyStates(touch.position.x, touch.position.y);
+                    }
+                    if (MouseDown)
+                    {
+                        SetKeyStates(Input.mousePosition.x, Input.mousePosition.y);
+                    }
+                }
             }
         }
 

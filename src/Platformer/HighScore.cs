@@ -11,6 +11,7 @@ using XmasWizard;
 using UnityEngine;
 using Vector2 = Microsoft.Xna.Framework.Vector2;
 using Color = Microsoft.Xna.Framework.Graphics.Color;
+using Texture2D = Microsoft.Xna.Framework.Graphics.Texture2D;
 
 namespace Platformer
 {

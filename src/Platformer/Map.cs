@@ -21,6 +21,7 @@ namespace Platformer
         public Material[] _tiles;
         public enum tileType : int
         {
+            Nothing = -1, // no value yet; matches no cell
             Empty = 0,
             Floor1 = 1,  // on floor
             Floor2 = 2,  // on bridge
@@ -67,6 +68,10 @@ namespace Platformer
             FireGen = 43,
             Star = 44,
             Tree = 45,
+            Teen_Coin_Door = 46,
+            Teen_Coin_Door_Open = 47,
+            Star_Door = 48,
+            Star_Door_Nothing = 49,
         }
 
         public Material[] tiles
@@ -1002,7 +1007,7 @@ namespace Platformer
             Material wallFloor = null;
             Material wallTop = null;
             int floorHeight = _level.GetFloorValue(x, y);
-            if (exitWallStairs == 22) //Up-Down-Left doors
+            if (exitWallStairs == 22 || exitWallStairs == 46) //Up-Down-Left doors, and the coin door
             {
                     layer = "Door1";
                     tileFloor = _tiles[wallDraw];
@@ -1369,6 +1374,27 @@ namespace Platformer
         {
             return _keys.GetValue(x, y, 0);
         }
+        /// <summary>
+        /// Tile coordinates, as keyx(x, y). At a coin or star door it is the X record's number: the
+        /// level whose stars the door counts.
+        /// </summary>
+        public int keyx(int x, int y, bool tile)
+        {
+            return keyx(x, y);
+        }
+        /// <summary>
+        /// Tile coordinates. Writes t at the cell's current height and redraws the cell; an opened
+        /// coin door hides its door object, as an opened key door does.
+        /// </summary>
+        public void setworld(int x, int y, tileType t)
+        {
+            wputworldblock(x * tileSize, y * tileSize, (int)t);
+            Update(x * tileSize, y * tileSize);
+            if (t == tileType.Teen_Coin_Door_Open && GetTile(x, y).wallgo != null)
+            {
+                GetTile(x, y).wallgo.SetActive(false);
+            }
+        }
         public void setkeyx(int x, int y, int value)
         {
             _keys.SetValue(x, y,0, value);
@@ -1461,10 +1487,29 @@ namespace Platformer
                     return false;
                 else if (exitWallStairs == 37) // Chest
                     return false;
+                else if (exitWallStairs == 46) // Teen_Coin_Door
+                    return false;
+                else if (exitWallStairs == 48 || exitWallStairs == 49) // Star_Door, Star_Door_Nothing
+                    return StarDoorOpen(x / 16, y / 16);
                 return true;
             }
             else
                 return false;
+        }
+
+        /// <summary>
+        /// A star door cell lets the walker through only once SetStars has hidden its StarDoor.
+        /// </summary>
+        private bool StarDoorOpen(int x, int y)
+        {
+            foreach (StarDoor door in MapLoad.gMapState._starDoor)
+            {
+                if ((int)(door.mapPosition.x / 16) == x && (int)(door.mapPosition.y / 16) == y)
+                {
+                    return door.wobject_on == 0;
+                }
+            }
+            return false;
         }
 
         public bool MoveOK2(int x, int y, int currentFloor)

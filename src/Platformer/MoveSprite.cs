@@ -2,6 +2,7 @@ using UnityEngine;
 
 using Platformer;
 using Microsoft.Xna.Framework;
+using Vector2 = UnityEngine.Vector2;
 
 namespace Platformer
 {

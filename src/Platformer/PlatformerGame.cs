@@ -1109,7 +1109,7 @@ namespace Platformer
                     {
                         int lev = MapLoad.gMapState._map.keyx(x, y);
                         // The sign is looked up one tile left of the exit and one tile below it.
-                        int neworld = MapLoad.gMapState._map.GetSign(lev, x - 1, y + 1);
+                        GameObject neworld = MapLoad.gMapState._map.GetSign(lev, x - 1, y + 1);
                     }
                 }
             }

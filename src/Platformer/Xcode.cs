@@ -4,6 +4,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using Vector2 = UnityEngine.Vector2;
 using Texture2D = Microsoft.Xna.Framework.Graphics.Texture2D;
+using Vector3 = UnityEngine.Vector3;
 
 namespace Platformer
 {

@@ -1,0 +1,9 @@
+namespace Microsoft.Xna.Framework.Input
+{
+    /// <summary>
+    /// The sticks of a game pad state; there is no game pad, so it holds nothing.
+    /// </summary>
+    public struct GamePadThumbSticks
+    {
+    }
+}
