@@ -192,7 +192,7 @@ namespace Example
                         }
                         break;
                     case "type":
-                        TypeText(rest, output);
+                        TypeText(rest);
                         break;
                     case "screen":
                         int width = 0;
@@ -222,28 +222,26 @@ namespace Example
 
             if (!ok)
             {
+                Line(output, "error", "not a command: " + line);
                 Log(output);
                 return (output.ToString() + Help).TrimEnd('\n');
             }
-            try
+            for (int i = 0; i < frames; i++)
             {
-                for (int i = 0; i < frames; i++)
+                try
                 {
                     Engine.Frame();
                 }
-            }
-            catch (Exception e)
-            {
-                Line(output, "error", Describe(e));
+                catch (Exception e)
+                {
+                    // Only a scene that fails to build gets here; script exceptions go to the log.
+                    Line(output, "error", Describe(e));
+                }
             }
             Log(output);
             if (frames > 0)
             {
                 Line(output, "frame", Time.frameCount.ToString(CultureInfo.InvariantCulture));
-            }
-            if (command == "quit")
-            {
-                Line(output, "quit", "bye");
             }
             return output.ToString().TrimEnd('\n');
         }
@@ -339,7 +337,7 @@ namespace Example
         /// <summary>
         /// Into the scene's input field when it has one, else into the game's on-screen keyboard.
         /// </summary>
-        static void TypeText(string text, StringBuilder output)
+        static void TypeText(string text)
         {
             if (Scenes.InputText != null && Visible(Scenes.InputText.gameObject))
             {
@@ -427,14 +425,14 @@ namespace Example
                 }
             }
 
-            // The screen frame (GUITextures, pixels from the bottom left).
+            // The screen frame's overlay (ScreenGUI's GUITextures, pixels from the bottom left).
             foreach (GameObject go in objects)
             {
                 GUITexture frame = go.GetComponent<GUITexture>();
                 if (frame != null && go.activeInHierarchy && frame.enabled)
                 {
                     Rect r = frame.pixelInset;
-                    Line(output, "frame", go.name + ": " + Number(r.x) + " " + Number(r.y) + " " + Number(r.width) + " " + Number(r.height));
+                    Line(output, "overlay", go.name + ": " + Number(r.x) + " " + Number(r.y) + " " + Number(r.width) + " " + Number(r.height));
                 }
             }
 
@@ -574,9 +572,28 @@ namespace Example
             {
                 logShown = 0;
             }
+            // A message repeated frame after frame is printed once, with its count.
+            string last = null;
+            int repeats = 0;
             for (; logShown < Engine.Log.Count; logShown++)
             {
-                Line(output, "log", Brief(Engine.Log[logShown]));
+                string message = Brief(Engine.Log[logShown]);
+                if (message == last)
+                {
+                    repeats++;
+                    continue;
+                }
+                if (repeats > 0)
+                {
+                    Line(output, "log", "(the line above " + repeats + " more times)");
+                }
+                Line(output, "log", message);
+                last = message;
+                repeats = 0;
+            }
+            if (repeats > 0)
+            {
+                Line(output, "log", "(the line above " + repeats + " more times)");
             }
         }
 

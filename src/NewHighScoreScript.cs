@@ -37,6 +37,7 @@ public class NewHighScoreScript : MonoBehaviour {
 		Int32.TryParse(HighScore.text,out NewPoints);
 		
 		AddScore(NewName,NewPoints,0);
+		Platformer.PlatformerGame._gameMode = Platformer.PlatformerGame.GameMode.Nothing;
 	
 		Application.LoadLevel("Menu");
 		

@@ -6,7 +6,7 @@ using Platformer;
 /// Starts the XNA game and drives it. Every scene holds one: the first creates the one
 /// PlatformerGame (a second would throw in Accelerometer.Initialize) and the others run the same
 /// game. Each frame Update runs one game Tick (Update and Draw), and OnGUI draws what its
-/// SpriteBatch queued.
+/// SpriteBatch queued since the game's Draw cleared the device.
 /// </summary>
 public class XNATest : MonoBehaviour
 {
@@ -47,6 +47,5 @@ public class XNATest : MonoBehaviour
             }
         }
         GUI.color = guiColor;
-        queue.Clear();
     }
 }

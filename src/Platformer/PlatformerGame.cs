@@ -438,7 +438,7 @@ namespace Platformer
                             if (MapLoad.gMapState.starCount > 0)
                             {
                                 int score = 0;
-                                if (MapLoad.gMapState.starCollected.Substring(this.levelIndex, 1) != " ")
+                                if (collectedStars.Substring(this.levelIndex, 1) != " ")
                                 {
                                     score = System.Convert.ToInt32(collectedStars.Substring(this.levelIndex, 1));
                                 }
@@ -458,7 +458,7 @@ namespace Platformer
                             MapLoad.gMapState._currentlevel = levelIndex + 1;
                             this.levelIndex = MapLoad.gMapState._currentlevel;
 
-                            if (this.levelIndex > 21) // If the last level of the last level block is completed then the player has completed the game
+                            if (this.levelIndex > 20) // If the last level of the last level block is completed then the player has completed the game
                             {
                                 _gameMode = GameMode.Dead;
                             }

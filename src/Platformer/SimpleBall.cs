@@ -124,17 +124,17 @@ namespace Platformer
             {
                 wobject_on = 0;
             }
-            // Tile 12 turns the velocity by a quarter turn, (fx, fy) becoming (fy, -fx). For
+            // Special2 turns the velocity by a quarter turn, (fx, fy) becoming (fy, -fx). For
             // example (3, 0) becomes (0, -3).
-            if (c == MapLoad.gMapState._map.typem[12])
+            if (c == (int)Map.tileType.Special2)
             {
                 fx = fy;
                 fy = tx * -1;
                 a = a + (int)fx;
                 b = b + (int)fy;
             }
-            // Tile 13 reverses the ball, and the extra step moves it back out of the tile at once.
-            if (c == MapLoad.gMapState._map.typem[13])
+            // Special3 reverses the ball, and the extra step moves it back out of the tile at once.
+            if (c == (int)Map.tileType.Special3)
             {
                 fx = fx * -1;
                 fy = fy * -1;
