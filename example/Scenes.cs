@@ -2,7 +2,6 @@
 // components that the scripts look up and wires the buttons, toggles and the slider to the handlers the
 // code names, as the scenes made in Unity's editor did. Nothing here is game logic.
 using System.Collections.Generic;
-using Platformer;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -93,15 +92,13 @@ namespace Example
             MakeButton("No", panel, "No", quit.OnClickNo);
             MakeButton("Quit", canvas, "Quit", quit.OpenQuitPanel);
 
-            // The Exit script's button: its handler is private, so it is reached by SendMessage("OnClick").
-            GameObject exit = Child("Exit", canvas);
-            exit.AddComponent<Exit>();
-            Label("Text", exit, "Exit");
-
-            // LevelGUIScript's exit button, back to the menu.
-            Button back = MakeButton("Back", canvas, "Menu", null);
-            LevelGUIScript levelGui = back.gameObject.AddComponent<LevelGUIScript>();
-            back.onClick.AddListener(levelGui.ExitOnClick);
+            // The level's exit button: it raises the game's Back flag through the Exit script's
+            // private OnClick (by SendMessage, as a button's event can), and LevelGUIScript loads the Menu.
+            Button exit = MakeButton("Exit", canvas, "Exit", null);
+            exit.gameObject.AddComponent<Exit>();
+            LevelGUIScript levelGui = exit.gameObject.AddComponent<LevelGUIScript>();
+            exit.onClick.AddListener(delegate { exit.gameObject.SendMessage("OnClick"); });
+            exit.onClick.AddListener(levelGui.ExitOnClick);
 
             // The screen frame; its textures are assigned before it wakes up and builds the frame.
             GameObject frame = new GameObject("ScreenGUI");

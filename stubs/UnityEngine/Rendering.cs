@@ -85,6 +85,9 @@ namespace UnityEngine
         public Texture mainTexture;
         public Vector2 mainTextureOffset;
 
+        // The renderer whose own copy this is (see Renderer.material); null for a shared material.
+        internal Renderer instanceOwner;
+
         public Material(Shader shader)
         {
             this.shader = shader;
@@ -103,7 +106,6 @@ namespace UnityEngine
     public class Renderer : Component
     {
         Material _material;
-        bool _ownMaterial;
 
         public bool enabled = true;
         public bool receiveShadows = true;
@@ -113,25 +115,21 @@ namespace UnityEngine
         public Material sharedMaterial
         {
             get { return _material; }
-            set
-            {
-                _material = value;
-                _ownMaterial = false;
-            }
+            set { _material = value; }
         }
 
         // As in Unity: the first read gives this renderer its own copy of the shared material,
-        // so changing it leaves other renderers alone.
+        // so changing it leaves other renderers alone. A clone of this renderer makes its own copy too.
         public Material material
         {
             get
             {
-                if (!_ownMaterial && _material != null)
+                if (_material != null && !ReferenceEquals(_material.instanceOwner, this))
                 {
                     Material copy = new Material(_material);
                     copy.name = _material.name + " (Instance)";
+                    copy.instanceOwner = this;
                     _material = copy;
-                    _ownMaterial = true;
                 }
                 return _material;
             }
