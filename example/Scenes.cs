@@ -220,6 +220,7 @@ namespace Example
             GameObject canvas = Common(false);
             SetupHighScoreScript table = new GameObject("SetupHighScore").AddComponent<SetupHighScoreScript>();
             table.HighScores = ScoreTexts(canvas);
+            table.NewHighScore = Label("LastScore", canvas, "0");
             MakeButton("Reset", canvas, "Reset", table.OnResetHighScore);
             Button back = MakeButton("Back", canvas, "Back", null);
             LevelGUIScript levelGui = back.gameObject.AddComponent<LevelGUIScript>();

@@ -12,7 +12,7 @@ public class XNATest : MonoBehaviour
 {
     public static PlatformerGame game;
 
-    void Start()
+    void Awake()
     {
         if (game == null)
         {
