@@ -80,6 +80,21 @@ namespace Tests
         }
 
         [Fact]
+        public void Job04_Play_TheKeyIsCarriedAndOpensItsDoor()
+        {
+            // LEVEL1: down to row 8, right to the key at (13,11), back up and left to (5,8) above its door at (5,9).
+            HostRun r = HostRun.Start(HostRun.Prefs(), Script(Level1, new[] { "hold DownArrow", "run 70", "release DownArrow",
+                "hold RightArrow", "run 160", "release RightArrow", "hold DownArrow", "run 60", "release DownArrow", "show",
+                "hold UpArrow", "run 60", "release UpArrow", "hold LeftArrow", "run 128", "release LeftArrow",
+                "hold DownArrow", "run 60", "show" }));
+            Assert.Contains("image: Inventory: Key1", r.Shows[0]);
+            Assert.DoesNotContain(r.Shows[0], l => l.StartsWith("sprite: Key1"));
+            Assert.Contains("sound: oneshot DOOR", r.Shows[1]);
+            Assert.Contains("image: Inventory: none", r.Shows[1]);
+            Assert.True(HostRun.Sprite(r.Shows[1], "Wizard(Clone)")[1] > 9.5f); // through the opened door
+        }
+
+        [Fact]
         public void Job05_Monsters_SkullLivesAndDiesToFireballs()
         {
             HostRun r = HostRun.Start(HostRun.Prefs("i MaxLevel 5"),

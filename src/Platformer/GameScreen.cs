@@ -532,18 +532,17 @@ namespace Platformer
 
                 switch (inventory)
                 {
-                    // 20 and 21 are the two keys. The key prefab is instantiated only to read its
-                    // sprite for the HUD image.
+                    // 20 and 21 are the two keys. The HUD image is the key prefab's sprite.
                     case 20:
                         {
-                            GameObject go = (GameObject)GameObject.Instantiate(_Key1);
+                            GameObject go = (GameObject)_Key1;
                             _inv2.sprite = go.GetComponent<SpriteRenderer>().sprite;
                             _inv2.color = Color.white;
                         }
                         break;
                     case 21:
                         {
-                            GameObject go = (GameObject)GameObject.Instantiate(_Key2);
+                            GameObject go = (GameObject)_Key2;
                             _inv2.sprite = go.GetComponent<SpriteRenderer>().sprite;
                             _inv2.color = Color.white;
                         }
