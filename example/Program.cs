@@ -384,6 +384,11 @@ namespace Example
                 {
                     Line(output, "canvas", go.name + ": " + (canvas.enabled ? "on" : "off"));
                 }
+                Camera camera = go.GetComponent<Camera>();
+                if (camera != null && go.activeInHierarchy)
+                {
+                    Line(output, "camera", go.name + ": " + (camera.enabled ? "on" : "off"));
+                }
             }
 
             // The UI, in scene order: texts (not the labels of buttons and toggles), images, buttons, toggles, sliders.

@@ -191,6 +191,10 @@ namespace Tests
             // A new run reads them: the left stick (lower left square) walks the wizard left.
             HostRun played = HostRun.Start(prefs, Script(Level1, new[] { "touch 10 120", "run 20", "show" }));
             Assert.True(HostRun.Sprite(played.Shows[0], "Wizard(Clone)")[0] < 3f);
+            Assert.Contains("camera: LightCamera: on", played.Shows[0]);
+            // Low graphics play without the light camera.
+            HostRun low = HostRun.Start(HostRun.Prefs("i GfxNew 0"), Script(Level1, new[] { "show" }));
+            Assert.Contains("camera: LightCamera: off", low.Shows[0]);
         }
 
         [Fact]

@@ -1059,7 +1059,7 @@ namespace Platformer
                 MapLoad.gMapState._gameScreen._mainCamera.clearFlags = CameraClearFlags.Nothing;
                 MapLoad.gMapState._gameScreen._mainCamera.backgroundColor = UnityEngine.Color.black;
                 MapLoad.gMapState._gameScreen._secondCamera.enabled = true;
-                MapLoad.gMapState._gameScreen._thirdCamera.enabled = true;
+                MapLoad.gMapState._gameScreen._thirdCamera.enabled = Settings.Gfx > 0;
 
                 // This one too somehow switches it off
                 	Canvas[] canvas = UnityEngine.Object.FindObjectsOfType<Canvas>();
