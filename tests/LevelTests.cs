@@ -204,5 +204,21 @@ namespace Tests
             Assert.Equal(new[] { 1, 1, 1, 1, 1, 1, 1, 1 }, new[] { state._acid.Count, state._spider.Count, state._skull.Count,
                 state._spiderKing.Count, state._knight.Count, state._smallSkull.Count, state._kingSkull.Count, state._ball.Count });
         }
+
+        [Theory]
+        [InlineData(1)]
+        [InlineData(4)]
+        public void BallStart_StraightTypesNeverFireDiagonally(int type)
+        {
+            MapState state = BuildLevelScene(90)._mapState;
+            MapLoad.gMapState = state;
+            state._map.setkeyx(8, 3, type); // the FireGen's ball type
+            Ball ball = state._ball[0];
+            for (int launch = 0; launch < 16; launch++)
+            {
+                ball.StartBall();
+                Assert.True(ball.direction.x == 0 || ball.direction.y == 0, "launch " + launch);
+            }
+        }
     }
 }

@@ -157,7 +157,7 @@ namespace Platformer
                     _dir++;
                 }
             }
-            else if (_type == 1)
+            else if (_type == 1 || _type == 4)
             {
                 if ((_dir % 2) == 0)
                 {
