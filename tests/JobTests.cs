@@ -125,6 +125,18 @@ namespace Tests
         }
 
         [Fact]
+        public void Job06_LastLevelExit_EndsTheGame()
+        {
+            // LEVEL20: from (17,18) left to column 10, up to row 2, right to the exit at (17,2).
+            HostRun r = HostRun.Start(HostRun.Prefs("i MaxLevel 20"), "run 60", "click ButtonLevel20", "click Start", "run 30",
+                "hold LeftArrow", "run 112", "release LeftArrow", "hold UpArrow", "run 260", "release UpArrow",
+                "hold RightArrow", "run 120", "show");
+            Assert.Contains("scene: Level20", r.Shows[0]);
+            Assert.Contains("mode: Dead", r.Shows[0]);
+            Assert.True(Drew(r.Shows[0], "texture", "gameover"));
+        }
+
+        [Fact]
         public void Job07_Dying_GameOverThenNewHighScoreSavesTheName()
         {
             // LEVEL11: down to the gold (8,10), then right into the line of the fire generator (20,4).
