@@ -95,6 +95,16 @@ namespace Tests
         }
 
         [Fact]
+        public void Job04_Play_TheTeleporterCarriesTheWizardToItsPair()
+        {
+            // LEVEL3: right along row 3 to column 10, down to the teleporter at (10,10); its pair is at (14,3), in the other room.
+            HostRun r = HostRun.Start(HostRun.Prefs("i MaxLevel 3"), "run 60", "click ButtonLevel3", "click Start", "run 30",
+                "hold RightArrow", "run 112", "release RightArrow", "hold DownArrow", "run 118", "release DownArrow", "run 5", "show");
+            Assert.Contains("sound: oneshot TELE", r.Shows[0]);
+            Assert.Equal(14f, HostRun.Sprite(r.Shows[0], "Wizard(Clone)")[0]);
+        }
+
+        [Fact]
         public void Job05_Monsters_SkullLivesAndDiesToFireballs()
         {
             HostRun r = HostRun.Start(HostRun.Prefs("i MaxLevel 5"),
