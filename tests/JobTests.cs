@@ -95,6 +95,18 @@ namespace Tests
         }
 
         [Fact]
+        public void Job04_Play_TheStairsLeadUpToTheStar()
+        {
+            // LEVEL1: down to row 6, right to the stairs at (15,5), up onto the raised floor, right and up to the star at (19,3).
+            HostRun r = HostRun.Start(HostRun.Prefs(), Script(Level1, new[] { "hold DownArrow", "run 34", "release DownArrow",
+                "hold RightArrow", "run 192", "release RightArrow", "hold UpArrow", "run 40", "release UpArrow",
+                "hold RightArrow", "run 64", "release RightArrow", "hold UpArrow", "run 24", "show" }));
+            Assert.Contains("sound: oneshot STAR", r.Shows[0]);
+            Assert.Contains("text: UIScore: 5", r.Shows[0]);
+            Assert.DoesNotContain(r.Shows[0], l => l.StartsWith("sprite: Star"));
+        }
+
+        [Fact]
         public void Job04_Play_TheTeleporterCarriesTheWizardToItsPair()
         {
             // LEVEL3: right along row 3 to column 10, down to the teleporter at (10,10); its pair is at (14,3), in the other room.
