@@ -94,13 +94,15 @@ namespace Tests
             Assert.True(HostRun.Sprite(r.Shows[1], "Wizard(Clone)")[1] > 9.5f); // through the opened door
         }
 
+        // LEVEL1: down to row 6, right to the stairs at (15,5), up onto the raised floor, right and up to the star at (19,3).
+        static readonly string[] ToTheStar = { "hold DownArrow", "run 34", "release DownArrow", "hold RightArrow", "run 192",
+            "release RightArrow", "hold UpArrow", "run 40", "release UpArrow", "hold RightArrow", "run 64", "release RightArrow",
+            "hold UpArrow", "run 24", "release UpArrow" };
+
         [Fact]
         public void Job04_Play_TheStairsLeadUpToTheStar()
         {
-            // LEVEL1: down to row 6, right to the stairs at (15,5), up onto the raised floor, right and up to the star at (19,3).
-            HostRun r = HostRun.Start(HostRun.Prefs(), Script(Level1, new[] { "hold DownArrow", "run 34", "release DownArrow",
-                "hold RightArrow", "run 192", "release RightArrow", "hold UpArrow", "run 40", "release UpArrow",
-                "hold RightArrow", "run 64", "release RightArrow", "hold UpArrow", "run 24", "show" }));
+            HostRun r = HostRun.Start(HostRun.Prefs(), Script(Level1, ToTheStar, new[] { "show" }));
             Assert.Contains("sound: oneshot STAR", r.Shows[0]);
             Assert.Contains("text: UIScore: 5", r.Shows[0]);
             Assert.DoesNotContain(r.Shows[0], l => l.StartsWith("sprite: Star"));
@@ -144,6 +146,18 @@ namespace Tests
             Assert.Contains("mode: NextLevel", arrived);
             Assert.True(Drew(arrived, "label", " Level 3"));
             Assert.Contains("pref: MaxLevel: 3", arrived);
+        }
+
+        [Theory]
+        [InlineData(" ", "1")] // no stars yet: the level's one star is recorded
+        [InlineData("3", "3")] // a better count is kept
+        public void Job06_Exit_RecordsTheBestStarCount(string saved, string recorded)
+        {
+            // With LEVEL1's star: back left, down the stairs, right along row 6 to the exit at (20,6).
+            HostRun r = HostRun.Start(HostRun.Prefs("s Stars " + (" " + saved).PadRight(200)), Script(Level1, ToTheStar, new[] { "hold LeftArrow", "run 64",
+                "release LeftArrow", "hold DownArrow", "run 62", "release DownArrow", "hold RightArrow", "run 100", "show" }));
+            Assert.Contains("scene: Level2", r.Shows[0]);
+            Assert.Contains(r.Shows[0], l => l.StartsWith("pref: Stars: \" " + recorded + " "));
         }
 
         [Fact]
