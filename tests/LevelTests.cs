@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -203,6 +204,27 @@ namespace Tests
             Assert.Equal(11, map._level.GetConvertedValue(1, 3)); // LEVEL90, not LEVEL1
             Assert.Equal(new[] { 1, 1, 1, 1, 1, 1, 1, 1 }, new[] { state._acid.Count, state._spider.Count, state._skull.Count,
                 state._spiderKing.Count, state._knight.Count, state._smallSkull.Count, state._kingSkull.Count, state._ball.Count });
+        }
+
+        [Theory]
+        [InlineData(Map.tileType.Special2, 0f, -1f)] // a quarter turn: right becomes up
+        [InlineData(Map.tileType.Special3, -1f, 0f)] // reversed
+        public void SimpleBall_TheDeflectorsTurnAndReverseIt(Map.tileType deflector, float dx, float dy)
+        {
+            MapState state = BuildLevelScene(90)._mapState;
+            MapLoad.gMapState = state;
+            state._map._level.SetValue(4, 2, (int)deflector, 0);
+            SimpleBall ball = new SimpleBall(new UnityEngine.Vector2(2 * 16, 2 * 16));
+            ball.StartBall(new UnityEngine.Vector2(1, 0), 1f);
+            UnityEngine.Vector2 last = ball.mapPosition;
+            UnityEngine.Vector2 step = new UnityEngine.Vector2();
+            for (int i = 0; i < 6; i++)
+            {
+                ball.Update();
+                step = new UnityEngine.Vector2(Math.Sign(ball.mapPosition.x - last.x), Math.Sign(ball.mapPosition.y - last.y));
+                last = ball.mapPosition;
+            }
+            Assert.Equal(new[] { dx, dy }, new[] { step.x, step.y });
         }
 
         [Theory]
