@@ -195,6 +195,7 @@ namespace Example
             Group(new Toggle[] { setup.Low, setup.High }, new int[] { 0, 1 }, menu.OnClickGfx);
 
             setup.ZoomSlider = Child("ZoomSlider", canvas).AddComponent<Slider>();
+            setup.ZoomSlider.maxValue = 4f;
             setup.ZoomSlider.onValueChanged.AddListener(menu.OnZoom);
 
             setup.VJLeft = MakeToggle("VJLeft", canvas, "Joystick left");

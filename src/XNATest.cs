@@ -23,11 +23,7 @@ public class XNATest : MonoBehaviour
 
     void Update()
     {
-        // Every mode reads the level state, which the scene's MapLoad sets in its Start.
-        if (MapLoad.gMapState != null)
-        {
-            game.Tick();
-        }
+        game.Tick();
     }
 
     void OnGUI()

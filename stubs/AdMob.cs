@@ -11,7 +11,6 @@ public enum AdMobAdPlacement
 
 public static class AdMobAndroid
 {
-    public static string BannerId;        // set by init
     public static string Banner;          // set by createBanner, e.g. "SMART_BANNER TOP_CENTER"; null = none
     public static int InterstitialsRequested;
     public static int InterstitialsShown;
@@ -20,7 +19,6 @@ public static class AdMobAndroid
 
     public static void init(string bannerId)
     {
-        BannerId = bannerId;
     }
 
     public static void createBanner(AdMobAndroidAd ad, AdMobAdPlacement placement)
@@ -51,7 +49,6 @@ public static class AdMobAndroid
     // Forgets the banner and the interstitials (for the host and tests; Engine.Reset leaves ads alone).
     public static void Reset()
     {
-        BannerId = null;
         Banner = null;
         InterstitialsRequested = 0;
         InterstitialsShown = 0;

@@ -5,7 +5,8 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// The parts of jobs 11 and 14 that the host has no command for, on the stand-in in this process.
+    /// One test a job for the parts of level building and the screen frame that the host has no command
+    /// for, on the stand-in in this process.
     /// </summary>
     public class EngineJobTests : InProcess
     {

@@ -5,7 +5,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// One test a job of PLAN.md, each run through the example host as a player would: commands in,
+    /// One test a job, each run through the example host as a player would: commands in,
     /// what show prints out.
     /// </summary>
     public class JobTests
@@ -221,7 +221,7 @@ namespace Tests
         {
             string prefs = HostRun.Prefs("i GfxNew 0", "i Zoom 2", "i MusicOn 1", "i Soundfx 0", "i VJFollow 1", "i VJRight 0", "i JoyEnabled 0");
             HostRun r = HostRun.Start(prefs, "run 60", "click Settings", "run 2", "show",
-                "toggle High on", "slider ZoomSlider 3", "toggle VJLeft on", "toggle SoundFxCheck on", "click Save", "run 2", "show");
+                "toggle High on", "slider ZoomSlider 40000", "toggle VJLeft on", "toggle SoundFxCheck on", "click Save", "run 2", "show");
             List<string> shown = r.Shows[0];
             Assert.Contains("toggle: Low: on interactable=true", shown);
             Assert.Contains("toggle: High: off interactable=true", shown);
@@ -231,7 +231,7 @@ namespace Tests
             Assert.Contains("toggle: MusicOnCheck: on interactable=true", shown);
             List<string> saved = r.Shows[1];
             Assert.Contains("scene: Menu", saved);
-            foreach (string pref in new[] { "GfxNew: 1", "Zoom: 3", "JoyEnabled: 1", "VJRight: 0", "VJFollow: 0", "Soundfx: 1", "MusicOn: 1" })
+            foreach (string pref in new[] { "GfxNew: 1", "Zoom: 4", "JoyEnabled: 1", "VJRight: 0", "VJFollow: 0", "Soundfx: 1", "MusicOn: 1" })
             {
                 Assert.Contains("pref: " + pref, saved);
             }

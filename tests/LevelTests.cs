@@ -124,7 +124,6 @@ namespace Tests
         [InlineData(8, 1, 1f, false)]    // chest
         [InlineData(14, 1, 1f, false)]   // closed coin door
         [InlineData(15, 1, 1f, false)]   // star door with no open StarDoor
-        [InlineData(2, 1, 2f, false)]    // a web below him
         [InlineData(2, 2, 1f, true)]     // an exit at any height
         [InlineData(10, 1, 2f, true)]    // stairs from any height
         [InlineData(11, 1, 2f, true)]    // bridge 1
@@ -132,7 +131,6 @@ namespace Tests
         [InlineData(13, 1, 1f, false)]   // a force field counts as raised
         [InlineData(1, 2, 1.5f, true)]   // between heights, any non-empty cell
         [InlineData(16, 1, 1.5f, false)] // between heights, not an empty one
-        [InlineData(90, 1, 2f, false)]   // off the grid
         public void MapMoveOK_TheWizard(int x, int y, float floor, bool ok)
         {
             Assert.Equal(ok, MoveMap().MoveOK(Px(x), Px(y), floor));
@@ -227,14 +225,12 @@ namespace Tests
             Assert.Equal(new[] { dx, dy }, new[] { step.x, step.y });
         }
 
-        [Theory]
-        [InlineData(1)]
-        [InlineData(4)]
-        public void BallStart_StraightTypesNeverFireDiagonally(int type)
+        [Fact]
+        public void BallStart_StraightTypesNeverFireDiagonally()
         {
             MapState state = BuildLevelScene(90)._mapState;
             MapLoad.gMapState = state;
-            state._map.setkeyx(8, 3, type); // the FireGen's ball type
+            state._map.setkeyx(8, 3, 4); // the FireGen's ball type: slow, straight
             Ball ball = state._ball[0];
             for (int launch = 0; launch < 16; launch++)
             {

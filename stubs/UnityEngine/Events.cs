@@ -16,17 +16,7 @@ namespace UnityEngine.Events
             _listeners.Add(call);
         }
 
-        public void RemoveListener(UnityAction call)
-        {
-            _listeners.Remove(call);
-        }
-
-        public void RemoveAllListeners()
-        {
-            _listeners.Clear();
-        }
-
-        // Calls every listener in the order added; a listener added or removed meanwhile counts from the next Invoke.
+        // Calls every listener in the order added; a listener added meanwhile counts from the next Invoke.
         public void Invoke()
         {
             foreach (UnityAction call in _listeners.ToArray())
@@ -43,16 +33,6 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction<T0> call)
         {
             _listeners.Add(call);
-        }
-
-        public void RemoveListener(UnityAction<T0> call)
-        {
-            _listeners.Remove(call);
-        }
-
-        public void RemoveAllListeners()
-        {
-            _listeners.Clear();
         }
 
         public void Invoke(T0 arg0)

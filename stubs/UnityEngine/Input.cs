@@ -44,11 +44,6 @@ namespace UnityEngine
         }
 
         // Only "Fire1" is mapped: mouse button 0.
-        public static bool GetButton(string buttonName)
-        {
-            return buttonName == "Fire1" && GetMouseButton(0);
-        }
-
         public static bool GetButtonDown(string buttonName)
         {
             return buttonName == "Fire1" && GetMouseButtonDown(0);
@@ -68,11 +63,6 @@ namespace UnityEngine
         public static Touch[] touches
         {
             get { return (Touch[])touchList.Clone(); }
-        }
-
-        public static int touchCount
-        {
-            get { return touchList.Length; }
         }
     }
 

@@ -84,12 +84,6 @@ namespace UnityEngine
             Write();
         }
 
-        public static void DeleteAll()
-        {
-            values.Clear();
-            Write();
-        }
-
         // Every change is written at once.
         public static void Save()
         {

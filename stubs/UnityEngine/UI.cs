@@ -55,14 +55,17 @@ namespace UnityEngine.UI
     {
         float _value;
 
+        public float minValue;
+        public float maxValue = 1f;
         public UnityEvent<float> onValueChanged = new UnityEvent<float>();
 
-        // Setting a different value fires onValueChanged with the new value (not clamped).
+        // The value is kept within minValue and maxValue; setting a different one fires onValueChanged with it.
         public float value
         {
             get { return _value; }
             set
             {
+                value = System.Math.Min(System.Math.Max(value, minValue), maxValue);
                 if (_value == value)
                 {
                     return;
