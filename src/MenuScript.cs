@@ -30,6 +30,11 @@ public class MenuScript : MonoBehaviour {
     public Button nextButton;
 	
 	void Start () {
+        // The saved settings, with SettingsSetup's defaults, so SaveSettings keeps what no control changed.
+        Gfx = PlayerPrefs.GetInt("GfxNew", 1);
+        Zoom = PlayerPrefs.GetInt("Zoom", 0);
+        MusicOn = PlayerPrefs.GetInt("MusicOn", 1) != 0;
+        Soundfx = PlayerPrefs.GetInt("Soundfx", 1) != 0;
         resetButtons();
         int maxLevel = GetMaxLevel();
         int selectedLevelIndex = 0;
@@ -111,7 +116,7 @@ public class MenuScript : MonoBehaviour {
 	void Update () {
 		
 		// catch the back button in case we don't have a banner
-		if (Input.GetKey(KeyCode.Escape))
+		if (Input.GetKeyDown(KeyCode.Escape))
 			{
 			
 			if (Application.loadedLevelName == "Menu")

@@ -83,7 +83,7 @@ public class SettingsScript : MonoBehaviour {
     void Update()
     {
         // Escape quits from the Menu scene and returns to Menu from any other scene.
-        if (Input.GetKey(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             if (Application.loadedLevelName == "Menu")
             {

@@ -119,6 +119,28 @@ namespace Tests
         }
 
         [Fact]
+        public void Job04_Play_TheCloseDoorPlateClosesTheWayItLinks()
+        {
+            // LEVEL7: right along row 10 to column 20, up over the CloseDoor plate (20,9); it closes (20,6), the way into the room with the star.
+            HostRun r = HostRun.Start(HostRun.Prefs("i MaxLevel 7"), "run 60", "click Start", "run 30",
+                "hold RightArrow", "run 128", "release RightArrow", "hold UpArrow", "run 120", "show");
+            Assert.Equal(new float[] { 20, 7 }, HostRun.Sprite(r.Shows[0], "Wizard(Clone)"));
+            Assert.Contains("text: UIScore: 0", r.Shows[0]);
+        }
+
+        [Theory]
+        [InlineData(" ", 6f)] // level 16 has no stars yet: 5 in all, the door stays shut
+        [InlineData("5", 3.75f)] // 10 stars open it
+        public void Job04_Play_TheCoinDoorCountsTheStarsOfItsLevels(string level16, float row)
+        {
+            // LEVEL17: up to row 11, left to column 5, up through the coin door (5,5) that counts levels 10 and 16.
+            string stars = "".PadRight(10) + "5" + "".PadRight(5) + level16;
+            HostRun r = HostRun.Start(HostRun.Prefs("i MaxLevel 17", "s Stars " + stars.PadRight(200)), "run 60", "click Start", "run 30",
+                "hold UpArrow", "run 16", "release UpArrow", "hold LeftArrow", "run 160", "release LeftArrow", "hold UpArrow", "run 120", "show");
+            Assert.Equal(new float[] { 5, row }, HostRun.Sprite(r.Shows[0], "Wizard(Clone)"));
+        }
+
+        [Fact]
         public void Job05_Monsters_SkullLivesAndDiesToFireballs()
         {
             HostRun r = HostRun.Start(HostRun.Prefs("i MaxLevel 5"),
@@ -221,7 +243,8 @@ namespace Tests
         {
             string prefs = HostRun.Prefs("i GfxNew 0", "i Zoom 2", "i MusicOn 1", "i Soundfx 0", "i VJFollow 1", "i VJRight 0", "i JoyEnabled 0");
             HostRun r = HostRun.Start(prefs, "run 60", "click Settings", "run 2", "show",
-                "toggle High on", "slider ZoomSlider 40000", "toggle VJLeft on", "toggle SoundFxCheck on", "click Save", "run 2", "show");
+                "toggle High on", "slider ZoomSlider 40000", "toggle VJLeft on", "toggle SoundFxCheck on", "click Save", "run 2", "show",
+                "click Settings", "run 2", "hold Escape", "run 5", "show");
             List<string> shown = r.Shows[0];
             Assert.Contains("toggle: Low: on interactable=true", shown);
             Assert.Contains("toggle: High: off interactable=true", shown);
@@ -235,6 +258,9 @@ namespace Tests
             {
                 Assert.Contains("pref: " + pref, saved);
             }
+            // A held Escape goes back to the menu once, and does not go on to quit there.
+            Assert.Contains("scene: Menu", r.Shows[2]);
+            Assert.DoesNotContain("quit: requested", r.Output);
 
             // A new run reads them: the left stick (lower left square) walks the wizard left.
             HostRun played = HostRun.Start(prefs, Script(Level1, new[] { "touch 10 120", "run 20", "show" }));

@@ -96,19 +96,33 @@ namespace Tests
         }
 
         [Theory]
-        [InlineData(null, 1)]
-        [InlineData(-3, 1)]
-        [InlineData(25, 20)]
-        [InlineData(7, 7)]
-        public void GetMaxLevel_ClampsTheSavedLevel(int? saved, int expected)
+        [InlineData(null, 1, 1)]
+        [InlineData(-3, 1, 1)]
+        [InlineData(250, 20, 200)] // the XNA list counts ten levels an item
+        [InlineData(7, 7, 7)]
+        public void GetMaxLevel_ClampsTheSavedLevel(int? saved, int expected, int listExpected)
         {
             if (saved.HasValue)
             {
                 SetPrefs("MaxLevel", saved.Value);
             }
             GameObject go = new GameObject("Menu");
-            Assert.Equal(new[] { expected, expected, expected }, new[] { go.AddComponent<MainSetup>().GetMaxLevel(),
+            Assert.Equal(new[] { expected, expected, listExpected }, new[] { go.AddComponent<MainSetup>().GetMaxLevel(),
                 go.AddComponent<MenuScript>().GetMaxLevel(), new LevelSelect().GetMaxLevel() });
+        }
+
+        [Fact]
+        public void MenuScriptOnClickHighScore_KeepsTheSavedSettingsNoControlChanged()
+        {
+            SetPrefs("GfxNew", 1, "Zoom", 3, "MusicOn", 1, "Soundfx", 1);
+            MapLoad.gMapState = new MapState();
+            MenuScript menu = new GameObject("MenuScript").AddComponent<MenuScript>();
+            menu.levelpanels = new List<GameObject>();
+            menu.prevButton = new GameObject("Prev").AddComponent<Button>();
+            menu.nextButton = new GameObject("Next").AddComponent<Button>();
+            Engine.Frame();
+            menu.OnClickHighScore();
+            Assert.Equal("1 3 1 1", string.Join(" ", PlayerPrefs.GetInt("GfxNew"), PlayerPrefs.GetInt("Zoom"), PlayerPrefs.GetInt("MusicOn"), PlayerPrefs.GetInt("Soundfx")));
         }
 
         static SettingsSetup SettingsScene()

@@ -35,9 +35,7 @@ namespace Platformer
             // If the distance between the center of the circle and the closest point 
             // in the rectangle is less than the radius of the circle, collision is detected
             float distanceSquared = direction.LengthSquared();
-            // A distance of exactly zero counts as no hit, so a centre lying inside or on the
-            // rectangle is not detected.
-            return (distanceSquared > 0 && distanceSquared < this.Radius * this.Radius) ;
+            return (distanceSquared < this.Radius * this.Radius) ;
         }
     }
 }

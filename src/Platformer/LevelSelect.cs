@@ -464,12 +464,12 @@ namespace Platformer
                 maxlevel = UnityEngine.PlayerPrefs.GetInt("MaxLevel");
             }
             // Only negative stored values are reset to 1, so a stored zero is returned as it is.
-            // Values above 20 are clamped to 20, the size of the list.
+            // Values above 200 are clamped to 200: the list's twenty items count ten levels each.
             if (maxlevel < 0)
                 maxlevel = 1;
             //player level
-            if (maxlevel > 20)
-                maxlevel = 20;
+            if (maxlevel > 200)
+                maxlevel = 200;
 
             return maxlevel;
 

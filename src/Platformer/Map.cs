@@ -127,13 +127,9 @@ namespace Platformer
             typem[22] = 162;  // doort
             typem[23] = 163;
             typem[24] = 164;
-            // Overwrites the earlier assignment of typem[4]; the value kept for index 4 is 165,
-            // not 85.
-            typem[4] = 165;
-            // Overwrites typem[8] (was 105) and the next line overwrites typem[9] (was 110);
-            // indices 25 to 27 are never assigned and stay 0.
-            typem[8] = 166;
-            typem[9] = 167;
+            typem[25] = 165;
+            typem[26] = 166;
+            typem[27] = 167;
 
             typem[28] = 168;//sidewall
             typem[29] = 170;

@@ -953,7 +953,11 @@ namespace Platformer
 
                             if (this.collectedStars.Length > star)
                             {
-                                collected = System.Convert.ToInt32(this.collectedStars.Substring(star, 1)) + System.Convert.ToInt32(this.collectedStars.Substring(lev, 1));
+                                // A blank slot counts as no stars.
+                                int first, own;
+                                int.TryParse(this.collectedStars.Substring(star, 1), out first);
+                                int.TryParse(this.collectedStars.Substring(lev, 1), out own);
+                                collected = first + own;
                             }
                         }
                         if (collected > 9)

@@ -383,7 +383,7 @@ namespace Platformer
                 // A zero coordinate means the tile has no link.
                 if ((x != 0) && (y != 0) && (kk != (int)Map.tileType.Door1))
                 {
-                    MapLoad.gMapState._map.wputworldblock(x, y, MapLoad.gMapState._map.typeMap(Map.tileType.Empty));
+                    MapLoad.gMapState._map.wputworldblock(x, y, (int)Map.tileType.Door1);
                     MapLoad.gMapState._map.Update(x, y);
                 }
             }

@@ -249,9 +249,8 @@ namespace Platformer
             }
             else
             {
-                // The name follows the on-screen keyboard text on every frame. A letter appended
-                // from the physical keyboard below is therefore overwritten on the next frame
-                // whenever the keyboard text differs.
+                // The name follows the on-screen keyboard text on every frame; the physical keys
+                // below write their changes back into it.
                 _name = keyboard.text;                
                 needEndtry = false;
             }
@@ -279,6 +278,7 @@ namespace Platformer
                     _name = string.Empty;
                 }
             }
+            keyboard.text = _name;
         }
         public string kBoardString = string.Empty;
         string tempString = string.Empty;
