@@ -964,6 +964,7 @@ namespace Platformer
             SetColour(frontmaterial, tileColor);
             SetColour(bottom, tileColor);
             SetColour(sidematerial, tileColor);
+            SetColour(sidematerial2, tileColor);
             SetColour(item2material, tileColor);
             SetColour(topmaterial, tileColor);
 

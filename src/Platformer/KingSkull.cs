@@ -432,6 +432,7 @@ namespace Platformer
         {
             if (_go != null)
             {
+                UnityEngine.Object.DestroyImmediate(_go.renderer.sharedMaterial);
                 UnityEngine.Object.DestroyImmediate(_go);
                 _go = null;
             }

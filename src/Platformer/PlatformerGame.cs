@@ -1198,7 +1198,6 @@ namespace Platformer
 
         void ReloadCurrentLevel()
         {
-            levelIndex--;
             LoadNextLevel();
         }
 

@@ -396,6 +396,7 @@ namespace Platformer
         {
             if (_go != null)
             {
+                GameObject.DestroyImmediate(_go.renderer.sharedMaterial);
                 GameObject.DestroyImmediate(_go);
                 _go = null;
             }
