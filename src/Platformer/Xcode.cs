@@ -381,6 +381,7 @@ namespace Platformer
 				// The GameObject is destroyed at once and the reference is cleared, so a second
 				// call does nothing. After this, wobject_on and Update would fail on the null
 				// object.
+				UnityEngine.GameObject.DestroyImmediate(_go.renderer.sharedMaterial);
 				UnityEngine.GameObject.DestroyImmediate(_go);
                 _go = null;
             }
