@@ -5,10 +5,10 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// One test a job, each run through the example host as a player would: commands in,
+    /// Each test runs through the example host as a player would: commands in,
     /// what show prints out.
     /// </summary>
-    public class JobTests
+    public class PlayTests
     {
         static readonly string[] Level1 = { "run 60", "click Start", "run 30" };
 
@@ -23,7 +23,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job01_TitleScreen_ThenLevelMenu()
+        public void TitleScreen_ThenLevelMenu()
         {
             HostRun r = HostRun.Start(HostRun.Prefs(), "run 5", "show", "press Space", "run 2", "show");
             Assert.Contains("mode: Title", r.Shows[0]);
@@ -33,7 +33,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job02_LevelMenu_GradesLocksPagingSelectionAds()
+        public void LevelMenu_GradesLocksPagingSelectionAds()
         {
             string stars = "5".PadRight(200);
             HostRun r = HostRun.Start(HostRun.Prefs("i MaxLevel 7", "s Stars " + stars),
@@ -51,7 +51,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job03_StartLevel2_BuildsLevel2AndShowsItsName()
+        public void StartLevel2_BuildsLevel2AndShowsItsName()
         {
             HostRun r = HostRun.Start(HostRun.Prefs("i MaxLevel 2"),
                 "run 60", "click ButtonLevel2", "click Start", "run 3", "show", "run 30", "show");
@@ -67,7 +67,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job04_Play_RightArrowWalksPicksUpGoldAndAWallStops()
+        public void Play_RightArrowWalksPicksUpGoldAndAWallStops()
         {
             HostRun r = HostRun.Start(HostRun.Prefs(), Script(Level1, new[] { "show", "hold RightArrow", "run 150", "show" }));
             Assert.Contains("text: UIScore: 0", r.Shows[0]);
@@ -80,7 +80,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job04_Play_TheKeyIsCarriedAndOpensItsDoor()
+        public void Play_TheKeyIsCarriedAndOpensItsDoor()
         {
             // LEVEL1: down to row 8, right to the key at (13,11), back up and left to (5,8) above its door at (5,9).
             HostRun r = HostRun.Start(HostRun.Prefs(), Script(Level1, new[] { "hold DownArrow", "run 70", "release DownArrow",
@@ -100,7 +100,7 @@ namespace Tests
             "hold UpArrow", "run 24", "release UpArrow" };
 
         [Fact]
-        public void Job04_Play_TheStairsLeadUpToTheStar()
+        public void Play_TheStairsLeadUpToTheStar()
         {
             HostRun r = HostRun.Start(HostRun.Prefs(), Script(Level1, ToTheStar, new[] { "show" }));
             Assert.Contains("sound: oneshot STAR", r.Shows[0]);
@@ -109,7 +109,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job04_Play_TheTeleporterCarriesTheWizardToItsPair()
+        public void Play_TheTeleporterCarriesTheWizardToItsPair()
         {
             // LEVEL3: right along row 3 to column 10, down to the teleporter at (10,10); its pair is at (14,3), in the other room.
             HostRun r = HostRun.Start(HostRun.Prefs("i MaxLevel 3"), "run 60", "click ButtonLevel3", "click Start", "run 30",
@@ -119,7 +119,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job04_Play_TheCloseDoorPlateClosesTheWayItLinks()
+        public void Play_TheCloseDoorPlateClosesTheWayItLinks()
         {
             // LEVEL7: right along row 10 to column 20, up over the CloseDoor plate (20,9); it closes (20,6), the way into the room with the star.
             HostRun r = HostRun.Start(HostRun.Prefs("i MaxLevel 7"), "run 60", "click Start", "run 30",
@@ -131,7 +131,7 @@ namespace Tests
         [Theory]
         [InlineData(" ", 6f)] // level 16 has no stars yet: 5 in all, the door stays shut
         [InlineData("5", 3.75f)] // 10 stars open it
-        public void Job04_Play_TheCoinDoorCountsTheStarsOfItsLevels(string level16, float row)
+        public void Play_TheCoinDoorCountsTheStarsOfItsLevels(string level16, float row)
         {
             // LEVEL17: up to row 11, left to column 5, up through the coin door (5,5) that counts levels 10 and 16.
             string stars = "".PadRight(10) + "5" + "".PadRight(5) + level16;
@@ -141,7 +141,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job05_Monsters_SkullLivesAndDiesToFireballs()
+        public void Monsters_SkullLivesAndDiesToFireballs()
         {
             HostRun r = HostRun.Start(HostRun.Prefs("i MaxLevel 5"),
                 "run 60", "click ButtonLevel5", "click Start", "run 30",
@@ -155,7 +155,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job06_Exit_RaisesMaxLevelAndLoadsTheNextLevel()
+        public void Exit_RaisesMaxLevelAndLoadsTheNextLevel()
         {
             List<string> commands = new List<string> { "run 60", "click ButtonLevel2", "click Start", "run 30", "hold RightArrow" };
             for (int i = 0; i < 8; i++)
@@ -173,7 +173,7 @@ namespace Tests
         [Theory]
         [InlineData(" ", "1")] // no stars yet: the level's one star is recorded
         [InlineData("3", "3")] // a better count is kept
-        public void Job06_Exit_RecordsTheBestStarCount(string saved, string recorded)
+        public void Exit_RecordsTheBestStarCount(string saved, string recorded)
         {
             // With LEVEL1's star: back left, down the stairs, right along row 6 to the exit at (20,6).
             HostRun r = HostRun.Start(HostRun.Prefs("s Stars " + (" " + saved).PadRight(200)), Script(Level1, ToTheStar, new[] { "hold LeftArrow", "run 64",
@@ -183,7 +183,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job06_LastLevelExit_EndsTheGame()
+        public void LastLevelExit_EndsTheGame()
         {
             // LEVEL20: from (17,18) left to column 10, up to row 2, right to the exit at (17,2).
             HostRun r = HostRun.Start(HostRun.Prefs("i MaxLevel 20"), "run 60", "click ButtonLevel20", "click Start", "run 30",
@@ -195,7 +195,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job07_Dying_GameOverThenNewHighScoreSavesTheName()
+        public void Dying_GameOverThenNewHighScoreSavesTheName()
         {
             // LEVEL11: down to the gold (8,10), then right into the line of the fire generator (20,4).
             List<string> commands = new List<string> { "run 60", "click ButtonLevel11", "click Start", "run 30",
@@ -219,7 +219,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job08_Pause_EscapeAndQuitPanel_NoResumes_YesEnds_ExitGoesToMenu()
+        public void Pause_EscapeAndQuitPanel_NoResumes_YesEnds_ExitGoesToMenu()
         {
             HostRun r = HostRun.Start(HostRun.Prefs(), Script(Level1, new[] {
                 "press Escape", "run 2", "show", "hold RightArrow", "run 30", "show",
@@ -239,7 +239,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job09_Settings_ShowsSaved_SaveWrites_GameReadsThem()
+        public void Settings_ShowsSaved_SaveWrites_GameReadsThem()
         {
             string prefs = HostRun.Prefs("i GfxNew 0", "i Zoom 2", "i MusicOn 1", "i Soundfx 0", "i VJFollow 1", "i VJRight 0", "i JoyEnabled 0");
             HostRun r = HostRun.Start(prefs, "run 60", "click Settings", "run 2", "show",
@@ -272,7 +272,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job10_HighScoreScene_TenEntriesAndReset()
+        public void HighScoreScene_TenEntriesAndReset()
         {
             HostRun r = HostRun.Start(HostRun.Prefs("i 0HScore 50", "s 0HScoreName BOB", "i 0HScoreDifficulty 0"),
                 "run 60", "click Settings", "run 2", "click HighScore", "run 2", "show", "click Reset", "run 1", "show");
@@ -287,7 +287,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job11_ScreenFrame_RebuildsOnATurn()
+        public void ScreenFrame_RebuildsOnATurn()
         {
             HostRun r = HostRun.Start(HostRun.Prefs(), Script(Level1, new[] { "show", "screen 480 800", "run 2", "show" }));
             // The info panel: a full-height column at the right in landscape, a full-width band at the bottom in portrait.
@@ -297,7 +297,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job12_OneShotSound_RemovesItselfWhenItsClipEnds()
+        public void OneShotSound_RemovesItselfWhenItsClipEnds()
         {
             HostRun r = HostRun.Start(HostRun.Prefs(), "run 60", "click Start", "run 3", "show", "run 70", "show");
             Assert.Contains("oneshot: OneShot: LevelStart playing", r.Shows[0]);
@@ -306,7 +306,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job13_Music_PlaysOnlyWhenOn()
+        public void Music_PlaysOnlyWhenOn()
         {
             HostRun r = HostRun.Start(HostRun.Prefs("i MusicOn 0"), "run 60", "show", "click Settings", "run 2",
                 "toggle MusicOnCheck on", "show", "toggle MusicOnCheck off", "show");

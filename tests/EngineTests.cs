@@ -5,10 +5,10 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// One test a job for the parts of level building and the screen frame that the host has no command
+    /// The parts of level building and the screen frame that the host has no command
     /// for, on the stand-in in this process.
     /// </summary>
-    public class EngineJobTests : InProcess
+    public class EngineTests : InProcess
     {
         static bool Exists(string name)
         {
@@ -16,7 +16,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job14_MapLoad_BuildsTheLevelIntoTheScene_ClearClearsIt()
+        public void MapLoad_BuildsTheLevelIntoTheScene_ClearClearsIt()
         {
             Example.Assets.Register();
             Example.Scenes.Register();
@@ -31,7 +31,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job11_MaterialCorrection_ReappliesItsOffsetOnATurnOnly()
+        public void MaterialCorrection_ReappliesItsOffsetOnATurnOnly()
         {
             GameObject backdrop = new GameObject("Backdrop");
             MeshRenderer renderer = backdrop.AddComponent<MeshRenderer>();
