@@ -167,15 +167,15 @@ public class MapState
             _level.Load(stream, _acid, _map, _gameScreen, _wizard, _fire, _spider, _ball, _knight, _spiderKing, _skull, _smallSkull, _kingSkull);
         }
         _levelKeys = new LevelKeys();
-        // lev2index and lev3index hold where the last y/u match was found so the next key of the
-        // same kind searches from there and wraps to the start. lev4index and lev5index are
+        // keyDoorIndex and switchLinkIndex hold where the last y/u match was found so the next key of the
+        // same kind searches from there and wraps to the start. teleporterIndex and projectileTeleporterIndex are
         // written but the e/! searches start from count + 1 instead.
-        int lev2index = 0;
-        int lev3index = 0;
-        int lev4index = 0;
-        int lev5index = 0;
-        int lev6index = 0;
-        int lev7index = 0;
+        int keyDoorIndex = 0;
+        int switchLinkIndex = 0;
+        int teleporterIndex = 0;
+        int projectileTeleporterIndex = 0;
+        int underscoreLinkIndex = 0;
+        int caretLinkIndex = 0;
 
         int count = 0;
 
@@ -187,40 +187,40 @@ public class MapState
                  case "Y":
                      // Links a y/Y key to the o/O tile with the same number: searches after the
                      // previous match, then wraps from 0 up to it.
-                     if (!FindKeyPos("y", "Y", "o", "O", lev2index, _level.listKey.Count, ref lev2index, listkey))
+                     if (!FindKeyPos("y", "Y", "o", "O", keyDoorIndex, _level.listKey.Count, ref keyDoorIndex, listkey))
                      {
-                         FindKeyPos("y", "Y", "o", "O", 0, lev2index, ref lev2index, listkey);
+                         FindKeyPos("y", "Y", "o", "O", 0, keyDoorIndex, ref keyDoorIndex, listkey);
                  }
                      break;
                  case "u":
                  case "U":
-                     if (!FindKeyPos("u", "U", "p", "P", lev3index, _level.listKey.Count, ref lev3index, listkey))
+                     if (!FindKeyPos("u", "U", "p", "P", switchLinkIndex, _level.listKey.Count, ref switchLinkIndex, listkey))
                      {
-                         FindKeyPos("u", "U", "p", "P", 0, lev3index, ref lev3index, listkey);
+                         FindKeyPos("u", "U", "p", "P", 0, switchLinkIndex, ref switchLinkIndex, listkey);
                      }
                      break;
                  case "e":
                  case "E":
                      // e/E tiles pair with each other: the search starts just after this entry and
                      // wraps, so an entry does not match itself in the first pass.
-                     if (!FindKeyPos("e", "E", "e", "E", count + 1, _level.listKey.Count, ref lev4index, listkey))
+                     if (!FindKeyPos("e", "E", "e", "E", count + 1, _level.listKey.Count, ref teleporterIndex, listkey))
                      {
-                         FindKeyPos("e", "E", "e", "E", 0, count, ref lev4index, listkey);
+                         FindKeyPos("e", "E", "e", "E", 0, count, ref teleporterIndex, listkey);
                      }
                      break;
                  case "!":
-                     if (!FindKeyPos("!", "!", "!", "!", count + 1, _level.listKey.Count, ref lev5index, listkey))
+                     if (!FindKeyPos("!", "!", "!", "!", count + 1, _level.listKey.Count, ref projectileTeleporterIndex, listkey))
                      {
-                         FindKeyPos("!", "!", "!", "!", 0, count, ref lev5index, listkey);
+                         FindKeyPos("!", "!", "!", "!", 0, count, ref projectileTeleporterIndex, listkey);
                      }
                      break;
                  case "_":
                      // Unlike the other cases, "_" searches the whole list regardless of start and
                      // end and swaps coordinates with any existing link.
-                     FindKeyPos2("_", "_", "[", "{", "]", "}", lev6index, _level.listKey.Count, listkey);
+                     FindKeyPos2("_", "_", "[", "{", "]", "}", underscoreLinkIndex, _level.listKey.Count, listkey);
                      break;
                  case "^":
-                     FindKeyPos2("^", "^", "[", "{", "]", "}", 0, lev7index, listkey);
+                     FindKeyPos2("^", "^", "[", "{", "]", "}", 0, caretLinkIndex, listkey);
                      break;
                  case "X": // defence fire - unlocked via teles
                 // Stores only the number in slot 0 of its own cell, not a target position.
@@ -270,15 +270,15 @@ public class MapState
     }
 
     /// <summary>
-    /// Searches listKey[start, end) for a val3/val4 tile with item's number; on a hit it stores
-    /// item's x,y at that tile's cell and sets pos to the index after it. val1 and val2 are not
+    /// Searches listKey[start, end) for a matchTile1/matchTile2 tile with item's number; on a hit it stores
+    /// item's x,y at that tile's cell and sets pos to the index after it. recordTile1 and recordTile2 are not
     /// used.
     /// </summary>
-    private bool FindKeyPos(string val1, string val2, string val3, string val4, int start, int end, ref int pos, Level.KeyPos item)
+    private bool FindKeyPos(string recordTile1, string recordTile2, string matchTile1, string matchTile2, int start, int end, ref int pos, Level.KeyPos item)
     {
         for (int i = start; i < end; i++)
         {
-            if (_level.listKey[i].tile == val3 || _level.listKey[i].tile == val4)
+            if (_level.listKey[i].tile == matchTile1 || _level.listKey[i].tile == matchTile2)
             {
                 if (_level.listKey[i].number == item.number)
                 {
@@ -293,14 +293,14 @@ public class MapState
     }
 
     /// <summary>
-    /// start, end, val1 and val2 are ignored; every matching tile in the whole list is linked to
+    /// start, end, recordTile1 and recordTile2 are ignored; every matching tile in the whole list is linked to
     /// item.
     /// </summary>
-    private void FindKeyPos2(string val1, string val2, string val3, string val4, string val5, string val6, int start, int end, Level.KeyPos item)
+    private void FindKeyPos2(string recordTile1, string recordTile2, string matchTile1, string matchTile2, string matchTile3, string matchTile4, int start, int end, Level.KeyPos item)
     {
         foreach (Level.KeyPos listkey in _level.listKey)
         {
-            if (listkey.tile == val3 || listkey.tile == val4 || listkey.tile == val5 || listkey.tile == val6)
+            if (listkey.tile == matchTile1 || listkey.tile == matchTile2 || listkey.tile == matchTile3 || listkey.tile == matchTile4)
             {
                 if (listkey.number == item.number)
                 {

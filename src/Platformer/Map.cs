@@ -142,128 +142,128 @@ namespace Platformer
             typem[35] = 181;
             
             
-            setwalt[0, 0, 0, 0] = new diagwalt();
-            setwalt[0, 0, 0, 0].swall = 0;
-            setwalt[0, 1, 0, 0] = new diagwalt();
-            setwalt[0, 1, 0, 0].swall = 4;
-            setwalt[0, 0, 1, 0] = new diagwalt();
-            setwalt[0, 0, 1, 0].swall = 2;
-            setwalt[1, 0, 0, 0] = new diagwalt();
-            setwalt[1, 0, 0, 0].swall = 3;
-            setwalt[0, 0, 0, 1] = new diagwalt();
-            setwalt[0, 0, 0, 1].swall = 1;
-            setwalt[1, 0, 1, 0] = new diagwalt();
-            setwalt[1, 0, 1, 0].swall = 5;
-            setwalt[1, 1, 0, 0] = new diagwalt();
-            setwalt[1, 1, 0, 0].swall = 6;
-            setwalt[0, 0, 1, 1] = new diagwalt();
-            setwalt[0, 0, 1, 1].swall = 7;
-            setwalt[0, 1, 0, 1] = new diagwalt();
-            setwalt[0, 1, 0, 1].swall = 8;
-            setwalt[1, 0, 0, 1] = new diagwalt();
-            setwalt[1, 0, 0, 1].swall = 9;
-            setwalt[0, 1, 1, 0] = new diagwalt();
-            setwalt[0, 1, 1, 0].swall = 10;
-            setwalt[0, 1, 1, 1] = new diagwalt();
-            setwalt[0, 1, 1, 1].swall = 11;
-            // sdiag is indexed [up-left, up-right, down-left, down-right] corner flags. It is used
+            wallShapes[0, 0, 0, 0] = new WallShape();
+            wallShapes[0, 0, 0, 0].sidePiece = 0;
+            wallShapes[0, 1, 0, 0] = new WallShape();
+            wallShapes[0, 1, 0, 0].sidePiece = 4;
+            wallShapes[0, 0, 1, 0] = new WallShape();
+            wallShapes[0, 0, 1, 0].sidePiece = 2;
+            wallShapes[1, 0, 0, 0] = new WallShape();
+            wallShapes[1, 0, 0, 0].sidePiece = 3;
+            wallShapes[0, 0, 0, 1] = new WallShape();
+            wallShapes[0, 0, 0, 1].sidePiece = 1;
+            wallShapes[1, 0, 1, 0] = new WallShape();
+            wallShapes[1, 0, 1, 0].sidePiece = 5;
+            wallShapes[1, 1, 0, 0] = new WallShape();
+            wallShapes[1, 1, 0, 0].sidePiece = 6;
+            wallShapes[0, 0, 1, 1] = new WallShape();
+            wallShapes[0, 0, 1, 1].sidePiece = 7;
+            wallShapes[0, 1, 0, 1] = new WallShape();
+            wallShapes[0, 1, 0, 1].sidePiece = 8;
+            wallShapes[1, 0, 0, 1] = new WallShape();
+            wallShapes[1, 0, 0, 1].sidePiece = 9;
+            wallShapes[0, 1, 1, 0] = new WallShape();
+            wallShapes[0, 1, 1, 0].sidePiece = 10;
+            wallShapes[0, 1, 1, 1] = new WallShape();
+            wallShapes[0, 1, 1, 1].sidePiece = 11;
+            // cornerPieces is indexed [up-left, up-right, down-left, down-right] corner flags. It is used
             // only when three or more sides are set, so the corner picks between the plain piece
             // 11 and the notched pieces 22, 28 and 29.
-            setwalt[0, 1, 1, 1].sdiag[1, 1, 1, 1] = 22;
-            setwalt[0, 1, 1, 1].sdiag[0, 1, 1, 1] = 22;
-            setwalt[0, 1, 1, 1].sdiag[1, 0, 1, 1] = 22;
-            setwalt[0, 1, 1, 1].sdiag[0, 0, 1, 1] = 22;
-            setwalt[0, 1, 1, 1].sdiag[1, 1, 0, 1] = 28;
-            setwalt[0, 1, 1, 1].sdiag[1, 0, 0, 1] = 28;
-            setwalt[0, 1, 1, 1].sdiag[0, 1, 0, 1] = 28;
-            setwalt[0, 1, 1, 1].sdiag[0, 0, 0, 1] = 28;
-            setwalt[0, 1, 1, 1].sdiag[1, 1, 1, 0] = 29;
-            setwalt[0, 1, 1, 1].sdiag[1, 0, 1, 0] = 29;
-            setwalt[0, 1, 1, 1].sdiag[0, 1, 1, 0] = 29;
-            setwalt[0, 1, 1, 1].sdiag[0, 0, 1, 0] = 29;
-            setwalt[0, 1, 1, 1].sdiag[1, 1, 0, 0] = 11;
-            setwalt[0, 1, 1, 1].sdiag[1, 0, 0, 0] = 11;
-            setwalt[0, 1, 1, 1].sdiag[0, 1, 0, 0] = 11;
-            setwalt[0, 1, 1, 1].sdiag[0, 0, 0, 0] = 11;
+            wallShapes[0, 1, 1, 1].cornerPieces[1, 1, 1, 1] = 22;
+            wallShapes[0, 1, 1, 1].cornerPieces[0, 1, 1, 1] = 22;
+            wallShapes[0, 1, 1, 1].cornerPieces[1, 0, 1, 1] = 22;
+            wallShapes[0, 1, 1, 1].cornerPieces[0, 0, 1, 1] = 22;
+            wallShapes[0, 1, 1, 1].cornerPieces[1, 1, 0, 1] = 28;
+            wallShapes[0, 1, 1, 1].cornerPieces[1, 0, 0, 1] = 28;
+            wallShapes[0, 1, 1, 1].cornerPieces[0, 1, 0, 1] = 28;
+            wallShapes[0, 1, 1, 1].cornerPieces[0, 0, 0, 1] = 28;
+            wallShapes[0, 1, 1, 1].cornerPieces[1, 1, 1, 0] = 29;
+            wallShapes[0, 1, 1, 1].cornerPieces[1, 0, 1, 0] = 29;
+            wallShapes[0, 1, 1, 1].cornerPieces[0, 1, 1, 0] = 29;
+            wallShapes[0, 1, 1, 1].cornerPieces[0, 0, 1, 0] = 29;
+            wallShapes[0, 1, 1, 1].cornerPieces[1, 1, 0, 0] = 11;
+            wallShapes[0, 1, 1, 1].cornerPieces[1, 0, 0, 0] = 11;
+            wallShapes[0, 1, 1, 1].cornerPieces[0, 1, 0, 0] = 11;
+            wallShapes[0, 1, 1, 1].cornerPieces[0, 0, 0, 0] = 11;
 
-            setwalt[1, 1, 1, 0] = new diagwalt();
-            setwalt[1, 1, 1, 0].swall = 12;
-            setwalt[1, 1, 1, 0].sdiag[1, 1, 0, 0] = 23;
-            setwalt[1, 1, 1, 0].sdiag[1, 1, 0, 1] = 23;
-            setwalt[1, 1, 1, 0].sdiag[1, 1, 1, 0] = 23;
-            setwalt[1, 1, 1, 0].sdiag[1, 1, 1, 1] = 23;
-            setwalt[1, 1, 1, 0].sdiag[0, 1, 0, 0] = 30;
-            setwalt[1, 1, 1, 0].sdiag[0, 1, 0, 1] = 30;
-            setwalt[1, 1, 1, 0].sdiag[0, 1, 1, 0] = 30;
-            setwalt[1, 1, 1, 0].sdiag[0, 1, 1, 1] = 30;
-            setwalt[1, 1, 1, 0].sdiag[1, 0, 0, 0] = 31;
-            setwalt[1, 1, 1, 0].sdiag[1, 0, 0, 1] = 31;
-            setwalt[1, 1, 1, 0].sdiag[1, 0, 1, 0] = 31;
-            setwalt[1, 1, 1, 0].sdiag[1, 0, 1, 1] = 31;
-            setwalt[1, 1, 1, 0].sdiag[0, 0, 0, 0] = 12;
-            setwalt[1, 1, 1, 0].sdiag[0, 0, 0, 1] = 12;
-            setwalt[1, 1, 1, 0].sdiag[0, 0, 1, 0] = 12;
-            setwalt[1, 1, 1, 0].sdiag[0, 0, 1, 1] = 12;
+            wallShapes[1, 1, 1, 0] = new WallShape();
+            wallShapes[1, 1, 1, 0].sidePiece = 12;
+            wallShapes[1, 1, 1, 0].cornerPieces[1, 1, 0, 0] = 23;
+            wallShapes[1, 1, 1, 0].cornerPieces[1, 1, 0, 1] = 23;
+            wallShapes[1, 1, 1, 0].cornerPieces[1, 1, 1, 0] = 23;
+            wallShapes[1, 1, 1, 0].cornerPieces[1, 1, 1, 1] = 23;
+            wallShapes[1, 1, 1, 0].cornerPieces[0, 1, 0, 0] = 30;
+            wallShapes[1, 1, 1, 0].cornerPieces[0, 1, 0, 1] = 30;
+            wallShapes[1, 1, 1, 0].cornerPieces[0, 1, 1, 0] = 30;
+            wallShapes[1, 1, 1, 0].cornerPieces[0, 1, 1, 1] = 30;
+            wallShapes[1, 1, 1, 0].cornerPieces[1, 0, 0, 0] = 31;
+            wallShapes[1, 1, 1, 0].cornerPieces[1, 0, 0, 1] = 31;
+            wallShapes[1, 1, 1, 0].cornerPieces[1, 0, 1, 0] = 31;
+            wallShapes[1, 1, 1, 0].cornerPieces[1, 0, 1, 1] = 31;
+            wallShapes[1, 1, 1, 0].cornerPieces[0, 0, 0, 0] = 12;
+            wallShapes[1, 1, 1, 0].cornerPieces[0, 0, 0, 1] = 12;
+            wallShapes[1, 1, 1, 0].cornerPieces[0, 0, 1, 0] = 12;
+            wallShapes[1, 1, 1, 0].cornerPieces[0, 0, 1, 1] = 12;
 
-            setwalt[1, 1, 0, 1] = new diagwalt();
-            setwalt[1, 1, 0, 1].swall = 13;
-            setwalt[1, 1, 0, 1].sdiag[1, 1, 1, 1] = 21;
-            setwalt[1, 1, 0, 1].sdiag[1, 0, 1, 1] = 21;
-            setwalt[1, 1, 0, 1].sdiag[1, 1, 1, 0] = 21;
-            setwalt[1, 1, 0, 1].sdiag[1, 0, 1, 0] = 21;
-            setwalt[1, 1, 0, 1].sdiag[1, 1, 0, 1] = 24;
-            setwalt[1, 1, 0, 1].sdiag[1, 0, 0, 1] = 24;
-            setwalt[1, 1, 0, 1].sdiag[1, 1, 0, 0] = 24;
-            setwalt[1, 1, 0, 1].sdiag[1, 0, 0, 0] = 24;
-            setwalt[1, 1, 0, 1].sdiag[0, 1, 1, 1] = 25;
-            setwalt[1, 1, 0, 1].sdiag[0, 0, 1, 1] = 25;
-            setwalt[1, 1, 0, 1].sdiag[0, 1, 1, 0] = 25;
-            setwalt[1, 1, 0, 1].sdiag[0, 0, 1, 0] = 25;
-            setwalt[1, 1, 0, 1].sdiag[0, 1, 0, 1] = 13;
-            setwalt[1, 1, 0, 1].sdiag[0, 0, 0, 1] = 13;
-            setwalt[1, 1, 0, 1].sdiag[0, 1, 0, 0] = 13;
-            setwalt[1, 1, 0, 1].sdiag[0, 0, 0, 0] = 13;
+            wallShapes[1, 1, 0, 1] = new WallShape();
+            wallShapes[1, 1, 0, 1].sidePiece = 13;
+            wallShapes[1, 1, 0, 1].cornerPieces[1, 1, 1, 1] = 21;
+            wallShapes[1, 1, 0, 1].cornerPieces[1, 0, 1, 1] = 21;
+            wallShapes[1, 1, 0, 1].cornerPieces[1, 1, 1, 0] = 21;
+            wallShapes[1, 1, 0, 1].cornerPieces[1, 0, 1, 0] = 21;
+            wallShapes[1, 1, 0, 1].cornerPieces[1, 1, 0, 1] = 24;
+            wallShapes[1, 1, 0, 1].cornerPieces[1, 0, 0, 1] = 24;
+            wallShapes[1, 1, 0, 1].cornerPieces[1, 1, 0, 0] = 24;
+            wallShapes[1, 1, 0, 1].cornerPieces[1, 0, 0, 0] = 24;
+            wallShapes[1, 1, 0, 1].cornerPieces[0, 1, 1, 1] = 25;
+            wallShapes[1, 1, 0, 1].cornerPieces[0, 0, 1, 1] = 25;
+            wallShapes[1, 1, 0, 1].cornerPieces[0, 1, 1, 0] = 25;
+            wallShapes[1, 1, 0, 1].cornerPieces[0, 0, 1, 0] = 25;
+            wallShapes[1, 1, 0, 1].cornerPieces[0, 1, 0, 1] = 13;
+            wallShapes[1, 1, 0, 1].cornerPieces[0, 0, 0, 1] = 13;
+            wallShapes[1, 1, 0, 1].cornerPieces[0, 1, 0, 0] = 13;
+            wallShapes[1, 1, 0, 1].cornerPieces[0, 0, 0, 0] = 13;
 
-            setwalt[1, 0, 1, 1] = new diagwalt();
-            setwalt[1, 0, 1, 1].swall = 14;
-            setwalt[1, 0, 1, 1].sdiag[1, 1, 1, 1] = 20;
-            setwalt[1, 0, 1, 1].sdiag[0, 1, 1, 1] = 20;
-            setwalt[1, 0, 1, 1].sdiag[1, 1, 0, 1] = 20;
-            setwalt[1, 0, 1, 1].sdiag[0, 1, 0, 1] = 20;
-            setwalt[1, 0, 1, 1].sdiag[1, 0, 1, 1] = 27;
-            setwalt[1, 0, 1, 1].sdiag[0, 0, 1, 1] = 27;
-            setwalt[1, 0, 1, 1].sdiag[1, 0, 0, 1] = 27;
-            setwalt[1, 0, 1, 1].sdiag[0, 0, 0, 1] = 27;
-            setwalt[1, 0, 1, 1].sdiag[1, 1, 1, 0] = 26;
-            setwalt[1, 0, 1, 1].sdiag[0, 1, 1, 0] = 26;
-            setwalt[1, 0, 1, 1].sdiag[1, 1, 0, 0] = 26;
-            setwalt[1, 0, 1, 1].sdiag[0, 1, 0, 0] = 26;
-            setwalt[1, 0, 1, 1].sdiag[1, 0, 1, 0] = 14;
-            setwalt[1, 0, 1, 1].sdiag[0, 0, 1, 0] = 14;
-            setwalt[1, 0, 1, 1].sdiag[1, 0, 0, 0] = 14;
-            setwalt[1, 0, 1, 1].sdiag[0, 0, 0, 0] = 14;
+            wallShapes[1, 0, 1, 1] = new WallShape();
+            wallShapes[1, 0, 1, 1].sidePiece = 14;
+            wallShapes[1, 0, 1, 1].cornerPieces[1, 1, 1, 1] = 20;
+            wallShapes[1, 0, 1, 1].cornerPieces[0, 1, 1, 1] = 20;
+            wallShapes[1, 0, 1, 1].cornerPieces[1, 1, 0, 1] = 20;
+            wallShapes[1, 0, 1, 1].cornerPieces[0, 1, 0, 1] = 20;
+            wallShapes[1, 0, 1, 1].cornerPieces[1, 0, 1, 1] = 27;
+            wallShapes[1, 0, 1, 1].cornerPieces[0, 0, 1, 1] = 27;
+            wallShapes[1, 0, 1, 1].cornerPieces[1, 0, 0, 1] = 27;
+            wallShapes[1, 0, 1, 1].cornerPieces[0, 0, 0, 1] = 27;
+            wallShapes[1, 0, 1, 1].cornerPieces[1, 1, 1, 0] = 26;
+            wallShapes[1, 0, 1, 1].cornerPieces[0, 1, 1, 0] = 26;
+            wallShapes[1, 0, 1, 1].cornerPieces[1, 1, 0, 0] = 26;
+            wallShapes[1, 0, 1, 1].cornerPieces[0, 1, 0, 0] = 26;
+            wallShapes[1, 0, 1, 1].cornerPieces[1, 0, 1, 0] = 14;
+            wallShapes[1, 0, 1, 1].cornerPieces[0, 0, 1, 0] = 14;
+            wallShapes[1, 0, 1, 1].cornerPieces[1, 0, 0, 0] = 14;
+            wallShapes[1, 0, 1, 1].cornerPieces[0, 0, 0, 0] = 14;
 
-            setwalt[1, 1, 1, 1] = new diagwalt();
-            setwalt[1, 1, 1, 1].swall = 15;
+            wallShapes[1, 1, 1, 1] = new WallShape();
+            wallShapes[1, 1, 1, 1].sidePiece = 15;
 
             // Surrounded on all four sides, each of the 16 corner combinations gets its own piece;
             // no corners set gives the plain piece 15.
-            setwalt[1, 1, 1, 1].sdiag[0, 0, 0, 0] = 15;
-            setwalt[1, 1, 1, 1].sdiag[0, 0, 0, 1] = 40;
-            setwalt[1, 1, 1, 1].sdiag[0, 0, 1, 0] = 43;
-            setwalt[1, 1, 1, 1].sdiag[0, 1, 0, 0] = 41;
-            setwalt[1, 1, 1, 1].sdiag[1, 0, 0, 0] = 42;
-            setwalt[1, 1, 1, 1].sdiag[0, 0, 1, 1] = 33;
-            setwalt[1, 1, 1, 1].sdiag[1, 1, 0, 0] = 32;
-            setwalt[1, 1, 1, 1].sdiag[1, 0, 1, 0] = 35;
-            setwalt[1, 1, 1, 1].sdiag[0, 1, 0, 1] = 34;
-            setwalt[1, 1, 1, 1].sdiag[1, 0, 0, 1] = 45;
-            setwalt[1, 1, 1, 1].sdiag[0, 1, 1, 0] = 44;
-            setwalt[1, 1, 1, 1].sdiag[1, 1, 1, 0] = 38;
-            setwalt[1, 1, 1, 1].sdiag[1, 1, 0, 1] = 36;
-            setwalt[1, 1, 1, 1].sdiag[1, 0, 1, 1] = 39;
-            setwalt[1, 1, 1, 1].sdiag[0, 1, 1, 1] = 37;
-            setwalt[1, 1, 1, 1].sdiag[1, 1, 1, 1] = 46; 
+            wallShapes[1, 1, 1, 1].cornerPieces[0, 0, 0, 0] = 15;
+            wallShapes[1, 1, 1, 1].cornerPieces[0, 0, 0, 1] = 40;
+            wallShapes[1, 1, 1, 1].cornerPieces[0, 0, 1, 0] = 43;
+            wallShapes[1, 1, 1, 1].cornerPieces[0, 1, 0, 0] = 41;
+            wallShapes[1, 1, 1, 1].cornerPieces[1, 0, 0, 0] = 42;
+            wallShapes[1, 1, 1, 1].cornerPieces[0, 0, 1, 1] = 33;
+            wallShapes[1, 1, 1, 1].cornerPieces[1, 1, 0, 0] = 32;
+            wallShapes[1, 1, 1, 1].cornerPieces[1, 0, 1, 0] = 35;
+            wallShapes[1, 1, 1, 1].cornerPieces[0, 1, 0, 1] = 34;
+            wallShapes[1, 1, 1, 1].cornerPieces[1, 0, 0, 1] = 45;
+            wallShapes[1, 1, 1, 1].cornerPieces[0, 1, 1, 0] = 44;
+            wallShapes[1, 1, 1, 1].cornerPieces[1, 1, 1, 0] = 38;
+            wallShapes[1, 1, 1, 1].cornerPieces[1, 1, 0, 1] = 36;
+            wallShapes[1, 1, 1, 1].cornerPieces[1, 0, 1, 1] = 39;
+            wallShapes[1, 1, 1, 1].cornerPieces[0, 1, 1, 1] = 37;
+            wallShapes[1, 1, 1, 1].cornerPieces[1, 1, 1, 1] = 46; 
             GameScreen.screenpos = new Microsoft.Xna.Framework.Vector2(0, 0);
         }
 
@@ -272,17 +272,17 @@ namespace Platformer
         /// filled. Only the entries the constructor creates are non-null, so every combination read
         /// by DrawFloor and DrawFloor2 must be one of them.
         /// </summary>
-        diagwalt[,,,] setwalt = new diagwalt[2, 2, 2, 2];
+        WallShape[,,,] wallShapes = new WallShape[2, 2, 2, 2];
         /// <summary>
         /// dx and dy are parallel arrays. Entry i is one of eight compass steps, so both arrays
         /// must stay the same length and in the same order.
         /// </summary>
         public int[] dx = new int[] { -1, 0, 1, 1, 1, 0, -1, -1 }; //Attack Directions,  to left    downleft   downtop  downright   toright   upright   uptop     upleft
         public int[] dy = new int[] { 1, 1, 1, 0, -1, -1, -1, 0 };
-        private class diagwalt
+        private class WallShape
         {
-            public int swall;
-            public int[,,,] sdiag = new int[2, 2, 2, 2];
+            public int sidePiece;
+            public int[,,,] cornerPieces = new int[2, 2, 2, 2];
         }
          
         public void Load(Microsoft.Xna.Framework.Graphics.GraphicsDevice device, LevelLibrary.Level level, LevelLibrary.LevelKeys keys, LevelLibrary.LevelColour tileColour)
@@ -324,7 +324,7 @@ namespace Platformer
                 else if (i == 69)
                 {
                     _tiles[i + 1] = new Material(Shader.Find("Custom/UnlitColor"));
-                    Microsoft.Xna.Framework.Graphics.Texture2D tTile = content.Load<Microsoft.Xna.Framework.Graphics.Texture2D>(path + "/" + 67.ToString());
+                    Microsoft.Xna.Framework.Graphics.Texture2D tTile = content.Load<Microsoft.Xna.Framework.Graphics.Texture2D>(path + "/" + ((int)MapTiles.tStone1).ToString());
                     _tiles[i + 1].mainTexture = tTile.UnityTexture;
                 }
                 else
@@ -354,7 +354,7 @@ namespace Platformer
             
             UnityEngine.Color selectColour = UnityEngine.Color.white;
             // While the wizard's ko value is anything but Floor1, the tile at (kx, ky) blinks red,
-            // white and yellow, each for 20 of every 60 frames. Setting m2.material makes Unity
+            // white and yellow, each for 20 of every 60 frames. Setting keyDoorRenderer.material makes Unity
             // create a separate instance for that renderer.
             if (MapLoad.gMapState._wizard.ko != tileType.Floor1)
             {
@@ -364,10 +364,10 @@ namespace Platformer
                     selectColour = UnityEngine.Color.red;
                 else
                     selectColour = UnityEngine.Color.white;
-                MeshRenderer m2 = GetTile(MapLoad.gMapState._wizard.kx, MapLoad.gMapState._wizard.ky).renderer as MeshRenderer;
+                MeshRenderer keyDoorRenderer = GetTile(MapLoad.gMapState._wizard.kx, MapLoad.gMapState._wizard.ky).renderer;
 
-                if (m2 != null)
-                    m2.material.color= selectColour;
+                if (keyDoorRenderer != null)
+                    keyDoorRenderer.material.color= selectColour;
             }
         }
 
@@ -406,25 +406,25 @@ namespace Platformer
         /// </summary>
         private MapTile DrawMapItem(int x, int y)
         {
-            int exitWallStairs = _level.GetConvertedValue(x, y);
+            int tileCode = _level.GetConvertedValue(x, y);
             int floorHeight = _level.GetFloorValue(x, y);
-            if (exitWallStairs == 33 && floorHeight == 1)
+            if (tileCode == (int)tileType.Walter && floorHeight == 1)
             { //water
                 return DrawWater(x, y);
 
             }
-            else if (exitWallStairs == 1 && floorHeight == 1)
+            else if (tileCode == (int)tileType.Floor1 && floorHeight == 1)
             { //floor
                 return DrawFloor(x, y);
 
             }
             else
-                if (exitWallStairs == 6 || exitWallStairs == 7 || exitWallStairs == 30 || exitWallStairs == 31 || exitWallStairs == 32 || exitWallStairs == 25||exitWallStairs==45)
+                if (tileCode == (int)tileType.Bridge1 || tileCode == (int)tileType.Bridge2 || tileCode == (int)tileType.Special1 || tileCode == (int)tileType.Special2 || tileCode == (int)tileType.Special3 || tileCode == (int)tileType.ForceField||tileCode==(int)tileType.Tree)
             { //bridges and special tiles, doors
                 return DrawFloor(x, y);
             }
             else
-                if (floorHeight == 1 || exitWallStairs == 42)
+                if (floorHeight == 1 || tileCode == (int)tileType.Platform)
             { //Flat Floor Only and platform
                 return DrawFloor(x, y);
             }
@@ -434,14 +434,14 @@ namespace Platformer
 
                 return DrawFloor2(x, y);
             }
-            else if (exitWallStairs == 0)
+            else if (tileCode == (int)tileType.Empty)
             { //spaces No tile drawn,  remove old digw
-                return DrawTile(x, y, exitWallStairs);
+                return DrawTile(x, y, tileCode);
 
             }
             else
             { //wall
-                return DrawTile(x, y, exitWallStairs);
+                return DrawTile(x, y, tileCode);
             }
         }
 
@@ -498,340 +498,336 @@ namespace Platformer
 
         private MapTile DrawWall(int x, int y)
         {
-            int yr, yi, xi, yt, xt;
+            int yr, up, left, down, right;
             int code = _level.GetConvertedValue(x, y);
             yr = 0;
             // Neighbours outside the 90x90 grid count as typem[Floor2] + 1 (3), which the test
             // below treats as not filled.
             if (y + 1 < 90)
-                yt = _level.GetConvertedValue(x, y + 1);
+                down = _level.GetConvertedValue(x, y + 1);
             else
-                yt = typem[(int)tileType.Floor2] + 1; //empty space
+                down = typem[(int)tileType.Floor2] + 1; //empty space
             if (x + 1 < 90)
-                xt = _level.GetConvertedValue(x + 1, y);
+                right = _level.GetConvertedValue(x + 1, y);
             else
-                xt = typem[(int)tileType.Floor2] + 1;
+                right = typem[(int)tileType.Floor2] + 1;
             if (y - 1 > -1)
-                yi = _level.GetConvertedValue(x, y - 1);
+                up = _level.GetConvertedValue(x, y - 1);
             else
-                yi = typem[(int)tileType.Floor2] + 1;
+                up = typem[(int)tileType.Floor2] + 1;
             if (x - 1 > -1)
-                xi = _level.GetConvertedValue(x - 1, y);
+                left = _level.GetConvertedValue(x - 1, y);
             else
-                xi = typem[(int)tileType.Floor2] + 1;
+                left = typem[(int)tileType.Floor2] + 1;
             // A neighbour counts as filled (1) only when its code is below typem[Floor2], which is
             // 2, so only codes 0 and 1 set a flag.
-            if (yi < typem[(int)tileType.Floor2])
-                yi = 1;
+            if (up < typem[(int)tileType.Floor2])
+                up = 1;
             else
-                yi = 0;
-            if (yt < typem[(int)tileType.Floor2])
-                yt = 1;
+                up = 0;
+            if (down < typem[(int)tileType.Floor2])
+                down = 1;
             else
-                yt = 0;
-            if (xi < typem[(int)tileType.Floor2])
-                xi = 1;
+                down = 0;
+            if (left < typem[(int)tileType.Floor2])
+                left = 1;
             else
-                xi = 0;
-            if (xt < typem[(int)tileType.Floor2])
-                xt = 1;
+                left = 0;
+            if (right < typem[(int)tileType.Floor2])
+                right = 1;
             else
-                xt = 0;
-            // Example: with only the up neighbour filled, setwalt[1,0,0,0].swall is 3, so a cell
+                right = 0;
+            // Example: with only the up neighbour filled, wallShapes[1,0,0,0].sidePiece is 3, so a cell
             // with code 80 draws tile 83.
-            int wallDraw = code + setwalt[yi, xi, xt, yt].swall;
-            MapTile tempItem = DrawTile(x, y, wallDraw);
-            return tempItem;
+            int wallDraw = code + wallShapes[up, left, right, down].sidePiece;
+            return DrawTile(x, y, wallDraw);
 
         }
 
         private MapTile DrawWater(int x, int y)
         {
-            int yr, yi, xi, yt, xt;
+            int yr, up, left, down, right;
             int code = _level.GetConvertedValue(x, y);
             yr = 0;
             if (y + 1 < 90)
-                yt = _level.GetConvertedValue(x, y + 1);
+                down = _level.GetConvertedValue(x, y + 1);
             else
-                yt = 0; //empty space
+                down = (int)tileType.Empty; //empty space
             if (x + 1 < 90)
-                xt = _level.GetConvertedValue(x + 1, y);
+                right = _level.GetConvertedValue(x + 1, y);
             else
-                xt = 0;
+                right = (int)tileType.Empty;
             if (y - 1 > -1)
-                yi = _level.GetConvertedValue(x, y - 1);
+                up = _level.GetConvertedValue(x, y - 1);
             else
-                yi = 0;
+                up = (int)tileType.Empty;
             if (x - 1 > -1)
-                xi = _level.GetConvertedValue(x - 1, y);
+                left = _level.GetConvertedValue(x - 1, y);
             else
-                xi = 0;
+                left = (int)tileType.Empty;
             // Only neighbouring water cells (code 33) count; cells off the map count as not water.
-            if (yi == 33)
-                yi = 1;
+            if (up == (int)tileType.Walter)
+                up = 1;
             else
-                yi = 0;
-            if (yt == 33)
-                yt = 1;
+                up = 0;
+            if (down == (int)tileType.Walter)
+                down = 1;
             else
-                yt = 0;
-            if (xi == 33)
-                xi = 1;
+                down = 0;
+            if (left == (int)tileType.Walter)
+                left = 1;
             else
-                xi = 0;
-            if (xt == 33)
-                xt = 1;
+                left = 0;
+            if (right == (int)tileType.Walter)
+                right = 1;
             else
-                xt = 0;
+                right = 0;
             // Picks the water edge piece from the up, left and right flags; the down flag is read
             // but not used. Any combination not listed keeps 59.
             int wallDraw = 59;
-            if (yi == 1 && xi == 0 && xt == 0)//0 false, 1 true
+            if (up == 1 && left == 0 && right == 0)//0 false, 1 true
                 wallDraw = 59;
-            if (yi == 0 && xi == 0 && xt == 1)//0 false, 1 true
+            if (up == 0 && left == 0 && right == 1)//0 false, 1 true
                 wallDraw = 63;
-            if (yi == 0 && xi == 1 && xt == 0)//0 false, 1 true
+            if (up == 0 && left == 1 && right == 0)//0 false, 1 true
                 wallDraw = 64;
-            if (yi == 1 && xi == 0 && xt == 1)//0 false, 1 true
+            if (up == 1 && left == 0 && right == 1)//0 false, 1 true
                 wallDraw = 65;
-            if (yi == 1 && xi == 1 && xt == 0)//0 false, 1 true
+            if (up == 1 && left == 1 && right == 0)//0 false, 1 true
                 wallDraw = 66;
-            if (yi == 0 && xi == 1 && xt == 1)//0 false, 1 true
+            if (up == 0 && left == 1 && right == 1)//0 false, 1 true
                 wallDraw = 62;
 
-            MapTile tempItem = DrawTile(x, y, wallDraw);
-            return tempItem;
+            return DrawTile(x, y, wallDraw);
 
         }
         private MapTile DrawFloor(int x, int y)
         {
-            int yr, yi, xi, yt, xt;
+            int yr, up, left, down, right;
             int code = 1;
             // A platform cell (42) is drawn as plain floor tile 1 with no neighbour shaping.
-            if (_level.GetConvertedValue(x, y) == 42)
+            if (_level.GetConvertedValue(x, y) == (int)tileType.Platform)
             {
                 return DrawTile(x, y, code);
             }
 
             yr = 0;
             if (y + 1 < 90)
-                yt = _level.GetConvertedValue3(x, y + 1);
+                down = _level.GetConvertedValue3(x, y + 1);
             else
-                yt = 0; //empty space
+                down = 0; //empty space
             if (x + 1 < 90)
-                xt = _level.GetConvertedValue3(x + 1, y);
+                right = _level.GetConvertedValue3(x + 1, y);
             else
-                xt = 0;
+                right = 0;
             if (y - 1 > -1)
-                yi = _level.GetConvertedValue3(x, y - 1);
+                up = _level.GetConvertedValue3(x, y - 1);
             else
-                yi = 0;
+                up = 0;
             if (x - 1 > -1)
-                xi = _level.GetConvertedValue3(x - 1, y);
+                left = _level.GetConvertedValue3(x - 1, y);
             else
-                xi = 0;
+                left = 0;
 
-            int xiyi;
+            int downLeft;
             // These tests use || where each side is checked on its own, so a corner can be read at
             // x-1 = -1 or y+1 = 90. The y - 16 test in the next corner is not a one-cell bounds
             // check either. GetConvertedValue3 must accept those out-of-grid cells.
             if (y + 1 < 90 || (x - 1 > -1))
-                xiyi = _level.GetConvertedValue3(x - 1, y + 1);
+                downLeft = _level.GetConvertedValue3(x - 1, y + 1);
             else
-                xiyi = 0;
-            int xryi;
+                downLeft = 0;
+            int downRight;
             if (y + 1 < 90 || (x + 1 < 90))
-                xryi = _level.GetConvertedValue3(x + 1, y + 1);
+                downRight = _level.GetConvertedValue3(x + 1, y + 1);
             else
-                xryi = 0;
-            int xiyr;
+                downRight = 0;
+            int upLeft;
             if ((y - 16 > -1) || (x - 1 > -1))
-                xiyr = _level.GetConvertedValue3(x - 1, y - 1);
+                upLeft = _level.GetConvertedValue3(x - 1, y - 1);
             else
-                xiyr = 0;
-            int xryr;
+                upLeft = 0;
+            int upRight;
             if ((y - 1 > -1) || (x + 1 < 90))
-                xryr = _level.GetConvertedValue3(x + 1, y - 1);
+                upRight = _level.GetConvertedValue3(x + 1, y - 1);
             else
-                xryr = 0;
+                upRight = 0;
             //Do any go item to floor force, so if no wall show floor
-            yi = Convert(yi);
-            yt = Convert(yt);
-            xi = Convert(xi);
-            xt = Convert(xt);
-            xiyr = Convert(xiyr);
-            xryr = Convert(xryr);
-            xiyi = Convert(xiyi);
-            xryi = Convert(xryi);
+            up = IgnorePlatformAndForce(up);
+            down = IgnorePlatformAndForce(down);
+            left = IgnorePlatformAndForce(left);
+            right = IgnorePlatformAndForce(right);
+            upLeft = IgnorePlatformAndForce(upLeft);
+            upRight = IgnorePlatformAndForce(upRight);
+            downLeft = IgnorePlatformAndForce(downLeft);
+            downRight = IgnorePlatformAndForce(downRight);
 
-            if (yi != 0)//0 false, 1 true
-                yi = 1;
+            if (up != 0)//0 false, 1 true
+                up = 1;
             else
-                yi = 0;
-            if (yt != 0)//0 false, 1 true
-                yt = 1;
+                up = 0;
+            if (down != 0)//0 false, 1 true
+                down = 1;
             else
-                yt = 0;
-            if (xi != 0)//0 false, 1 true
-                xi = 1;
+                down = 0;
+            if (left != 0)//0 false, 1 true
+                left = 1;
             else
-                xi = 0;
-            if (xt != 0)//0 false, 1 true
-                xt = 1;
+                left = 0;
+            if (right != 0)//0 false, 1 true
+                right = 1;
             else
-                xt = 0;
-            if (xiyr != 0)//0 false, 1 true
-                xiyr = 1;
+                right = 0;
+            if (upLeft != 0)//0 false, 1 true
+                upLeft = 1;
             else
-                xiyr = 0;
-            if (xryr != 0)//0 false, 1 true
-                xryr = 1;
+                upLeft = 0;
+            if (upRight != 0)//0 false, 1 true
+                upRight = 1;
             else
-                xryr = 0;
-            if (xiyi != 0)//0 false, 1 true
-                xiyi = 1;
+                upRight = 0;
+            if (downLeft != 0)//0 false, 1 true
+                downLeft = 1;
             else
-                xiyi = 0;
-            if (xryi != 0)//0 false, 1 true
-                xryi = 1;
+                downLeft = 0;
+            if (downRight != 0)//0 false, 1 true
+                downRight = 1;
             else
-                xryi = 0;
-            int wallDraw = code + setwalt[yi, xi, xt, yt].swall;
-            // The diagonal table is only consulted with three or four sides set; with fewer, swall
+                downRight = 0;
+            int wallDraw = code + wallShapes[up, left, right, down].sidePiece;
+            // The diagonal table is only consulted with three or four sides set; with fewer, sidePiece
             // alone picks the piece.
-            if ((yi + yt + xi + xt) > 2)
-                wallDraw = code + setwalt[yi, xi, xt, yt].sdiag[xiyr, xryr, xiyi, xryi];
+            if ((up + down + left + right) > 2)
+                wallDraw = code + wallShapes[up, left, right, down].cornerPieces[upLeft, upRight, downLeft, downRight];
             // For the two-sided corner pieces 5 to 8, a filled diagonal corner inside the bend
-            // swaps in piece swall + 11. Example: swall 5 with the up-right corner set draws code
+            // swaps in piece sidePiece + 11. Example: sidePiece 5 with the up-right corner set draws code
             // + 16.
-            if (setwalt[yi, xi, xt, yt].swall == 5 && xryr == 1)
-                wallDraw = code + setwalt[yi, xi, xt, yt].swall + 11;
-            if (setwalt[yi, xi, xt, yt].swall == 6 && xiyr == 1)
-                wallDraw = code + setwalt[yi, xi, xt, yt].swall + 11;
-            if (setwalt[yi, xi, xt, yt].swall == 7 && xryi == 1)
-                wallDraw = code + setwalt[yi, xi, xt, yt].swall + 11;
-            if (setwalt[yi, xi, xt, yt].swall == 8 && xiyi == 1)
-                wallDraw = code + setwalt[yi, xi, xt, yt].swall + 11;
-            MapTile tempItem = DrawTile(x, y, wallDraw);
-            return tempItem;
+            if (wallShapes[up, left, right, down].sidePiece == 5 && upRight == 1)
+                wallDraw = code + wallShapes[up, left, right, down].sidePiece + 11;
+            if (wallShapes[up, left, right, down].sidePiece == 6 && upLeft == 1)
+                wallDraw = code + wallShapes[up, left, right, down].sidePiece + 11;
+            if (wallShapes[up, left, right, down].sidePiece == 7 && downRight == 1)
+                wallDraw = code + wallShapes[up, left, right, down].sidePiece + 11;
+            if (wallShapes[up, left, right, down].sidePiece == 8 && downLeft == 1)
+                wallDraw = code + wallShapes[up, left, right, down].sidePiece + 11;
+            return DrawTile(x, y, wallDraw);
 
         }
         //if bottom of a force field don't adjust shape of floor above
-        private int Convert(int value)
+        private int IgnorePlatformAndForce(int value)
         {
-            if (value == 42 || value == 25)
+            if (value == (int)tileType.Platform || value == (int)tileType.ForceField)
                 return 0;
             return value;
         }
-        private int Convert2(int value)
+        private int IgnorePlatform(int value)
         {
-            if (value == 42)
+            if (value == (int)tileType.Platform)
                 return 0;
             return value;
         }
         private MapTile DrawFloor2(int x, int y)
         {
-            int yr, yi, xi, yt, xt;
+            int yr, up, left, down, right;
             // The base code comes from GetConvertedValue2 and neighbours from GetConvertedValue4.
             // Here a flag is set only when the converted value is exactly 1, unlike DrawFloor,
             // which accepts any non-zero value.
             int code = _level.GetConvertedValue2(x, y);
-            if (_level.GetConvertedValue(x, y) == 42)
+            if (_level.GetConvertedValue(x, y) == (int)tileType.Platform)
             {
                 return DrawTile(x, y, code);
             }
 
             yr = 0;
             if (y + 1 < 90)
-                yt = _level.GetConvertedValue4(x, y + 1);
+                down = _level.GetConvertedValue4(x, y + 1);
             else
-                yt = 0; //empty space
+                down = 0; //empty space
             if (x + 1 < 90)
-                xt = _level.GetConvertedValue4(x + 1, y);
+                right = _level.GetConvertedValue4(x + 1, y);
             else
-                xt = 0;
+                right = 0;
             if (y - 1 > -1)
-                yi = _level.GetConvertedValue4(x, y - 1);
+                up = _level.GetConvertedValue4(x, y - 1);
             else
-                yi = 0;
+                up = 0;
             if (x - 1 > -1)
-                xi = _level.GetConvertedValue4(x - 1, y);
+                left = _level.GetConvertedValue4(x - 1, y);
             else
-                xi = 0;
-            int xiyi;
+                left = 0;
+            int downLeft;
             if (y + 1 < 90 || (x - 1 > -1))
-                xiyi = _level.GetConvertedValue4(x - 1, y + 1);
+                downLeft = _level.GetConvertedValue4(x - 1, y + 1);
             else
-                xiyi = 0;
-            int xryi;
+                downLeft = 0;
+            int downRight;
             if (y + 1 < 90 || (x + 1 < 90))
-                xryi = _level.GetConvertedValue4(x + 1, y + 1);
+                downRight = _level.GetConvertedValue4(x + 1, y + 1);
             else
-                xryi = 0;
-            int xiyr;
+                downRight = 0;
+            int upLeft;
             if ((y - 16 > -1) || (x - 1 > -1))
-                xiyr = _level.GetConvertedValue4(x - 1, y - 1);
+                upLeft = _level.GetConvertedValue4(x - 1, y - 1);
             else
-                xiyr = 0;
-            int xryr;
+                upLeft = 0;
+            int upRight;
             if ((y - 1 > -1) || (x + 1 < 90))
-                xryr = _level.GetConvertedValue4(x + 1, y - 1);
+                upRight = _level.GetConvertedValue4(x + 1, y - 1);
             else
-                xryr = 0;
-            yi = Convert(yi);
-            yt = Convert(yt);
-            xi = Convert(xi);
-            xt = Convert(xt);
-            xiyr = Convert(xiyr);
-            xryr = Convert(xryr);
-            xiyi = Convert(xiyi);
-            xryi = Convert(xryi);
+                upRight = 0;
+            up = IgnorePlatformAndForce(up);
+            down = IgnorePlatformAndForce(down);
+            left = IgnorePlatformAndForce(left);
+            right = IgnorePlatformAndForce(right);
+            upLeft = IgnorePlatformAndForce(upLeft);
+            upRight = IgnorePlatformAndForce(upRight);
+            downLeft = IgnorePlatformAndForce(downLeft);
+            downRight = IgnorePlatformAndForce(downRight);
 
-            if (yi == 1)//0 false, 1 true
-                yi = 1;
+            if (up == 1)//0 false, 1 true
+                up = 1;
             else
-                yi = 0;
-            if (yt == 1)//0 false, 1 true
-                yt = 1;
+                up = 0;
+            if (down == 1)//0 false, 1 true
+                down = 1;
             else
-                yt = 0;
-            if (xi == 1)//0 false, 1 true
-                xi = 1;
+                down = 0;
+            if (left == 1)//0 false, 1 true
+                left = 1;
             else
-                xi = 0;
-            if (xt == 1)//0 false, 1 true
-                xt = 1;
+                left = 0;
+            if (right == 1)//0 false, 1 true
+                right = 1;
             else
-                xt = 0;
-            if (xiyr == 1)//0 false, 1 true
-                xiyr = 1;
+                right = 0;
+            if (upLeft == 1)//0 false, 1 true
+                upLeft = 1;
             else
-                xiyr = 0;
-            if (xryr == 1)//0 false, 1 true
-                xryr = 1;
+                upLeft = 0;
+            if (upRight == 1)//0 false, 1 true
+                upRight = 1;
             else
-                xryr = 0;
-            if (xiyi == 1)//0 false, 1 true
-                xiyi = 1;
+                upRight = 0;
+            if (downLeft == 1)//0 false, 1 true
+                downLeft = 1;
             else
-                xiyi = 0;
-            if (xryi == 1)//0 false, 1 true
-                xryi = 1;
+                downLeft = 0;
+            if (downRight == 1)//0 false, 1 true
+                downRight = 1;
             else
-                xryi = 0;
-            int wallDraw = code + setwalt[yi, xi, xt, yt].swall;
-            if ((yi + yt + xi + xt) > 2)
-                wallDraw = code + setwalt[yi, xi, xt, yt].sdiag[xiyr, xryr, xiyi, xryi];
-            if (setwalt[yi, xi, xt, yt].swall == 5 && xryr == 1)
-                wallDraw = code + setwalt[yi, xi, xt, yt].swall + 11;
-            if (setwalt[yi, xi, xt, yt].swall == 6 && xiyr == 1)
-                wallDraw = code + setwalt[yi, xi, xt, yt].swall + 11;
-            if (setwalt[yi, xi, xt, yt].swall == 7 && xryi == 1)
-                wallDraw = code + setwalt[yi, xi, xt, yt].swall + 11;
-            if (setwalt[yi, xi, xt, yt].swall == 8 && xiyi == 1)
-                wallDraw = code + setwalt[yi, xi, xt, yt].swall + 11;
-            MapTile tempItem = DrawTile(x, y, wallDraw);
-            return tempItem;
+                downRight = 0;
+            int wallDraw = code + wallShapes[up, left, right, down].sidePiece;
+            if ((up + down + left + right) > 2)
+                wallDraw = code + wallShapes[up, left, right, down].cornerPieces[upLeft, upRight, downLeft, downRight];
+            if (wallShapes[up, left, right, down].sidePiece == 5 && upRight == 1)
+                wallDraw = code + wallShapes[up, left, right, down].sidePiece + 11;
+            if (wallShapes[up, left, right, down].sidePiece == 6 && upLeft == 1)
+                wallDraw = code + wallShapes[up, left, right, down].sidePiece + 11;
+            if (wallShapes[up, left, right, down].sidePiece == 7 && downRight == 1)
+                wallDraw = code + wallShapes[up, left, right, down].sidePiece + 11;
+            if (wallShapes[up, left, right, down].sidePiece == 8 && downLeft == 1)
+                wallDraw = code + wallShapes[up, left, right, down].sidePiece + 11;
+            return DrawTile(x, y, wallDraw);
 
         }
 
@@ -874,14 +870,14 @@ namespace Platformer
             }
             // wallDraw must lie in 0 to 179 or this index throws.
             Material tileFloor = _tiles[wallDraw];
-            int exitWallStairs = _level.GetConvertedValue(x, y);
-            if (exitWallStairs == 5)
+            int tileCode = _level.GetConvertedValue(x, y);
+            if (tileCode == (int)Map.tileType.Stairs)
             {
                 SetTile(x,y,GameScreen.CreateTile(x, y, null,
                 null, null, _colour.GetValue(x, y), "Stairs", null, null, IsEdge(wallDraw)));
                 return GetTile(x, y);
             }
-            else if (exitWallStairs == 25)
+            else if (tileCode == (int)Map.tileType.ForceField)
             {
                 int floorHeight = _level.GetFloorValue(x, y);
                 if (floorHeight > 1)
@@ -897,60 +893,60 @@ namespace Platformer
                 MapTile tempItem = GetTile(x, y);
                 // Each force or special wall gets its own copy of the material, so changing its
                 // colour does not tint every tile that shares _tiles[55] to _tiles[58].
-                Material newMat = new Material((tempItem.wallrenderer as Renderer).sharedMaterial);
+                Material newMat = new Material(tempItem.wallrenderer.sharedMaterial);
                 newMat.color = new UnityEngine.Color(1, 1f, 1f, 1f);
-                (tempItem.wallrenderer as Renderer).sharedMaterial = newMat;
-                (tempItem.walltoprenderer as Renderer).sharedMaterial = newMat;
+                tempItem.wallrenderer.sharedMaterial = newMat;
+                tempItem.walltoprenderer.sharedMaterial = newMat;
 
                 return GetTile(x, y);
             }
-            else if (exitWallStairs == 30)
+            else if (tileCode == (int)Map.tileType.Special1)
             {
                 SetTile(x,y,GameScreen.CreateTile(x, y, tileFloor, _tiles[56], _tiles[56], _colour.GetValue(x, y), "WallSpec", null, null, true));
                 MapTile tempItem = GetTile(x, y);
-                Material newMat = new Material((tempItem.wallrenderer as Renderer).sharedMaterial);
+                Material newMat = new Material(tempItem.wallrenderer.sharedMaterial);
                 newMat.color = new UnityEngine.Color(1, 1f, 1f, 1f);
-                (tempItem.wallrenderer as Renderer).sharedMaterial = newMat;
-                (tempItem.walltoprenderer as Renderer).sharedMaterial = newMat;
+                tempItem.wallrenderer.sharedMaterial = newMat;
+                tempItem.walltoprenderer.sharedMaterial = newMat;
 
                 if (tempItem.wallrendererside != null)
                 {
-                    (tempItem.wallrendererside as Renderer).sharedMaterial = newMat;
+                    tempItem.wallrendererside.sharedMaterial = newMat;
                 }
                 return GetTile(x, y);
             }
-            else if (exitWallStairs == 31)
+            else if (tileCode == (int)Map.tileType.Special2)
             {
                 SetTile(x, y, GameScreen.CreateTile(x, y, tileFloor, _tiles[57], _tiles[57], _colour.GetValue(x, y), "WallSpec", null, null, true));
 
                 MapTile tempItem = GetTile(x, y);
-                Material newMat = new Material((tempItem.wallrenderer as Renderer).sharedMaterial);
+                Material newMat = new Material(tempItem.wallrenderer.sharedMaterial);
                 newMat.color = new UnityEngine.Color(1, 1f, 1f, 1f);
-                (tempItem.wallrenderer as Renderer).sharedMaterial = newMat;
-                (tempItem.walltoprenderer as Renderer).sharedMaterial = newMat;
+                tempItem.wallrenderer.sharedMaterial = newMat;
+                tempItem.walltoprenderer.sharedMaterial = newMat;
 
                 if (tempItem.wallrendererside != null)
                 {
-                    (tempItem.wallrendererside as Renderer).sharedMaterial = newMat;
+                    tempItem.wallrendererside.sharedMaterial = newMat;
                 }
                 return GetTile(x, y);
             }
-            else if (exitWallStairs == 32)
+            else if (tileCode == (int)Map.tileType.Special3)
             {
                 SetTile(x, y, GameScreen.CreateTile(x, y, tileFloor, _tiles[58], _tiles[58], _colour.GetValue(x, y), "WallSpec", null, null, true));
                 MapTile tempItem = GetTile(x, y);
-                Material newMat = new Material((tempItem.wallrenderer as Renderer).sharedMaterial);
+                Material newMat = new Material(tempItem.wallrenderer.sharedMaterial);
                 newMat.color = new UnityEngine.Color(1, 1f, 1f, 1f);
-                (tempItem.wallrenderer as Renderer).sharedMaterial = newMat;
-                (tempItem.walltoprenderer as Renderer).sharedMaterial = newMat;
+                tempItem.wallrenderer.sharedMaterial = newMat;
+                tempItem.walltoprenderer.sharedMaterial = newMat;
 
                 if (tempItem.wallrendererside != null)
                 {
-                    (tempItem.wallrendererside as Renderer).sharedMaterial = newMat;
+                    tempItem.wallrendererside.sharedMaterial = newMat;
                 }
                 return GetTile(x, y);
             }
-            else if (exitWallStairs == 42)
+            else if (tileCode == (int)Map.tileType.Platform)
             {
                 int floorHeight = _level.GetFloorValue(x, y);
 
@@ -965,14 +961,14 @@ namespace Platformer
                     // On the upper level the platform is moved to z 0.23 and drawn on the TopFloor
                     // layer, with its Bottom child on the Wall layer.
                     tempItem.go.transform.localPosition = new UnityEngine.Vector3(tempItem.go.transform.localPosition.x, tempItem.go.transform.localPosition.y, 0.23f);
-                    (tempItem.renderer as MeshRenderer).sortingLayerName = "TopFloor";
+                    tempItem.renderer.sortingLayerName = "TopFloor";
                     GameObject bottom = (tempItem.go.transform.Find("Bottom").gameObject);
                     MeshRenderer b = bottom.GetComponent<MeshRenderer>();
                     b.sortingLayerName = "Wall";
                 }
                 return tempItem;
             }
-            else if (exitWallStairs == 33)
+            else if (tileCode == (int)Map.tileType.Walter)
             {
                 int floorHeight = _level.GetFloorValue(x, y);
                 if (floorHeight > 1)
@@ -985,13 +981,13 @@ namespace Platformer
                 }
                 return GetTile(x, y);
             }
-            else if (exitWallStairs == 6) //East-West bridge
+            else if (tileCode == (int)Map.tileType.Bridge1) //East-West bridge
             {
                 SetTile(x, y, GameScreen.CreateTile(x, y, tileFloor, _tiles[51], null, _colour.GetValue(x, y), "Wall", null, null, IsEdge(wallDraw)));
                 return GetTile(x, y);
             }
 
-            else if (exitWallStairs == 7) //North-South bridge
+            else if (tileCode == (int)Map.tileType.Bridge2) //North-South bridge
             {
                 SetTile(x, y, GameScreen.CreateTile(x, y, tileFloor, _tiles[52], null, _colour.GetValue(x, y), "Wall", null, null, IsEdge(wallDraw)));
                 return GetTile(x, y);
@@ -1003,7 +999,7 @@ namespace Platformer
             Material wallFloor = null;
             Material wallTop = null;
             int floorHeight = _level.GetFloorValue(x, y);
-            if (exitWallStairs == 22 || exitWallStairs == 46) //Up-Down-Left doors, and the coin door
+            if (tileCode == (int)Map.tileType.Door1 || tileCode == (int)Map.tileType.Teen_Coin_Door) //Up-Down-Left doors, and the coin door
             {
                     layer = "Door1";
                     tileFloor = _tiles[wallDraw];
@@ -1011,14 +1007,14 @@ namespace Platformer
                     wallFloor = _tiles[69];
 
             }
-            else if (exitWallStairs == 23) //Left-Right doors
+            else if (tileCode == (int)Map.tileType.Door2) //Left-Right doors
             {
                     layer = "Door2";
                     tileFloor = _tiles[wallDraw];
                     wallTop = _tiles[54];
                     wallFloor = _tiles[69];
             }
-            else if (exitWallStairs==45) //Tree
+            else if (tileCode==(int)Map.tileType.Tree) //Tree
             {
                     layer = "Tree";
                     tileFloor = _tiles[wallDraw];
@@ -1028,7 +1024,7 @@ namespace Platformer
                     layer = "Wall";
                 tileFloor = null;
                     wallFloor = _tiles[wallDraw];
-                    if (exitWallStairs == 3)
+                    if (tileCode == (int)Map.tileType.Exit)
                         wallTop = _tiles[50];//exit in black
                     else
                       if (_tiles[71] != null && ((x + y % 3) % 4 == 0))
@@ -1036,7 +1032,7 @@ namespace Platformer
                     else
                         wallTop = _tiles[48];//top lighter
                     // Codes 6 and 7 are already handled above, so this branch is never reached.
-                    if (exitWallStairs == 6 || exitWallStairs == 7)
+                    if (tileCode == (int)Map.tileType.Bridge1 || tileCode == (int)Map.tileType.Bridge2)
                     {
                         tileFloor = _tiles[wallDraw];
                     }
@@ -1429,8 +1425,8 @@ namespace Platformer
                     }
                 }
             }
-            foreach (GameObject mo in _lamps)
-                UnityEngine.Object.DestroyImmediate(mo);
+            foreach (GameObject lamp in _lamps)
+                UnityEngine.Object.DestroyImmediate(lamp);
         }
 
         public MapTile GetTile(int x, int y)
@@ -1448,44 +1444,44 @@ namespace Platformer
         {
             // Takes pixel coordinates. Exit, stairs and both bridge codes can be entered from any
             // height.
-            int exitWallStairs = _level.GetConvertedValue(x / 16, y / 16);
-            if (exitWallStairs == 3)
+            int tileCode = _level.GetConvertedValue(x / 16, y / 16);
+            if (tileCode == (int)tileType.Exit)
                 return true; // Exit
             else
-            if (exitWallStairs == 5)
+            if (tileCode == (int)tileType.Stairs)
                 return true; // Stairs
             else
-            if (exitWallStairs == 6)
+            if (tileCode == (int)tileType.Bridge1)
                 return true;
             else
-            if (exitWallStairs == 7)
+            if (tileCode == (int)tileType.Bridge2)
                 return true;
         int floorHeight = _level.GetFloorValue(x / 16, y / 16);
             // A force field always counts as height 2, so it blocks ground-level movement.
-            if (exitWallStairs == 25)
+            if (tileCode == (int)tileType.ForceField)
                 floorHeight = 2;
             // While between heights, a walker such as one on stairs may enter any non-empty cell.
-            if (currentFloor > 1 && currentFloor < 2 && exitWallStairs != 0)
+            if (currentFloor > 1 && currentFloor < 2 && tileCode != (int)tileType.Empty)
                 return true;
             if (floorHeight == currentFloor)
             {
-                if (exitWallStairs == 19) //Web
+                if (tileCode == (int)tileType.Web) //Web
                     return false;
-                else if (exitWallStairs == 22) //Door
+                else if (tileCode == (int)tileType.Door1) //Door
                     return false;
-                else if (exitWallStairs == 23)// door
+                else if (tileCode == (int)tileType.Door2)// door
                     return false;
-                else if (exitWallStairs == 36) // LargeBox
+                else if (tileCode == (int)tileType.LargeBox) // LargeBox
                     return false;
-                else if (exitWallStairs == 35) // SmallBox
+                else if (tileCode == (int)tileType.SmallBox) // SmallBox
                     return false;
-                else if (exitWallStairs == 34) // Barrel
+                else if (tileCode == (int)tileType.Barrel) // Barrel
                     return false;
-                else if (exitWallStairs == 37) // Chest
+                else if (tileCode == (int)tileType.Chest) // Chest
                     return false;
-                else if (exitWallStairs == 46) // Teen_Coin_Door
+                else if (tileCode == (int)tileType.Teen_Coin_Door) // Teen_Coin_Door
                     return false;
-                else if (exitWallStairs == 48 || exitWallStairs == 49) // Star_Door, Star_Door_Nothing
+                else if (tileCode == (int)tileType.Star_Door || tileCode == (int)tileType.Star_Door_Nothing) // Star_Door, Star_Door_Nothing
                     return StarDoorOpen(x / 16, y / 16);
                 return true;
             }
@@ -1510,35 +1506,35 @@ namespace Platformer
 
         public bool MoveOK2(int x, int y, int currentFloor)
         {
-            int exitWallStairs = _level.GetConvertedValue(x / 16, y / 16);
+            int tileCode = _level.GetConvertedValue(x / 16, y / 16);
             // Unlike MoveOK, exits and stairs are never entered here, and currentFloor is an int,
             // so the between-levels case cannot occur.
-            if (exitWallStairs == 3)
+            if (tileCode == (int)tileType.Exit)
                 return false; // Exit
-            else if (exitWallStairs == 5)
+            else if (tileCode == (int)tileType.Stairs)
                 return false; // Stairs
-            else if (exitWallStairs == 6)
+            else if (tileCode == (int)tileType.Bridge1)
                 return true;
-            else if (exitWallStairs == 7)
+            else if (tileCode == (int)tileType.Bridge2)
                 return true;
             int floorHeight = _level.GetFloorValue(x / 16, y / 16);
-            if (exitWallStairs == 25)
+            if (tileCode == (int)tileType.ForceField)
                 floorHeight = 2;
             if (floorHeight == currentFloor)
             {
-                if (exitWallStairs == 19) //Web
+                if (tileCode == (int)tileType.Web) //Web
                     return false;
-                else if (exitWallStairs == 22) //Door
+                else if (tileCode == (int)tileType.Door1) //Door
                     return false;
-                else if (exitWallStairs == 23)// door
+                else if (tileCode == (int)tileType.Door2)// door
                     return false;
-                else if (exitWallStairs == 36) // LargeBox
+                else if (tileCode == (int)tileType.LargeBox) // LargeBox
                     return false;
-                else if (exitWallStairs == 35) // SmallBox
+                else if (tileCode == (int)tileType.SmallBox) // SmallBox
                     return false;
-                else if (exitWallStairs == 34) // Barrel
+                else if (tileCode == (int)tileType.Barrel) // Barrel
                     return false;
-                else if (exitWallStairs == 37) // Chest
+                else if (tileCode == (int)tileType.Chest) // Chest
                     return false;
                 return true;
             }
@@ -1548,23 +1544,23 @@ namespace Platformer
 
         public bool MoveOKFly(int x, int y, int currentFloor)
         {
-            int exitWallStairs = _level.GetConvertedValue(x / 16, y / 16);
+            int tileCode = _level.GetConvertedValue(x / 16, y / 16);
             int floorHeight = _level.GetFloorValue(x / 16, y / 16);
-            if (exitWallStairs == 25)
+            if (tileCode == (int)tileType.ForceField)
                 floorHeight = 2;
-            if (exitWallStairs == 6)
+            if (tileCode == (int)tileType.Bridge1)
                 return true;
-            if (exitWallStairs == 7)
+            if (tileCode == (int)tileType.Bridge2)
                 return true;
             // Flyers may enter any cell at or below their height, except doors and stairs on the
             // same level; webs and boxes do not stop them.
             if (floorHeight <= currentFloor)
             {
-                if (exitWallStairs == 22) //Door
+                if (tileCode == (int)tileType.Door1) //Door
                     return false;
-                else if (exitWallStairs == 23)// door
+                else if (tileCode == (int)tileType.Door2)// door
                     return false;
-                else if (exitWallStairs == 5 && floorHeight==currentFloor)// stairs
+                else if (tileCode == (int)tileType.Stairs && floorHeight==currentFloor)// stairs
                     return false;
 				return true;
             }
@@ -1617,10 +1613,10 @@ namespace Platformer
                 {
                     // On the upper level the cell becomes floor (1); on the ground it becomes
                     // empty (0). The height argument 0 is passed in both cases.
-                    _level.SetValue(x / 16, y / 16, 1, 0);
+                    _level.SetValue(x / 16, y / 16, (int)tileType.Floor1, 0);
                 }
                 else
-                    _level.SetValue(x / 16, y / 16, 0, 0);
+                    _level.SetValue(x / 16, y / 16, (int)tileType.Empty, 0);
 
                 MapLoad.gMapState._map.Update(x, y);
                 return true;

@@ -35,44 +35,44 @@ namespace Platformer
             // A null go or wallgo is allowed; the tile is then built without those renderers.
             if (go != null && go.transform != null)
             {
-                var test = go.transform.Find("Front");
-                if (test != null)
+                var front = go.transform.Find("Front");
+                if (front != null)
                 {
-                    GameObject testgo = go.transform.Find("Front").gameObject;
-                    if (testgo != null)
+                    GameObject frontGo = go.transform.Find("Front").gameObject;
+                    if (frontGo != null)
                     {
-                        renderer = testgo.GetComponent<MeshRenderer>();
+                        renderer = frontGo.GetComponent<MeshRenderer>();
                     }
                 }
             }
             if (wallgo != null && wallgo.transform != null)
             {
-                var test = wallgo.transform.Find("Bottom");
-                if (test != null)
+                var wallBottom = wallgo.transform.Find("Bottom");
+                if (wallBottom != null)
                 {
-                    GameObject wallgo1 = test.gameObject;
-                    if (wallgo1 != null)
+                    GameObject wallBottomGo = wallBottom.gameObject;
+                    if (wallBottomGo != null)
                     {
-                        wallrenderer = wallgo1.GetComponent<MeshRenderer>();
+                        wallrenderer = wallBottomGo.GetComponent<MeshRenderer>();
                     }
                 }
-                var test1 = wallgo.transform.Find("Front");
-                if (test1 != null)
+                var wallFront = wallgo.transform.Find("Front");
+                if (wallFront != null)
                 {
-                    GameObject wallgo2 = test1.gameObject;
-                    if (wallgo2 != null)
+                    GameObject wallFrontGo = wallFront.gameObject;
+                    if (wallFrontGo != null)
                     {
-                        walltoprenderer = wallgo2.GetComponent<MeshRenderer>();
+                        walltoprenderer = wallFrontGo.GetComponent<MeshRenderer>();
                     }
                 }
 
-                var test2 = wallgo.transform.Find("Left");
-                if (test2 != null)
+                var wallLeft = wallgo.transform.Find("Left");
+                if (wallLeft != null)
                 {
-                    GameObject wallgo3 = test2.gameObject;
-                    if (wallgo3 != null)
+                    GameObject wallLeftGo = wallLeft.gameObject;
+                    if (wallLeftGo != null)
                     {
-                        wallrendererside = wallgo3.GetComponent<MeshRenderer>();
+                        wallrendererside = wallLeftGo.GetComponent<MeshRenderer>();
                     }
                 }
             }

@@ -134,8 +134,7 @@ namespace Platformer
         {
             // Offset is direction times speed, e.g. (10,20) with direction (1,-1) and speed 2
             // gives (12,18); callers cast it to int, which truncates.
-            Vector2 newPoint = new Vector2(currentPoint.x + (_newDirection.x * _speed), currentPoint.y + (_newDirection.y * _speed));
-            return newPoint;
+            return new Vector2(currentPoint.x + (_newDirection.x * _speed), currentPoint.y + (_newDirection.y * _speed));
         }
     }
 }
