@@ -135,13 +135,13 @@ namespace Platformer
             
                 _health = 20;
             _trans = _go.transform;
-            GameObject go = null; 
+            GameObject lastChild = null; 
             // Keeps the last child, which is tinted or hidden below.
-            foreach (Transform child in _trans.transform)
+            foreach (Transform child in _trans)
             {
                 //child is your child transform
 
-                go = child.gameObject;
+                lastChild = child.gameObject;
             }
             
             distance = 0;
@@ -200,15 +200,15 @@ namespace Platformer
                     break;
             }
 
-            if (go != null)
+            if (lastChild != null)
             {
                 if (Settings.Gfx == 0)
                 {
-                    go.SetActive(false);
+                    lastChild.SetActive(false);
                 }
                 else
                 {
-                    go.GetComponent<Light2D>().LightColor = sr.material.color;
+                    lastChild.GetComponent<Light2D>().LightColor = sr.material.color;
                 }
             }
 
@@ -286,15 +286,13 @@ namespace Platformer
 
 		private Vector2 NewPosition(Vector2 direction, float speed)
 		{
-			var newPosition = new Vector2(this.mapPosition.x + direction.x * speed,
+			return new Vector2(this.mapPosition.x + direction.x * speed,
 				                          this.mapPosition.y + direction.y * speed);
-			return newPosition;
 		}
 
 		private void UpdatePos(Vector2 direction, float speed)
 		{
-			var newPosition = this.NewPosition(direction, speed);
-			this.mapPosition = newPosition;
+			this.mapPosition = this.NewPosition(direction, speed);
 		}
 
         private int GetCurrentTile(int x, int y)
@@ -315,7 +313,7 @@ namespace Platformer
             int y;
             int mapx;
             int mapy;
-            int nx;
+            int oldDirX;
             int ny;
 
             // ball traveled to far
@@ -328,8 +326,8 @@ namespace Platformer
             mapx = (int)mapPosition.x + (tileSize / 2);
             mapy = (int)mapPosition.y + (tileSize / 2);
 
-            Map.tileType wtt = MapLoad.gMapState._map.wgetworld(mapx, mapy);
-            if (wtt == Map.tileType.Web)
+            Map.tileType tileType = MapLoad.gMapState._map.wgetworld(mapx, mapy);
+            if (tileType == Map.tileType.Web)
             {
                 if (MapLoad.gMapState._map.DestroyWeb(mapx, mapy, height) == true)
                 {
@@ -338,13 +336,13 @@ namespace Platformer
                 }
             }
 
-            nx = (int)direction.x;
+            oldDirX = (int)direction.x;
             ny = (int)direction.y;
             // Force and special tiles only act at ground height, unlike Ball, where special tiles
             // act at any height.
             if (height == 1)
             {
-                if (wtt == Map.tileType.Force4)
+                if (tileType == Map.tileType.Force4)
                 {
                     direction.x = 0;
                     direction.y = 1;
@@ -352,7 +350,7 @@ namespace Platformer
                     SetMapPositionMiddle(new Vector2(mapx, mapy));
                     wobject_on = 2;
                 }
-                if (wtt == Map.tileType.Force1)
+                if (tileType == Map.tileType.Force1)
                 {
                     direction.x = 1;
                     direction.y = 0;
@@ -360,7 +358,7 @@ namespace Platformer
                     SetMapPositionMiddle(new Vector2(mapx, mapy));
                     wobject_on = 2;
                 }
-                if (wtt == Map.tileType.Force3)
+                if (tileType == Map.tileType.Force3)
                 {
                     direction.x = 0;
                     direction.y = -1;
@@ -368,7 +366,7 @@ namespace Platformer
                     SetMapPositionMiddle(new Vector2(mapx, mapy));
                     wobject_on = 2;
                 }
-                if (wtt == Map.tileType.Force2)
+                if (tileType == Map.tileType.Force2)
                 {
                     direction.x = -1;
                     direction.y = 0;
@@ -376,7 +374,7 @@ namespace Platformer
                     SetMapPositionMiddle(new Vector2(mapx, mapy));
                     wobject_on = 2;
                 }
-                if (wtt == Map.tileType.Special1)
+                if (tileType == Map.tileType.Special1)
                 {
 
                     x = ((MapLoad.gMapState._map.keyx(mapx / GameScreen.tileSize, (mapy / GameScreen.tileSize))) + (int)direction.x) * GameScreen.tileSize;
@@ -388,12 +386,12 @@ namespace Platformer
                     SetMapPositionMiddle(new Vector2(mapx, mapy));
                     _health--;
                 }
-                if (wtt == Map.tileType.Special2)
+                if (tileType == Map.tileType.Special2)
                 {
 
-                    // Turns 90 degrees. nx keeps the old x component.
+                    // Turns 90 degrees. oldDirX keeps the old x component.
                     direction.x = (int)direction.y;
-                    direction.y = nx * -1;
+                    direction.y = oldDirX * -1;
 
                     SetMapPositionMiddle(new Vector2(mapx, mapy));
                     UpdatePos(direction, GameScreen.tileSize / 2);
@@ -401,7 +399,7 @@ namespace Platformer
 
                     return;
                 }
-                if (wtt == Map.tileType.Special3)
+                if (tileType == Map.tileType.Special3)
                 {
 
                     direction.x *= -1;
@@ -436,9 +434,7 @@ namespace Platformer
 		public void SetMapPosition(Vector2 newMapPosition)
 		{
             var halfTile = (tileSize / 2);
-            Vector2 newpos = new Vector2(newMapPosition.x - halfTile, newMapPosition.y - halfTile);
-
-            mapPosition = newpos;
+            mapPosition = new Vector2(newMapPosition.x - halfTile, newMapPosition.y - halfTile);
 		}
 
 		public void SetMapPositionMiddle(Vector2 newMapPosition)
@@ -449,9 +445,7 @@ namespace Platformer
 			tx = (((int)(newMapPosition.x / GameScreen.tileSize)) * GameScreen.tileSize + (GameScreen.tileSize / 2 ) );
 			ty = (((int)(newMapPosition.y / GameScreen.tileSize)) * GameScreen.tileSize + (GameScreen.tileSize / 2 ));
 
-            var newpos = new Vector2(tx, ty);
-
-            this.SetMapPosition(newpos);
+            this.SetMapPosition(new Vector2(tx, ty));
 		}
 		
 		

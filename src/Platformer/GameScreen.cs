@@ -180,10 +180,10 @@ namespace Platformer
         int _screenMode;
         int _zoom;
 
-        UnityEngine.UI.Text _score2;
-        UnityEngine.UI.Text _hearts2;
-        UnityEngine.UI.Text _magic2;
-        UnityEngine.UI.Image _inv2;
+        UnityEngine.UI.Text _scoreText;
+        UnityEngine.UI.Text _heartsText;
+        UnityEngine.UI.Text _magicText;
+        UnityEngine.UI.Image _inventoryImage;
         int _invNo;
 
         string _TileSet;
@@ -354,8 +354,7 @@ namespace Platformer
 
         UnityEngine.Object FindLight(string name)
         {
-            UnityEngine.Object go = Resources.Load("Prefabs/" + name);
-            return go;
+            return Resources.Load("Prefabs/" + name);
         }
 
         void InitObj(GameObject go)
@@ -451,10 +450,10 @@ namespace Platformer
                 Screen.height - borderSize * 1);
 
             // Both world cameras cover the full viewport, in normalised coordinates.
-            Rect y = new Rect(0, 0, 1, 1);
+            Rect fullViewport = new Rect(0, 0, 1, 1);
 
-            _secondCamera.rect = y;
-            _thirdCamera.rect = y;
+            _secondCamera.rect = fullViewport;
+            _thirdCamera.rect = fullViewport;
 
             if (Settings.Zoom == 0)
             {
@@ -470,7 +469,7 @@ namespace Platformer
             {
                 // A non-zero zoom replaces the scale divisor. For example, zoom 3 on height 1080
                 // gives 3.6.
-                _secondCamera.orthographicSize = (Screen.height / 100f) / (int)Settings.Zoom;
+                _secondCamera.orthographicSize = (Screen.height / 100f) / Settings.Zoom;
                 _thirdCamera.orthographicSize = _secondCamera.orthographicSize;
             }
 
@@ -500,30 +499,30 @@ namespace Platformer
 
             // HUD elements are looked up once and cached. The scene must contain UIScore, UIHeart,
             // UIMagic and Inventory, each with the matching component.
-            if (_score2 == null)
+            if (_scoreText == null)
             {
                 GameObject go = GameObject.Find("UIScore");
-                _score2 = go.GetComponent<UnityEngine.UI.Text>();
+                _scoreText = go.GetComponent<UnityEngine.UI.Text>();
             }
-            if (_hearts2 == null)
+            if (_heartsText == null)
             {
                 GameObject go = GameObject.Find("UIHeart");
-                _hearts2 = go.GetComponent<UnityEngine.UI.Text>();
+                _heartsText = go.GetComponent<UnityEngine.UI.Text>();
             }
-            if (_magic2 == null)
+            if (_magicText == null)
             {
                 GameObject go = GameObject.Find("UIMagic");
-                _magic2 = go.GetComponent<UnityEngine.UI.Text>();
+                _magicText = go.GetComponent<UnityEngine.UI.Text>();
             }
-            if (_inv2 == null)
+            if (_inventoryImage == null)
             {
                 GameObject go = GameObject.Find("Inventory");
-                _inv2 = go.GetComponent<UnityEngine.UI.Image>();
+                _inventoryImage = go.GetComponent<UnityEngine.UI.Image>();
             }
 
-            _score2.text = score.ToString();
-            _hearts2.text = health.ToString();
-            _magic2.text = power.ToString();
+            _scoreText.text = score.ToString();
+            _heartsText.text = health.ToString();
+            _magicText.text = power.ToString();
             // The inventory image is rebuilt only when the item changes. _invNo starts at 0, so
             // inventory 0 on the first call leaves the image as the scene set it.
             if (_invNo != inventory)
@@ -533,25 +532,25 @@ namespace Platformer
                 switch (inventory)
                 {
                     // 20 and 21 are the two keys. The HUD image is the key prefab's sprite.
-                    case 20:
+                    case (int)Map.tileType.Key1:
                         {
                             GameObject go = (GameObject)_Key1;
-                            _inv2.sprite = go.GetComponent<SpriteRenderer>().sprite;
-                            _inv2.color = Color.white;
+                            _inventoryImage.sprite = go.GetComponent<SpriteRenderer>().sprite;
+                            _inventoryImage.color = Color.white;
                         }
                         break;
-                    case 21:
+                    case (int)Map.tileType.Key2:
                         {
                             GameObject go = (GameObject)_Key2;
-                            _inv2.sprite = go.GetComponent<SpriteRenderer>().sprite;
-                            _inv2.color = Color.white;
+                            _inventoryImage.sprite = go.GetComponent<SpriteRenderer>().sprite;
+                            _inventoryImage.color = Color.white;
                         }
                         break;
                     // Any other value hides the slot by clearing the sprite and making it fully
                     // transparent.
                     default:
-                        _inv2.sprite = null;
-                        _inv2.color = Color.clear;
+                        _inventoryImage.sprite = null;
+                        _inventoryImage.color = Color.clear;
                         break;
                 }
             }
@@ -577,10 +576,10 @@ namespace Platformer
         public void DrawTile(int x, int y, SpriteBatch batch, Texture2D tile, Microsoft.Xna.Framework.Graphics.Color tilecolour)
         {
             if (tile != null &&
-                x * tileSize + (float)tileSize - screenpos.X > (float)ScrollScreen.x - tileSize &&
+                x * tileSize + (float)tileSize - screenpos.X > ScrollScreen.x - tileSize &&
                 y * tileSize + (float)tileSize - screenpos.Y > (float)ScrollScreen.x - tileSize &&
-                x * tileSize - screenpos.X - tileSize < (float)ScrollScreen.width &&
-                y * tileSize - screenpos.Y - tileSize < (float)ScrollScreen.height)
+                x * tileSize - screenpos.X - tileSize < ScrollScreen.width &&
+                y * tileSize - screenpos.Y - tileSize < ScrollScreen.height)
             {
                 batch.Draw(
                     tile,
@@ -588,7 +587,7 @@ namespace Platformer
                     new Rectangle(0, 0, tileSize, tileSize),
                     tilecolour,
                     0f,
-                    new Vector2((float)(screenpos.X), (float)(screenpos.Y)),
+                    new Vector2(screenpos.X, screenpos.Y),
                     0f,
                     SpriteEffects.None, 0);
             }
@@ -600,10 +599,10 @@ namespace Platformer
         public void DrawSprite(int x, int y, SpriteBatch batch, Texture2D tile, Microsoft.Xna.Framework.Graphics.Color tilecolour)
         {
             if (tile != null &&
-                x + (float)tileSize - screenpos.X > (float)ScrollScreen.x - tileSize &&
-                y + (float)tileSize - screenpos.Y > (float)ScrollScreen.y - tileSize &&
-                x - screenpos.X - tileSize < (float)ScrollScreen.width &&
-                y - screenpos.Y - tileSize < (float)ScrollScreen.height)
+                x + (float)tileSize - screenpos.X > ScrollScreen.x - tileSize &&
+                y + (float)tileSize - screenpos.Y > ScrollScreen.y - tileSize &&
+                x - screenpos.X - tileSize < ScrollScreen.width &&
+                y - screenpos.Y - tileSize < ScrollScreen.height)
             {
                 batch.Draw(
                     tile,
@@ -611,7 +610,7 @@ namespace Platformer
                     new Rectangle(0, 0, tileSize, tileSize),
                     tilecolour,
                     0f,
-                    new Vector2((float)(screenpos.X), (float)(screenpos.Y)),
+                    new Vector2(screenpos.X, screenpos.Y),
                     0f,
                     SpriteEffects.None, 0);
             }
@@ -624,10 +623,10 @@ namespace Platformer
         public void DrawSprite(int x, int y, SpriteBatch batch, Texture2D tile, Microsoft.Xna.Framework.Graphics.Color tilecolour, int sprTileSize)
         {
             if (tile != null &&
-                x + (float)sprTileSize - screenpos.X > (float)ScrollScreen.x - tileSize &&
-                y + (float)sprTileSize - screenpos.Y > (float)ScrollScreen.y - tileSize &&
-                x - screenpos.X - sprTileSize < (float)ScrollScreen.width &&
-                y - screenpos.Y - sprTileSize < (float)ScrollScreen.height)
+                x + (float)sprTileSize - screenpos.X > ScrollScreen.x - tileSize &&
+                y + (float)sprTileSize - screenpos.Y > ScrollScreen.y - tileSize &&
+                x - screenpos.X - sprTileSize < ScrollScreen.width &&
+                y - screenpos.Y - sprTileSize < ScrollScreen.height)
             {
                 batch.Draw(
                     tile,
@@ -635,7 +634,7 @@ namespace Platformer
                     new Rectangle(0, 0, sprTileSize, sprTileSize),
                     tilecolour,
                     0f,
-                    new Vector2((float)(screenpos.X), (float)(screenpos.Y)),
+                    new Vector2(screenpos.X, screenpos.Y),
                     0f,
                     SpriteEffects.None, 0);
             }
@@ -656,22 +655,22 @@ namespace Platformer
         /// </summary>
         public static MapTile CreateTile(float x, float y, Material lowerfloorspr, Material topfloorspr, Material wallspr, Color tileColor, string Layer, GameObject item, Material lowerfloorwallspr, bool Edge, bool Edge2)
         {
-            string layer = Layer;
+            string objectName = Layer;
             bool ShadowCasting = true;
             // Wall, Map and Stairs all share the MapTile name and Floor tag. The original Layer
             // argument is kept, because the branches below still need to tell them apart.
-            switch (layer)
+            switch (objectName)
             {
                 case "Wall":
                 case "Map":
                 case "Stairs":
-                    layer = "MapTile";
+                    objectName = "MapTile";
                     break;
                 default:
                     break;
             }
 
-            string cubeLayer = layer;
+            string cubeLayer = objectName;
             // Force, wall and tree variants name their cube MapTile so that it sorts with the map
             // layer.
             switch (cubeLayer)
@@ -705,7 +704,7 @@ namespace Platformer
                     break;
                 default:
                     cube = (UnityEngine.GameObject)(UnityEngine.GameObject.Instantiate(Wall));
-                    switch (layer)
+                    switch (objectName)
                     {
                         case "MapTile":
                             cube.tag = "Floor";
@@ -814,10 +813,10 @@ namespace Platformer
                 // Walls get a second cube at depth 0.23, in front of the floor at 0.55, so the
                 // raised top and side faces draw above it.
                 item2 = (UnityEngine.GameObject)(UnityEngine.GameObject.Instantiate(Wall));
-                item2.name = layer;
+                item2.name = objectName;
                 item2.transform.parent = World.transform; //It *NEEDS* to be here for the rest to work
 
-                UnityEngine.GameObject BottomeObject2 = item2.transform.Find("Bottom").gameObject;
+                UnityEngine.GameObject BottomObject2 = item2.transform.Find("Bottom").gameObject;
 
                 UnityEngine.GameObject LeftObject2 = item2.transform.Find("Left").gameObject;
 
@@ -828,8 +827,8 @@ namespace Platformer
                 // the removed faces.
                 if (wallspr == null || !Edge)
                 {
-                    BottomeObject2.SetActive(false);
-                    killObj(ref BottomeObject2);
+                    BottomObject2.SetActive(false);
+                    killObj(ref BottomObject2);
                 }
                 if (wallspr == null || !Edge2)
                 {
@@ -839,9 +838,9 @@ namespace Platformer
 
                 item2.transform.localPosition = new Vector3(x / 6.25f + 0.08f, -y / 6.25f + 0.08f, 0.23f);
 
-                if (BottomeObject2 != null)
+                if (BottomObject2 != null)
                 {
-                    sidematerial = BottomeObject2.GetComponent<MeshRenderer>();
+                    sidematerial = BottomObject2.GetComponent<MeshRenderer>();
                 }
                 if (LeftObject2 != null)
                 {
@@ -868,8 +867,8 @@ namespace Platformer
                 else
                 {
                     // Force passability - kill the collider!
-                    BoxCollider x2 = item2.GetComponent<BoxCollider>();
-                    x2.enabled = false;
+                    BoxCollider wallCollider = item2.GetComponent<BoxCollider>();
+                    wallCollider.enabled = false;
                     if (sidematerial != null)
                     {
                         sidematerial.enabled = false;
@@ -906,15 +905,15 @@ namespace Platformer
                     item2 = (UnityEngine.GameObject)(UnityEngine.GameObject.Instantiate(Door2));
                 }
 
-                item2.name = layer;
+                item2.name = objectName;
                 item2.transform.parent = World.transform; //It *NEEDS* to be here for the rest to work
 
-                UnityEngine.GameObject BottomeObject2 = item2.transform.Find("Bottom").gameObject;
+                UnityEngine.GameObject BottomObject2 = item2.transform.Find("Bottom").gameObject;
                 item2.SetActive(true);
 
                 item2.transform.localPosition = new Vector3(x / 6.25f + 0.08f, -y / 6.25f + 0.08f, 0.23f);
 
-                sidematerial = BottomeObject2.GetComponent<MeshRenderer>();
+                sidematerial = BottomObject2.GetComponent<MeshRenderer>();
                 sidematerial.sharedMaterial = wallspr;
                 sidematerial.sortingLayerName = "Wall";
 
@@ -930,7 +929,7 @@ namespace Platformer
             if (Layer == "Stairs")
             {
                 item2 = (UnityEngine.GameObject)(UnityEngine.GameObject.Instantiate(Stairs));
-                item2.name = layer;
+                item2.name = objectName;
                 item2.transform.parent = World.transform; //It *NEEDS* to be here for the rest to work
 
                 item2.SetActive(true);
@@ -947,7 +946,7 @@ namespace Platformer
             if (Layer == "Tree")
             {
                 item2 = (UnityEngine.GameObject)(UnityEngine.GameObject.Instantiate(Tree));
-                item2.name = layer;
+                item2.name = objectName;
                 item2.transform.parent = World.transform; //It *NEEDS* to be here for the rest to work
 
                 item2.SetActive(true);
@@ -988,17 +987,17 @@ namespace Platformer
         /// Any other colour clones the material for that renderer alone, so the tint does not
         /// spread to other tiles. Disabled renderers are not tinted.
         /// </summary>
-        static void SetColour(MeshRenderer destMat, Color tileColour)
+        static void SetColour(MeshRenderer renderer, Color tileColour)
         {
-            if (destMat == null)
+            if (renderer == null)
             {
                 return;
             }
-            if (tileColour != Color.white && destMat != null && destMat.enabled)
+            if (tileColour != Color.white && renderer != null && renderer.enabled)
             {
-                Material tempMat = new Material(destMat.sharedMaterial);
+                Material tempMat = new Material(renderer.sharedMaterial);
                 tempMat.color = tileColour;
-                destMat.sharedMaterial = tempMat;
+                renderer.sharedMaterial = tempMat;
             }
         }
 
@@ -1006,13 +1005,13 @@ namespace Platformer
         /// Only the tile's own renderer is changed, and it gets its own material instance. wallspr
         /// and Layer are not used.
         /// </summary>
-        public static void UpdateTile(MapTile go, Material spr, Material wallspr, Color tileColor, string Layer)
+        public static void UpdateTile(MapTile tile, Material spr, Material wallspr, Color tileColor, string Layer)
         {
-            MeshRenderer mat;
-            mat = go.renderer;
+            MeshRenderer renderer;
+            renderer = tile.renderer;
 
-            mat.material = spr;
-            mat.material.color = tileColor;
+            renderer.material = spr;
+            renderer.material.color = tileColor;
         }
 
         public static GameObject CreateSprite(float x, float y, UnityEngine.Object org)
@@ -1036,15 +1035,11 @@ namespace Platformer
             go.transform.localScale = new Vector3(1f, 1f, 1f);
             if (height == 2.0f)
             {
-                SpriteRenderer mat;
-                mat = go.GetComponent<SpriteRenderer>();
-                mat.sortingLayerName = "TopSprites";
+                go.GetComponent<SpriteRenderer>().sortingLayerName = "TopSprites";
             }
             else
             {
-                SpriteRenderer mat;
-                mat = go.GetComponent<SpriteRenderer>();
-                mat.sortingLayerName = "Sprites";
+                go.GetComponent<SpriteRenderer>().sortingLayerName = "Sprites";
             }
 
             //Activate the sucker!

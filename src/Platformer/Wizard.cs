@@ -56,7 +56,7 @@ namespace Platformer
         int _animateCount = 4;
 
         int _animateCounter = 0;
-        int shield;
+        int shieldHits;
 
         public void ResetValues()
         {
@@ -75,7 +75,7 @@ namespace Platformer
             MapLoad.gMapState._firef = 1;
             kx = 1;
             ky = 1;
-            shield = 0;
+            shieldHits = 0;
             direction = new Vector2(0, 1);
 
 
@@ -147,16 +147,14 @@ namespace Platformer
 
         public void UpdatePos(Vector2 move)
         {
-            Vector2 tempPos = NewPosition(move);
-            mapPosition = tempPos;
+            mapPosition = NewPosition(move);
         }
 
-        private Vector2 NewPosition(Vector2 direction)
+        private Vector2 NewPosition(Vector2 move)
         {
-            // Moves speed pixels per unit of direction. With speed 2 and move (1,-1), (40,40)
+            // Moves speed pixels per unit of move. With speed 2 and move (1,-1), (40,40)
             // becomes (42,38).
-            Vector2 Pos = new Vector2(mapPosition.x + (direction.x * speed), mapPosition.y + (direction.y * speed));
-            return Pos;
+            return new Vector2(mapPosition.x + (move.x * speed), mapPosition.y + (move.y * speed));
         }
 
         Vector2 previousMapTilePosition;
@@ -176,87 +174,87 @@ namespace Platformer
             y = (int)newPos.y + 4;
             fx = ws;
 
-            int move =0;
-            if (CheckMove(new Microsoft.Xna.Framework.Vector2(x, y)))
-                move+=1;
-            if (CheckMove(new Microsoft.Xna.Framework.Vector2(x+4, y)))
-                move+=2;
-            if (CheckMove(new Microsoft.Xna.Framework.Vector2(x, y+6)))
-                move+=4;
-            if (CheckMove(new Microsoft.Xna.Framework.Vector2(x+4, y+6)))
-                move+=8;
+            int blockedCorners =0;
+            if (IsBlocked(new Microsoft.Xna.Framework.Vector2(x, y)))
+                blockedCorners+=1;
+            if (IsBlocked(new Microsoft.Xna.Framework.Vector2(x+4, y)))
+                blockedCorners+=2;
+            if (IsBlocked(new Microsoft.Xna.Framework.Vector2(x, y+6)))
+                blockedCorners+=4;
+            if (IsBlocked(new Microsoft.Xna.Framework.Vector2(x+4, y+6)))
+                blockedCorners+=8;
 
-           return move;
+           return blockedCorners;
         }
 
         public void PickUpKey(Vector2 Pos)
         {
-            Map.tileType oo = MapLoad.gMapState._map.wgetworld((int)Pos.x, (int)Pos.y);
+            Map.tileType tileType = MapLoad.gMapState._map.wgetworld((int)Pos.x, (int)Pos.y);
             // Swaps only while no door is in progress, and only on the first frame in a new tile.
             // Standing still on a key would otherwise swap it back and forth every frame.
-            if (oo >= Map.tileType.Key1 && oo <= Map.tileType.Key2)
+            if (tileType >= Map.tileType.Key1 && tileType <= Map.tileType.Key2)
             {
                 if (ko < Map.tileType.Door1 || ko > Map.tileType.Door2)
                 {
                     if (IsSameVector(currentMapTilePosition, previousMapTilePosition) == false)
                     {
                         PickupSound();
-                        PickUpKeyItem(Pos, oo);
+                        PickUpKeyItem(Pos, tileType);
                     }
                 }
             }
 
-            if (oo >= Map.tileType.Down && oo <= Map.tileType.Up)
+            if (tileType >= Map.tileType.Down && tileType <= Map.tileType.Up)
             {
                 if (IsSameVector(currentMapTilePosition, previousMapTilePosition) == false)
                 {
                     // The switch tile's link gives the first platform tile. Each platform tile
                     // then links to the next one.
-                    int kxx = MapLoad.gMapState._map.keyx((int)Pos.x / GameScreen.tileSize, (int)Pos.y / GameScreen.tileSize);
-                    int kyy = MapLoad.gMapState._map.keyy((int)Pos.x / GameScreen.tileSize, (int)Pos.y / GameScreen.tileSize);
+                    int linkX = MapLoad.gMapState._map.keyx((int)Pos.x / GameScreen.tileSize, (int)Pos.y / GameScreen.tileSize);
+                    int linkY = MapLoad.gMapState._map.keyy((int)Pos.x / GameScreen.tileSize, (int)Pos.y / GameScreen.tileSize);
 
-                    if (oo == Map.tileType.Down)
+                    if (tileType == Map.tileType.Down)
                     {
                         // convert all along the wall
-                        MapLoad.gMapState._map._level.SetValue(kxx, kyy, 42, 0);   // 42 lowered stairs
-                        SetPlatform(kxx, kyy, 1);
-                        int kxx2 = MapLoad.gMapState._map.keyx(kxx, kyy);
-                        int kyy2 = MapLoad.gMapState._map.keyy(kxx, kyy);
+                        MapLoad.gMapState._map._level.SetValue(linkX, linkY, (int)Map.tileType.Platform, 0);   // 42 lowered stairs
+                        SetPlatform(linkX, linkY, 1);
+                        int nextX = MapLoad.gMapState._map.keyx(linkX, linkY);
+                        int nextY = MapLoad.gMapState._map.keyy(linkX, linkY);
                         // The chain ends at a link with a zero coordinate, so platform tiles in
                         // row 0 or column 0 can never be part of a chain.
-                        while ((kxx2 > 0) && (kyy2 > 0))
+                        while ((nextX > 0) && (nextY > 0))
                         {
-                            MapLoad.gMapState._map._level.SetValue(kxx2, kyy2, 42, 0);   // 42 lowered stairs
-                            SetPlatform(kxx2, kyy2, 1);
-                            kxx = kxx2;
-                            kyy = kyy2;
-                            kxx2 = MapLoad.gMapState._map.keyx(kxx, kyy);
-                            kyy2 = MapLoad.gMapState._map.keyy(kxx, kyy);
+                            MapLoad.gMapState._map._level.SetValue(nextX, nextY, (int)Map.tileType.Platform, 0);   // 42 lowered stairs
+                            SetPlatform(nextX, nextY, 1);
+                            linkX = nextX;
+                            linkY = nextY;
+                            nextX = MapLoad.gMapState._map.keyx(linkX, linkY);
+                            nextY = MapLoad.gMapState._map.keyy(linkX, linkY);
                         }
                     }
                     else
                     {
                         // up
                         // convert all along the wall
-                        MapLoad.gMapState._map._level.SetValue(kxx, kyy, 42, 1);
-                        SetPlatform(kxx, kyy, 2);//  raise platform
-                        int kxx2 = MapLoad.gMapState._map.keyx(kxx, kyy);
-                        int kyy2 = MapLoad.gMapState._map.keyy(kxx, kyy);
-                        while ((kxx2 > 0) && (kyy2 > 0))
+                        MapLoad.gMapState._map._level.SetValue(linkX, linkY, (int)Map.tileType.Platform, 1);
+                        SetPlatform(linkX, linkY, 2);//  raise platform
+                        int nextX = MapLoad.gMapState._map.keyx(linkX, linkY);
+                        int nextY = MapLoad.gMapState._map.keyy(linkX, linkY);
+                        while ((nextX > 0) && (nextY > 0))
                         {
-                            MapLoad.gMapState._map._level.SetValue(kxx2, kyy2, 42, 1);
-                            SetPlatform(kxx2, kyy2, 2); //  raise platform
-                            kxx = kxx2;
-                            kyy = kyy2;
-                            kxx2 = MapLoad.gMapState._map.keyx(kxx, kyy);
-                            kyy2 = MapLoad.gMapState._map.keyy(kxx, kyy);
+                            MapLoad.gMapState._map._level.SetValue(nextX, nextY, (int)Map.tileType.Platform, 1);
+                            SetPlatform(nextX, nextY, 2); //  raise platform
+                            linkX = nextX;
+                            linkY = nextY;
+                            nextX = MapLoad.gMapState._map.keyx(linkX, linkY);
+                            nextY = MapLoad.gMapState._map.keyy(linkX, linkY);
                         }
                     }
                 }
             }
         }
         
-        public void PickUpKeyItem(Vector2 Pos, Map.tileType kb)
+        public void PickUpKeyItem(Vector2 Pos, Map.tileType keyType)
         {
             // The old activator wall loses its highlight before the link is replaced.
             MeshRenderer oldrend = MapLoad.gMapState._map.GetTile(kx, ky).renderer;
@@ -267,7 +265,7 @@ namespace Platformer
             // Puts the carried object back on this tile. With empty hands this is Floor1, so the
             // key is simply lifted.
             MapLoad.gMapState._map.wputworldblock((int)Pos.x, (int)Pos.y, (int)ko);
-            ko = kb;
+            ko = keyType;
             MapLoad.gMapState._map.Update((int)Pos.x, (int)Pos.y);
             // The old link is saved before kx/ky are overwritten. It is then stored on this tile,
             // so the dropped key still opens its own door.
@@ -309,7 +307,7 @@ namespace Platformer
             }
         }
         
-        private bool CheckMove(Microsoft.Xna.Framework.Vector2 Pos)
+        private bool IsBlocked(Microsoft.Xna.Framework.Vector2 Pos)
         {
             // Inverted on purpose: true means the point is blocked at the current height.
             if (MapLoad.gMapState._map.MoveOK((int)Pos.X, (int)Pos.Y, height) == false)
@@ -371,35 +369,35 @@ namespace Platformer
 
         private void PickUpItem(Vector2 Pos)
         {
-            Map.tileType oo = Map.tileType.Empty;
-            oo = MapLoad.gMapState._map.wgetworld((int)Pos.x, (int)Pos.y);
+            Map.tileType tileType = Map.tileType.Empty;
+            tileType = MapLoad.gMapState._map.wgetworld((int)Pos.x, (int)Pos.y);
 
-            if (oo == Map.tileType.CloseDoor)
+            if (tileType == Map.tileType.CloseDoor)
             {
                 int x = MapLoad.gMapState._map.keyx((int)Pos.x / GameScreen.tileSize, (int)Pos.y / GameScreen.tileSize) * GameScreen.tileSize;
                 int y = MapLoad.gMapState._map.keyy((int)Pos.x / GameScreen.tileSize, (int)Pos.y / GameScreen.tileSize) * GameScreen.tileSize;
-                int kk = MapLoad.gMapState._map.wgetworldblock(x, y);
+                int linkedBlock = MapLoad.gMapState._map.wgetworldblock(x, y);
 
                 // A zero coordinate means the tile has no link.
-                if ((x != 0) && (y != 0) && (kk != (int)Map.tileType.Door1))
+                if ((x != 0) && (y != 0) && (linkedBlock != (int)Map.tileType.Door1))
                 {
                     MapLoad.gMapState._map.wputworldblock(x, y, (int)Map.tileType.Door1);
                     MapLoad.gMapState._map.Update(x, y);
                 }
             }
-            if (oo == Map.tileType.OpenDoor)
+            if (tileType == Map.tileType.OpenDoor)
             {
                 int x = MapLoad.gMapState._map.keyx((int)Pos.x / GameScreen.tileSize, (int)Pos.y / GameScreen.tileSize) * GameScreen.tileSize;
                 int y = MapLoad.gMapState._map.keyy((int)Pos.x / GameScreen.tileSize, (int)Pos.y / GameScreen.tileSize) * GameScreen.tileSize;
-                int kk = MapLoad.gMapState._map.wgetworldblock(x, y);
-                if ((x != 0) && (y != 0) && (kk != MapLoad.gMapState._map.typeMap(Map.tileType.Floor1)))
+                int linkedBlock = MapLoad.gMapState._map.wgetworldblock(x, y);
+                if ((x != 0) && (y != 0) && (linkedBlock != MapLoad.gMapState._map.typeMap(Map.tileType.Floor1)))
                 {
                     MapLoad.gMapState._map.wputworldblock(x, y, MapLoad.gMapState._map.typeMap(Map.tileType.Floor1));
                     MapLoad.gMapState._map.Update(x, y);
                 }
             }
 
-            if (oo == Map.tileType.Teleporter)
+            if (tileType == Map.tileType.Teleporter)
             {
                 // Fires once per tile entry. Without this check, the teleport would restart every
                 // frame the hero stays on the pad.
@@ -412,14 +410,14 @@ namespace Platformer
                     _anim.SetInteger("Direction", 8);  // start moving
                     newPosition = new Vector2();
 
-                    int kxx = MapLoad.gMapState._map.keyx((int)Pos.x / GameScreen.tileSize, (int)Pos.y / GameScreen.tileSize);
-                    int kyy = MapLoad.gMapState._map.keyy((int)Pos.x / GameScreen.tileSize, (int)Pos.y / GameScreen.tileSize);
-                    int floorHeight = MapLoad.gMapState._map._level.GetFloorValue(kxx, kyy);
+                    int targetX = MapLoad.gMapState._map.keyx((int)Pos.x / GameScreen.tileSize, (int)Pos.y / GameScreen.tileSize);
+                    int targetY = MapLoad.gMapState._map.keyy((int)Pos.x / GameScreen.tileSize, (int)Pos.y / GameScreen.tileSize);
+                    int floorHeight = MapLoad.gMapState._map._level.GetFloorValue(targetX, targetY);
 
                     // Update counts 9 frames: the jump happens at 4 and the animation stops at 0.
                     wobject_num = 9;
-                    newPosition.x = kxx * 16;
-                    newPosition.y = kyy * 16;
+                    newPosition.x = targetX * 16;
+                    newPosition.y = targetY * 16;
                     Vector2 center = newMapCenterPosition();
                     currentMapTilePosition = new Vector2((int)(center.x / GameScreen.tileSize), (int)(center.y / GameScreen.tileSize));
                     // previousMapTilePosition is the destination tile, so a pad at the landing
@@ -429,50 +427,50 @@ namespace Platformer
                 }
             }
 
-            if (oo == Map.tileType.Gold)
+            if (tileType == Map.tileType.Gold)
             {
                 PickupSound();
                 MapLoad.gMapState._score += 2;
                 // Block 1 is empty floor. Update redraws the tile without the item.
-                MapLoad.gMapState._map.wputworldblock((int)Pos.x, (int)Pos.y, 1);
+                MapLoad.gMapState._map.wputworldblock((int)Pos.x, (int)Pos.y, (int)Map.tileType.Floor1);
                 MapLoad.gMapState._map.Update((int)Pos.x, (int)Pos.y);
             }
-            if (oo == Map.tileType.Bottle1)
+            if (tileType == Map.tileType.Bottle1)
             {
                 PickupSound();
                 MapLoad.gMapState._lv += 15;
-                MapLoad.gMapState._map.wputworldblock((int)Pos.x, (int)Pos.y, 1);
+                MapLoad.gMapState._map.wputworldblock((int)Pos.x, (int)Pos.y, (int)Map.tileType.Floor1);
                 MapLoad.gMapState._map.Update((int)Pos.x, (int)Pos.y);
             }
-            if (oo == Map.tileType.Bottle3)
+            if (tileType == Map.tileType.Bottle3)
             {
                 PickupSound();
                 MapLoad.gMapState._firef++;
-                MapLoad.gMapState._map.wputworldblock((int)Pos.x, (int)Pos.y, 1);
+                MapLoad.gMapState._map.wputworldblock((int)Pos.x, (int)Pos.y, (int)Map.tileType.Floor1);
                 MapLoad.gMapState._map.Update((int)Pos.x, (int)Pos.y);
             }
-            if (oo == Map.tileType.Star)
+            if (tileType == Map.tileType.Star)
             {
                 StarSound();
                 MapLoad.gMapState.starCount++;
                 MapLoad.gMapState._score += 5;
-                MapLoad.gMapState._map.wputworldblock((int)Pos.x, (int)Pos.y, 1);
+                MapLoad.gMapState._map.wputworldblock((int)Pos.x, (int)Pos.y, (int)Map.tileType.Floor1);
                 MapLoad.gMapState._map.Update((int)Pos.x, (int)Pos.y);
             }
-            if (oo == Map.tileType.Bottle2)
+            if (tileType == Map.tileType.Bottle2)
             {
                 PickupSound();
                 // Clamped before adding: each bottle gives 10 absorbed hits, and Hit removes one
                 // per hit.
-                if (shield < 0)
-                    shield = 0;
+                if (shieldHits < 0)
+                    shieldHits = 0;
                 
-                shield += 10;
+                shieldHits += 10;
                 _shield.enabled = true;
-                MapLoad.gMapState._map.wputworldblock((int)Pos.x, (int)Pos.y, 1);
+                MapLoad.gMapState._map.wputworldblock((int)Pos.x, (int)Pos.y, (int)Map.tileType.Floor1);
                 MapLoad.gMapState._map.Update((int)Pos.x, (int)Pos.y);
             }
-            if (oo == Map.tileType.Exit)
+            if (tileType == Map.tileType.Exit)
             {
                 // This runs on every moving frame spent on the exit tile, not once per entry.
                 MapLoad.gMapState._currentlevel++;   // level completed
@@ -503,12 +501,12 @@ namespace Platformer
             if (kx == 0 && ky == 0)
                 return;
 
-            Map.tileType oo = MapLoad.gMapState._map.wgetworld(kx * tileSize, ky * tileSize);
+            Map.tileType tileType = MapLoad.gMapState._map.wgetworld(kx * tileSize, ky * tileSize);
             MapTile tile = MapLoad.gMapState._map.GetTile(kx, ky);
     
             // The door wall shrinks 0.04 in z per call and is removed once it reaches 0.05 or
             // less. From a scale of 1.0 this takes 24 calls. Now skips the animation.
-            if ((oo == Map.tileType.Door1 || oo == Map.tileType.Door2) && ((tile.wallgo.transform.localScale.z <= .05f) || Now))
+            if ((tileType == Map.tileType.Door1 || tileType == Map.tileType.Door2) && ((tile.wallgo.transform.localScale.z <= .05f) || Now))
             {
                 MeshRenderer oldrend = tile.renderer;
                 if (oldrend !=null)
@@ -517,8 +515,8 @@ namespace Platformer
                 
                 tile.wallgo.SetActive(false);
                 // Clearing kx, ky and ko afterwards stops Update from calling this again.
-                MapLoad.gMapState._map.wputworldblock((int)(kx * tileSize), (int)(ky * tileSize), 1);    // set to empty
-                MapLoad.gMapState._map.Update((int)(kx * tileSize), (int)(ky * tileSize));  // display underlying tile type
+                MapLoad.gMapState._map.wputworldblock(kx * tileSize, ky * tileSize, (int)Map.tileType.Floor1);    // set to empty
+                MapLoad.gMapState._map.Update(kx * tileSize, ky * tileSize);  // display underlying tile type
 
                 // ok, all closed and out of the way, so put the tile back to its original number
                 kx = 0; ky = 0;
@@ -622,8 +620,8 @@ namespace Platformer
             OpenDoor(new Microsoft.Xna.Framework.Vector2(center.x, center.y + 16));
 
             // Hack for being on steps - stop sideways movement/
-            Map.tileType oo = MapLoad.gMapState._map.wgetworld((int)center.x, (int)center.y - 4);
-            if (oo == Map.tileType.Stairs)
+            Map.tileType tileType = MapLoad.gMapState._map.wgetworld((int)center.x, (int)center.y - 4);
+            if (tileType == Map.tileType.Stairs)
             {
                 // Snaps x to the nearest 16-pixel column on stairs. x=21 becomes 16 and x=25
                 // becomes 32. Sideways input is dropped.
@@ -647,8 +645,8 @@ namespace Platformer
             previousMapTilePosition = new Vector2(currentMapTilePosition.x, currentMapTilePosition.y);
 
             // now end 
-            oo = MapLoad.gMapState._map.wgetworld((int)center.x, (int)center.y - 4);
-            if (oo == Map.tileType.Stairs)
+            tileType = MapLoad.gMapState._map.wgetworld((int)center.x, (int)center.y - 4);
+            if (tileType == Map.tileType.Stairs)
             {
                 // Height follows the y position on the stairs. center.y 19 gives yy 16 and height
                 // 2.0. Both 27 and 43 give yy 8 and height 1.5. 34 gives yy 1 and height 1.0625.
@@ -748,14 +746,14 @@ namespace Platformer
             }
 
             // wall management
-            int mv = (int)move.x;
+            int originalMoveX = (int)move.x;
             tempPos = NewPosition(move);
             if (CheckMovePos(tempPos) > 0)
                 move.x = 0;
             tempPos = NewPosition(move);
             if (CheckMovePos(tempPos) > 0)
                 move.y = 0;
-            move.x = mv;
+            move.x = originalMoveX;
             tempPos = NewPosition(move);
             if (CheckMovePos(tempPos) > 0)
                 move.x = 0;
@@ -763,14 +761,12 @@ namespace Platformer
 
         public Vector2 mapCenterPosition()
         {
-            Vector2 center = new Vector2(mapPosition.x + halfTileSize, mapPosition.y + halfTileSize);
-            return center;
+            return new Vector2(mapPosition.x + halfTileSize, mapPosition.y + halfTileSize);
         }
 
         public Vector2 newMapCenterPosition()
         {
-            Vector2 center = new Vector2(newPosition.x + halfTileSize, newPosition.y + halfTileSize);
-            return center;
+            return new Vector2(newPosition.x + halfTileSize, newPosition.y + halfTileSize);
         }
 
         public Rectangle Rect
@@ -801,10 +797,10 @@ namespace Platformer
         {
             // While a shield is active, each hit costs one shield point instead of life. The halo
             // goes off when the last point is used.
-            if (shield > 0)
+            if (shieldHits > 0)
             {
-                shield--;
-                if (shield == 0)
+                shieldHits--;
+                if (shieldHits == 0)
                 {
                     SetShield(false);
                 }
