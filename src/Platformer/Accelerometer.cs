@@ -42,8 +42,7 @@ namespace Platformer
                 throw new InvalidOperationException("You must Initialize before you can call GetState");
             }
 
-            AccelerometerState state = new AccelerometerState(new Microsoft.Xna.Framework.Vector3(), isActive);
-            return state;
+            return new AccelerometerState(new Microsoft.Xna.Framework.Vector3(), isActive);
         }
     }
 
@@ -64,7 +63,7 @@ namespace Platformer
         public int wobject_num;
 
         public int _wobject_on;
-		private int statn;
+		private int chaseMode;
 		private Microsoft.Xna.Framework.Vector2 acidsel;
 		private List<Fire> _fires;
 
@@ -186,14 +185,14 @@ namespace Platformer
 
             }
 
-			// statn 0 wanders in straight lines, and any other value chases the wizard.
-			if (statn == 0) {
+			// chaseMode 0 wanders in straight lines, and any other value chases the wizard.
+			if (chaseMode == 0) {
 				if ((direction.x == 0) && (direction.y == 0)) 
 				{
-					// Random.Range with integers excludes the upper bound, so difx is 1 or 2 and
+					// Random.Range with integers excludes the upper bound, so roll is 1 or 2 and
 					// the step is -1 or +1.
-					int difx = Random.Range(1,3);
-					direction.y =((difx-1) * 2 -1);
+					int roll = Random.Range(1,3);
+					direction.y =((roll-1) * 2 -1);
 					direction.x = 0;
 				}
 
@@ -210,14 +209,14 @@ namespace Platformer
 					// odds.
 					int rowcol = Random.Range(1,5);
 					if (rowcol > 2) {
-						int difx = Random.Range(1,3);
-						direction.y =((difx-1) * 2 -1);
+						int roll = Random.Range(1,3);
+						direction.y =((roll-1) * 2 -1);
 						direction.x = 0;
 					}
 					else
 					{
-						int difx = Random.Range(1,3);
-						direction.x =((difx-1) * 2 -1);
+						int roll = Random.Range(1,3);
+						direction.x =((roll-1) * 2 -1);
 						direction.y = 0;
 					}
 				}
@@ -247,17 +246,14 @@ namespace Platformer
         }
 
 		private Vector2 NewPosition(Vector2 direction, int speed) {
-			Vector2 np =new Vector2(mapPosition.x + (direction.x * speed),
+			return new Vector2(mapPosition.x + (direction.x * speed),
 				mapPosition.y + (direction.y * speed));
-			return np ;
 
 		}
 
 		private void UpdatePos(Vector2 direction, int speed) {
 
-			Vector2 np =NewPosition(direction, speed);
-
-			mapPosition = np;
+			mapPosition = NewPosition(direction, speed);
 
 		}
 
@@ -409,7 +405,7 @@ namespace Platformer
         public void Putacid(){
 
             wobject_on = 2; //show it
-			statn = Random.Range(1,3)-1;  //0 or 1
+			chaseMode = Random.Range(1,3)-1;  //0 or 1
             wobject_num = 33; // place in acid array
 
             direction.x = 1f;

@@ -194,11 +194,11 @@ namespace Platformer
             UpdatePos(direction, speed);
             int x;
             int y;
-            int nx;
+            int oldDirX;
             int ny;
-            int checky;
+            int centreY;
 
-            int mapx;
+            int centreX;
             
             // how far can the ball travel
             int ballDistance = 10 * (_type + 1);
@@ -210,84 +210,84 @@ namespace Platformer
                 return;
 			}
             // Samples the tile at the ball's centre, half a tile in from its top-left position.
-            mapx = (int)mapPosition.x + (tileSize / 2);
-            checky = (int)mapPosition.y + (tileSize / 2);
+            centreX = (int)mapPosition.x + (tileSize / 2);
+            centreY = (int)mapPosition.y + (tileSize / 2);
 
-            Map.tileType wtt = MapLoad.gMapState._map.wgetworld(mapx, checky);
+            Map.tileType tile = MapLoad.gMapState._map.wgetworld(centreX, centreY);
 
-            if (wtt == Map.tileType.Web)
+            if (tile == Map.tileType.Web)
             {
-                if(MapLoad.gMapState._map.DestroyWeb(mapx, checky, height))
+                if(MapLoad.gMapState._map.DestroyWeb(centreX, centreY, height))
                 {
                     wobject_on = 3;
                     return;
                 }
             }
 
-            nx = (int)direction.x;
+            oldDirX = (int)direction.x;
 			ny = (int)direction.y;
 
             // Force tiles only catch a ball at ground height. It snaps to the tile centre, moves a
             // whole tile per step, and is marked 2 so that blocked tiles do not end it.
             if (height == 1)
             {
-                if (wtt == Map.tileType.Force4)
+                if (tile == Map.tileType.Force4)
                 {
                     direction.x = 0;
                     direction.y = 1;
 
                     _speed = GameScreen.tileSize;
-                    SetMapPositionMiddle(new Vector2(mapx, checky));
+                    SetMapPositionMiddle(new Vector2(centreX, centreY));
                     wobject_on = 2;
                 }
-                if (wtt == Map.tileType.Force1)
+                if (tile == Map.tileType.Force1)
                 {
                     direction.x = 1;
                     direction.y = 0;
                     _speed = GameScreen.tileSize;
-                    SetMapPositionMiddle(new Vector2(mapx, checky));
+                    SetMapPositionMiddle(new Vector2(centreX, centreY));
                     wobject_on = 2;
                 }
-                if (wtt == Map.tileType.Force3)
+                if (tile == Map.tileType.Force3)
                 {
                     direction.x = 0;
                     direction.y = -1;
                     _speed = GameScreen.tileSize;
-                    SetMapPositionMiddle(new Vector2(mapx, checky));
+                    SetMapPositionMiddle(new Vector2(centreX, centreY));
                     wobject_on = 2;
                 }
-                if (wtt == Map.tileType.Force2)
+                if (tile == Map.tileType.Force2)
                 {
                     direction.x = -1;
                     direction.y = 0;
                     _speed = GameScreen.tileSize;
-                    SetMapPositionMiddle(new Vector2(mapx, checky));
+                    SetMapPositionMiddle(new Vector2(centreX, centreY));
                     wobject_on = 2;
                 }
             }
             // Teleporter: jumps to the linked tile from keyx and keyy, one step on in the current
             // direction. Each special tile costs 1 health.
-            if (wtt == Map.tileType.Special1)
+            if (tile == Map.tileType.Special1)
             {
 
-                x = ((MapLoad.gMapState._map.keyx(mapx / GameScreen.tileSize, (checky / GameScreen.tileSize))) + (int)direction.x) * GameScreen.tileSize;
-                y = ((MapLoad.gMapState._map.keyy(mapx / GameScreen.tileSize, (checky / GameScreen.tileSize)))  + (int)direction.y ) * GameScreen.tileSize;
+                x = ((MapLoad.gMapState._map.keyx(centreX / GameScreen.tileSize, (centreY / GameScreen.tileSize))) + (int)direction.x) * GameScreen.tileSize;
+                y = ((MapLoad.gMapState._map.keyy(centreX / GameScreen.tileSize, (centreY / GameScreen.tileSize)))  + (int)direction.y ) * GameScreen.tileSize;
 
-                mapx = x;
-                checky = y;
+                centreX = x;
+                centreY = y;
 
-                SetMapPositionMiddle(new Vector2(mapx, checky));
+                SetMapPositionMiddle(new Vector2(centreX, centreY));
                 _health--;
             }
-            if (wtt == Map.tileType.Special2)
+            if (tile == Map.tileType.Special2)
             {
 
-                // Turns 90 degrees, so (1,0) becomes (0,-1). nx keeps the old x because
+                // Turns 90 degrees, so (1,0) becomes (0,-1). oldDirX keeps the old x because
                 // direction.x has already been overwritten.
                 direction.x = (int)direction.y;
-                direction.y = nx * -1;
+                direction.y = oldDirX * -1;
 
-                SetMapPositionMiddle(new Vector2(mapx, checky));
+                SetMapPositionMiddle(new Vector2(centreX, centreY));
                 // Pushes half a tile past the centre, so the next step does not land on the same
                 // turning tile again.
                 UpdatePos(direction, GameScreen.tileSize/2);
@@ -295,13 +295,13 @@ namespace Platformer
 
                 return;
             }
-            if (wtt == Map.tileType.Special3)
+            if (tile == Map.tileType.Special3)
             {
 
                 direction.x = direction.x * -1;
                 direction.y = direction.y * -1;
 
-                SetMapPositionMiddle(new Vector2(mapx, checky));
+                SetMapPositionMiddle(new Vector2(centreX, centreY));
                 UpdatePos(direction, GameScreen.tileSize / 2);
                 _health--;
 
@@ -310,7 +310,7 @@ namespace Platformer
 
 
             // A blocked tile ends the ball unless a force tile set state 2 during this step.
-            if ((MapLoad.gMapState._map.MoveOKFly(mapx, checky, (int)height) == false) && (wobject_on != 2))
+            if ((MapLoad.gMapState._map.MoveOKFly(centreX, centreY, (int)height) == false) && (wobject_on != 2))
             {
                 wobject_on = 3;
             }
@@ -347,9 +347,7 @@ namespace Platformer
 		public void SetMapPosition(Vector2 newMapPosition)
 		{
 			var halfTile = (tileSize / 2);
-            Vector2 newpos = new Vector2(newMapPosition.x - halfTile, newMapPosition.y - halfTile);
-
-            mapPosition = newpos;
+            mapPosition = new Vector2(newMapPosition.x - halfTile, newMapPosition.y - halfTile);
 		}
 
 		/// <summary>
@@ -364,22 +362,18 @@ namespace Platformer
 			tx = ((int)(newMapPosition.x / GameScreen.tileSize) * GameScreen.tileSize) + (GameScreen.tileSize / 2);
 			ty = ((int)(newMapPosition.y / GameScreen.tileSize) * GameScreen.tileSize) + (GameScreen.tileSize / 2);
 
-            var newpos = new Vector2(tx, ty);
-
-            this.SetMapPosition(newpos);
+            this.SetMapPosition(new Vector2(tx, ty));
 		}
 
 		private Vector2 NewPosition(Vector2 direction, float speed)
 		{
-			var newPosition = new Vector2(this.mapPosition.x + direction.x * speed,
+			return new Vector2(this.mapPosition.x + direction.x * speed,
 				                          this.mapPosition.y + direction.y * speed);
-			return newPosition;
 		}
 
 		private void UpdatePos(Vector2 direction, float speed)
 		{
-			var newPosition = this.NewPosition(direction, speed);
-			this.mapPosition = newPosition;
+			this.mapPosition = this.NewPosition(direction, speed);
 		}
 
 		private int GetCurrentTile(int x, int y)

@@ -230,9 +230,7 @@ namespace Platformer
 
         private int GetCurrentTile(int x, int y)
         {
-            int tile;
-            tile = MapLoad.gMapState._map.wgetworldblock(x, y);
-            return tile;
+            return MapLoad.gMapState._map.wgetworldblock(x, y);
         }
 
         private void SetCurrentTile(int x, int y, int tile)

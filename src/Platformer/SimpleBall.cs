@@ -5,7 +5,7 @@ using UnityEngine;
 namespace Platformer
 {
     /// <summary>
-    /// Fireball that moves by a fixed step each frame, redirects off tiles 29, 26, 28 and 27,
+    /// Fireball that moves by a fixed step each frame, redirects off tiles Force4, Force1, Force3 and Force2,
     /// clears webs and hurts the player on contact. wobject_on 1 means flying, 2 means locked onto
     /// a barrier tile, 0 means hidden.
     /// </summary>
@@ -26,14 +26,14 @@ namespace Platformer
         private Microsoft.Xna.Framework.Rectangle _rect = new Microsoft.Xna.Framework.Rectangle();
         public float height = 1.0f;
         private Microsoft.Xna.Framework.Graphics.Color tilecolour = Microsoft.Xna.Framework.Graphics.Color.White;
-        private int statn;
+        private int framesLeft;
         private Microsoft.Xna.Framework.Vector2 acidsel;
         private List<Fire> _fires;
 
         public SimpleBall()
         {
             // The ball moves three times the base game speed per frame.
-            _speed = GameScreen.speed * ((float)3);
+            _speed = GameScreen.speed * 3;
             // The hit point is a quarter tile in from the top-left corner, so for a 32 pixel tile
             // the tile check is 8 pixels in on each axis.
             _ballSize = tileSize / 4;
@@ -43,7 +43,7 @@ namespace Platformer
         {
             mapPosition = startPos;
             ordMapPosition = new Vector2(startPos.x, startPos.y);
-            _speed = GameScreen.speed * ((float)3);
+            _speed = GameScreen.speed * 3;
             _ballSize = tileSize / 4;
         }
 
@@ -98,59 +98,59 @@ namespace Platformer
             // wobject_num cycles from 79 to 82 while the ball flies and wraps back to 79.
             wobject_num = 79;
             // Lifetime counter, so the ball disappears after 20 updates even if nothing stops it.
-            statn = 20;
+            framesLeft = 20;
         }
 
         public void Update()
         {
-            // tx keeps the old x velocity, because the tile 12 turn below overwrites fx before it
+            // oldFx keeps the old x velocity, because the Special2 turn below overwrites fx before it
             // reads the old value.
-            float tx = fx;
+            float oldFx = fx;
             float ty = fy;
-            int a = (int)(mapPosition.x + fx);
-            int b = (int)(mapPosition.y + fy);
+            int nextX = (int)(mapPosition.x + fx);
+            int nextY = (int)(mapPosition.y + fy);
             // The deflector tile is sampled a quarter tile in from the next position, not at the
             // corner.
-            int c = MapLoad.gMapState._map.wgetworldblock(a + _ballSize, b + _ballSize);
+            int deflectorTile = MapLoad.gMapState._map.wgetworldblock(nextX + _ballSize, nextY + _ballSize);
             wobject_num++;
             wobject_num = wobject_num > 82 ? 79 : wobject_num;
             // Barrier and web checks come first and end the frame, so a ball that hits them
             // neither moves nor ages this frame.
-            if (destroyBarrier(a, b)) return;
-            if (destroyWeb(a, b)) return;
+            if (holdOnForceTile(nextX, nextY)) return;
+            if (destroyWeb(nextX, nextY)) return;
             // A blocked move only hides the ball. The position is still updated below, and a ball
             // held by a barrier (state 2) is not hidden.
-            if (!MapLoad.gMapState._map.MoveOKFly(a, b, (int)height) && wobject_on != 2)
+            if (!MapLoad.gMapState._map.MoveOKFly(nextX, nextY, (int)height) && wobject_on != 2)
             {
                 wobject_on = 0;
             }
             // Special2 turns the velocity by a quarter turn, (fx, fy) becoming (fy, -fx). For
             // example (3, 0) becomes (0, -3).
-            if (c == (int)Map.tileType.Special2)
+            if (deflectorTile == (int)Map.tileType.Special2)
             {
                 fx = fy;
-                fy = tx * -1;
-                a = a + (int)fx;
-                b = b + (int)fy;
+                fy = oldFx * -1;
+                nextX = nextX + (int)fx;
+                nextY = nextY + (int)fy;
             }
             // Special3 reverses the ball, and the extra step moves it back out of the tile at once.
-            if (c == (int)Map.tileType.Special3)
+            if (deflectorTile == (int)Map.tileType.Special3)
             {
                 fx = fx * -1;
                 fy = fy * -1;
-                a = a + (int)fx;
-                b = b + (int)fy;
+                nextX = nextX + (int)fx;
+                nextY = nextY + (int)fy;
             }
-            mapPosition.x = a;
-            mapPosition.y = b;
+            mapPosition.x = nextX;
+            mapPosition.y = nextY;
             // Contact counts only at the same height, and it hides the ball after a hit of 2.
             if (soverlap())
             {
                 wobject_on = 0;
                 MapLoad.gMapState._wizard.Hit(2);
             }
-            statn = statn - 1;
-            if (statn < 1)
+            framesLeft = framesLeft - 1;
+            if (framesLeft < 1)
             {
                 wobject_on = 0;
                 return;
@@ -162,7 +162,7 @@ namespace Platformer
             int tile = MapLoad.gMapState._map.wgetworldblock(x, y);
             // Tile 19 is a web. The ball is used up only when the map reports that it removed the
             // web at this height.
-            if (tile == 19)
+            if (tile == (int)Map.tileType.Web)
             {
                 if (MapLoad.gMapState._map.DestroyWeb(x, y, height))
                 {
@@ -174,15 +174,15 @@ namespace Platformer
 
         /// <summary>
         /// Returns true while the ball is held in state 2, which the ball enters when it reaches
-        /// one of tiles 29, 26, 28 or 27 at height 1. It then sets a unit direction, moves one tile
+        /// one of tiles Force4, Force1, Force3 or Force2 at height 1. It then sets a unit direction, moves one tile
         /// per step and snaps to the centre of that tile.
         /// </summary>
-        private bool destroyBarrier(int x, int y)
+        private bool holdOnForceTile(int x, int y)
         {
             int tile = MapLoad.gMapState._map.wgetworldblock(x, y);
             if (height == 1)
             {
-                if (tile == 29)
+                if (tile == (int)Map.tileType.Force4)
                 {
                     direction.x = 0;
                     direction.y = 1;
@@ -190,7 +190,7 @@ namespace Platformer
                     SetMapPositionMiddle(new Vector2(x, y));
                     wobject_on = 2;
                 }
-                if (tile == 26)
+                if (tile == (int)Map.tileType.Force1)
                 {
                     direction.x = 1;
                     direction.y = 0;
@@ -198,7 +198,7 @@ namespace Platformer
                     SetMapPositionMiddle(new Vector2(x, y));
                     wobject_on = 2;
                 }
-                if (tile == 28)
+                if (tile == (int)Map.tileType.Force3)
                 {
                     direction.x = 0;
                     direction.y = -1;
@@ -206,7 +206,7 @@ namespace Platformer
                     SetMapPositionMiddle(new Vector2(x, y));
                     wobject_on = 2;
                 }
-                if (tile == 27)
+                if (tile == (int)Map.tileType.Force2)
                 {
                     direction.x = -1;
                     direction.y = 0;
@@ -234,8 +234,7 @@ namespace Platformer
         public void SetMapPosition(Vector2 newMapPosition)
         {
             var offset = tileSize / 2;
-            Vector2 pos = new Vector2(newMapPosition.x - offset, newMapPosition.y - offset);
-            mapPosition = pos;
+            mapPosition = new Vector2(newMapPosition.x - offset, newMapPosition.y - offset);
         }
 
         public void SetMapPositionMiddle(Vector2 newMapPosition)
@@ -244,8 +243,7 @@ namespace Platformer
             // 80.
             int xMap = (int)(newMapPosition.x / GameScreen.tileSize) * GameScreen.tileSize + GameScreen.tileSize / 2;
             int yMap = (int)(newMapPosition.y / GameScreen.tileSize) * GameScreen.tileSize + GameScreen.tileSize / 2;
-            Vector2 pos = new Vector2(xMap, yMap);
-            SetMapPosition(pos);
+            SetMapPosition(new Vector2(xMap, yMap));
         }
 
         private Vector2 NewPosition(Vector2 direction, float speed)

@@ -148,29 +148,29 @@ namespace Platformer
                     _rend.color = Color.red;
                 }
             }
-            int o = 0;
+            int animation = 0;
             int dirX = (int)(mapPosition.x - MapLoad.gMapState._wizard.mapPosition.x);
             int dirY = (int)(mapPosition.y - MapLoad.gMapState._wizard.mapPosition.y);
-            int m;
+            int divisor;
             if (Math.Abs(dirX) > Math.Abs(dirY))
             {
-                m = Math.Abs(dirX);
+                divisor = Math.Abs(dirX);
             }
             else
             {
-                m = Math.Abs(dirY);
+                divisor = Math.Abs(dirY);
             }
             // This scales the offset so its larger axis becomes about 3. For example dx = 90 and
-            // dy = -30 give m = 30, so the steps are 3 and -1.
-            m = m / 3;
-            if (m < 1)
+            // dy = -30 give divisor = 30, so the steps are 3 and -1.
+            divisor = divisor / 3;
+            if (divisor < 1)
             {
-                m = 1;
+                divisor = 1;
             }
             // Math.Ceiling rounds up, so small negative steps can become 0 and the skull then
             // moves only along the other axis.
-            dirX = (int)Math.Ceiling((float)dirX / (float)m);
-            dirY = (int)Math.Ceiling((float)dirY / (float)m);
+            dirX = (int)Math.Ceiling((float)dirX / (float)divisor);
+            dirY = (int)Math.Ceiling((float)dirY / (float)divisor);
             if (dirX != 0)
             {
                 // Direction points from the skull toward the wizard as unit steps of -1, 0 or 1.
@@ -188,45 +188,45 @@ namespace Platformer
             {
                 direction.y = 0;
             }
-            // o is the facing index for the Animator's Direction parameter, chosen from the sign
+            // animation is the facing index for the Animator's Direction parameter, chosen from the sign
             // of the offset to the wizard. With no offset it defaults to 4.
             if (dirX > 0 && dirY > 0)
             {
-                o = 7;
+                animation = 7;
             }
             else if (dirX < 0 && dirY > 0)
             {
-                o = 1;
+                animation = 1;
             }
             else if (dirX > 0 && dirY < 0)
             {
-                o = 5;
+                animation = 5;
             }
             else if (dirX < 0 && dirY < 0)
             {
-                o = 3;
+                animation = 3;
             }
             else if (dirX > 0)
             {
-                o = 6;
+                animation = 6;
             }
             else if (dirX < 0)
             {
-                o = 2;
+                animation = 2;
             }
             else if (dirY > 0)
             {
-                o = 0;
+                animation = 0;
             }
             else if (dirY < 0)
             {
-                o = 4;
+                animation = 4;
             }
             else
             {
-                o = 4;
+                animation = 4;
             }
-            _anim.SetInteger("Direction", o);
+            _anim.SetInteger("Direction", animation);
         }
 
         public void StartSkull()
@@ -257,7 +257,7 @@ namespace Platformer
             {
                 _rend.color = new Color(_orgColour.r, _orgColour.g, _orgColour.b, _fade);
                 wobject_on = 6;
-                _fade = _fade + (float) 0.1;
+                _fade = _fade + 0.1f;
             }
             else
             {

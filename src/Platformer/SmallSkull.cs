@@ -26,7 +26,7 @@ namespace Platformer
         private SpriteRenderer _rend;
         private Color _orgColour;
         private float _fade;
-        private int statn;
+        private int returningHome;
         private Microsoft.Xna.Framework.Vector2 acidsel;
         private List<Fire> _fires;
         public Animator _anim;
@@ -135,12 +135,12 @@ namespace Platformer
                 }
             }
             // Random.Range with int values excludes the upper bound, so this gives 1 to 499. A 1
-            // switches statn on, and the skull then heads back to ordMapPosition.
-            int trash = UnityEngine.Random.Range(1, 500);
+            // switches returningHome on, and the skull then heads back to ordMapPosition.
+            int roll = UnityEngine.Random.Range(1, 500);
             float xWiz = MapLoad.gMapState._wizard.mapPosition.x;
             float yWiz = MapLoad.gMapState._wizard.mapPosition.y;
-            if (trash == 1) statn = 1;
-            if (statn == 1)
+            if (roll == 1) returningHome = 1;
+            if (returningHome == 1)
             {
                 xWiz = ordMapPosition.x;
                 yWiz = ordMapPosition.y;
@@ -162,7 +162,7 @@ namespace Platformer
             // Reaching the target, or being blocked below, clears the return-home mode.
             if (direction.x == 0 && direction.y == 0)
             {
-                statn = 0;
+                returningHome = 0;
             }
 
             // MoveSprite may change the direction, for example to slide along a wall. The result
@@ -176,48 +176,48 @@ namespace Platformer
             }
             else
             {
-                statn = 0;
+                returningHome = 0;
             }
             // Facing is based on the direction after the move. The diagonal index mapping differs
             // from Skull's, so it must match this sprite's animator.
-            int o = 0;
+            int animation = 0;
             if (direction.x < 0 && direction.y < 0)
             {
-                o = 7;
+                animation = 7;
             }
             else if (direction.x > 0 && direction.y < 0)
             {
-                o = 1;
+                animation = 1;
             }
             else if (direction.x < 0 && direction.y > 0)
             {
-                o = 5;
+                animation = 5;
             }
             else if (direction.x > 0 && direction.y > 0)
             {
-                o = 3;
+                animation = 3;
             }
             else if (direction.x < 0)
             {
-                o = 6;
+                animation = 6;
             }
             else if (direction.x > 0)
             {
-                o = 2;
+                animation = 2;
             }
             else if (direction.y < 0)
             {
-                o = 0;
+                animation = 0;
             }
             else if (direction.y > 0)
             {
-                o = 4;
+                animation = 4;
             }
             else
             {
-                o = 4;
+                animation = 4;
             }
-            _anim.SetInteger("Direction", o);
+            _anim.SetInteger("Direction", animation);
         }
 
         /// <summary>
@@ -292,7 +292,7 @@ namespace Platformer
             int offset = tileSize / 2;
             int x = (int)mapPosition.x + offset;
             int y = (int)mapPosition.y + offset;
-            statn = 0;
+            returningHome = 0;
             _fade = 0;
             if (_rend == null)
             {
@@ -315,7 +315,7 @@ namespace Platformer
             {
                 _rend.color = new Color(_orgColour.r, _orgColour.g, _orgColour.b, _fade);
                 wobject_on = 6;
-                _fade = _fade + (float) 0.1;
+                _fade = _fade + 0.1f;
             }
             else
             {

@@ -138,8 +138,8 @@ namespace Platformer
             {
                 // Random.Range(1, 3) gives 1 or 2, which maps to -1 or +1. A stopped spider
                 // therefore starts moving up or down.
-                int trash = UnityEngine.Random.Range(1, 3);
-                direction.y = ((trash - 1) * 2) - 1;
+                int roll = UnityEngine.Random.Range(1, 3);
+                direction.y = ((roll - 1) * 2) - 1;
                 direction.x = 0;
             }
             MoveSprite move = new MoveSprite(ref MapLoad.gMapState._map, Rect, direction, _speed);
@@ -168,17 +168,17 @@ namespace Platformer
                     direction.y = 0;
                 }
             }
-            int o = 0;
+            int animation = 0;
             // Four-way facing. The x checks come last, so they win if both axes are set.
             if (direction.y == -1)
-                o = 0;
+                animation = 0;
             if (direction.y == 1)
-                o = 2;
+                animation = 2;
             if (direction.x == -1)
-                o = 3;
+                animation = 3;
             if (direction.x == 1)
-                o = 1;
-            _anim.SetInteger("Direction", o);
+                animation = 1;
+            _anim.SetInteger("Direction", animation);
         }
 
         public void StartSpider()
@@ -206,7 +206,7 @@ namespace Platformer
             {
                 _rend.color = new Color(_orgColour.r, _orgColour.g, _orgColour.b, _fade);
                 wobject_on = 6;
-                _fade = _fade + (float) 0.1;
+                _fade = _fade + 0.1f;
             }
             else
             {
