@@ -128,10 +128,10 @@ public class MainSetup : MonoBehaviour
 
             // This flag becomes Button.interactable, so levels 1 to maxlevel can be clicked and
             // later levels are disabled.
-            bool locked = true;
+            bool unlocked = true;
             if (i > maxlevel)
             {
-                locked = false;
+                unlocked = false;
             }
             // levelButton needs at least twenty entries; null entries are skipped.
             Button lb = levelButton[i-1];
@@ -139,7 +139,7 @@ public class MainSetup : MonoBehaviour
             {
                 Text text = lb.GetComponentInChildren<Text>();
                 text.text = levelName;
-                lb.interactable = locked;
+                lb.interactable = unlocked;
             }
             
             i++;

@@ -170,17 +170,17 @@ public class ScreenGUI : MonoBehaviour {
 		float inventoryDimY; 
 
 		// Textures are scaled by tileSize/16. A 64 px wide texture at tileSize 56 becomes 224 px.
-		inventoryDimX = ((Texture)Inventory).width/16f*(tileSize);
-		inventoryDimY = ((Texture)Inventory).height/16f*(tileSize);
+		inventoryDimX = Inventory.width/16f*(tileSize);
+		inventoryDimY = Inventory.height/16f*(tileSize);
 
-		screenKeyDimX = ((Texture)ScreenKey).width/16f*(tileSize);
-		screenKeyDimY = ((Texture)ScreenKey).height/16f*(tileSize);
+		screenKeyDimX = ScreenKey.width/16f*(tileSize);
+		screenKeyDimY = ScreenKey.height/16f*(tileSize);
 
 
 		// These positions depend on orientation
 
-		int interX;
-		int interY;
+		int inventoryX;
+		int inventoryY;
 		int screenKeyX;
 		int screenKeyY;
 
@@ -197,8 +197,8 @@ public class ScreenGUI : MonoBehaviour {
 			// In landscape the info panel is a full-height column at the right edge. The inventory
 			// and key start one tile inside it, with their top edge one tile below the screen top.
 			// The inventory is later shifted a quarter tile plus 2 px right and down.
-			interX = Screen.width - (int)(rightInfoSize) + (int)tileSize;
-			interY = Screen.height - (int)tileSize - (int)inventoryDimY;
+			inventoryX = Screen.width - (int)(rightInfoSize) + (int)tileSize;
+			inventoryY = Screen.height - (int)tileSize - (int)inventoryDimY;
 
 			screenKeyX = Screen.width - (int)(rightInfoSize) + (int)tileSize;
 			screenKeyY = Screen.height - (int)tileSize - (int)screenKeyDimY;
@@ -215,10 +215,10 @@ public class ScreenGUI : MonoBehaviour {
 		}
 		else // Portrait
 		{
-			interX = (int)tileSize*4;
+			inventoryX = (int)tileSize*4;
 			// In portrait the info panel is a strip along the bottom. These items have their top
 			// edge three tiles up, inside that strip.
-			interY = (int)tileSize*3 - (int)inventoryDimY;
+			inventoryY = (int)tileSize*3 - (int)inventoryDimY;
 
 			screenKeyX = (int)tileSize*4;
 			screenKeyY = (int)tileSize*3 - (int)screenKeyDimY;
@@ -235,7 +235,7 @@ public class ScreenGUI : MonoBehaviour {
 		}
 
 		// Orientation independent creation
-		GUIInventory = CreateGUIObj("GUIInventory", Inventory, new Rect(interX+tileSize/4+2, interY-tileSize/4-2, (int)(inventoryDimX), (int)(inventoryDimY)));
+		GUIInventory = CreateGUIObj("GUIInventory", Inventory, new Rect(inventoryX+tileSize/4+2, inventoryY-tileSize/4-2, (int)(inventoryDimX), (int)(inventoryDimY)));
 		GUIScreenKey = CreateGUIObj("GUIScreenKey", ScreenKey, new Rect(screenKeyX, screenKeyY, (int)(screenKeyDimX), (int)(screenKeyDimY)));
 
 		if (Screen.height < Screen.width) // Landscape

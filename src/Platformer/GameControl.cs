@@ -27,7 +27,7 @@ namespace Platformer
         /// <summary>
         /// Reads the keyboard and, while playing, the virtual joystick.
         /// </summary>
-        public void GetState(bool booPlaying)
+        public void GetState(bool isPlaying)
         {
             Escape = Input.GetKey(KeyCode.Escape);
             Space = Input.GetKey(KeyCode.Space);
@@ -37,7 +37,7 @@ namespace Platformer
             Right = Input.GetKey(KeyCode.RightArrow);
             MouseDown = Input.GetMouseButton(0);
 
-            if (booPlaying == true)
+            if (isPlaying == true)
             {
                 SetKeyStatesJoy();
                 // With no on-screen stick chosen, held touches and the held mouse button press
@@ -101,24 +101,24 @@ namespace Platformer
             var y = VirtualJoystickRegion.VJRnormals.y;
             // The stick must pass 80 percent on an axis to count, which keeps a slightly
             // off-centre stick from moving the player. Diagonals press two directions at once.
-            var d = 0.8f;
+            var threshold = 0.8f;
 
-            if (x > d)
+            if (x > threshold)
             {
                 Right = true;
             }
-            else if (x < -d)
+            else if (x < -threshold)
             {
                 Left = true;
             }
 
 
-            if (y > d)
+            if (y > threshold)
             {
                 Up = true;
             }
 
-            if (y < -d)
+            if (y < -threshold)
             {
                 Down = true;
             }

@@ -132,27 +132,27 @@ namespace Platformer
             int borderSizeX = borderSize;
             // X of the right-hand column: the right corners and edge start borderSize in from the
             // right, less any right info panel.
-            int screenWidth = Screen.width - borderSize - rightInfoSize;
+            int rightPos = Screen.width - borderSize - rightInfoSize;
             // Width of the top and bottom strips between the two corners.
-            int screenWidthMid = Screen.width - (borderSize * 2) - rightInfoSize;
+            int horizontalSize = Screen.width - (borderSize * 2) - rightInfoSize;
 
             int borderSizeY = borderSize;
             // Y of the bottom row, one border thickness above the screen bottom.
-            int screenHeight = Screen.height - (borderSize);
-            int screenHeightMid = Screen.height - (borderSize * 2);
+            int bottomPos = Screen.height - (borderSize);
+            int verticalSize = Screen.height - (borderSize * 2);
 
             batch.Draw(_gameScreenTL, new Vector2(0, 0), new Microsoft.Xna.Framework.Rectangle(0, 0, borderSizeX, borderSizeY), Color.White, 0, new Vector2(0, 0), 0f, SpriteEffects.None, 0);
             batch.Draw(_gameScreenTL, new Vector2(0, 0), new Microsoft.Xna.Framework.Rectangle(0, 0, borderSizeX, borderSizeY), Color.White, 0, new Vector2(0, 0), 0f, SpriteEffects.None, 0);
-            batch.Draw(_gameScreenBL, new Vector2(0, screenHeight), new Microsoft.Xna.Framework.Rectangle(0, 0, borderSizeX, borderSizeY), Color.White, 0, new Vector2(0, 0), 0f, SpriteEffects.None, 0);
+            batch.Draw(_gameScreenBL, new Vector2(0, bottomPos), new Microsoft.Xna.Framework.Rectangle(0, 0, borderSizeX, borderSizeY), Color.White, 0, new Vector2(0, 0), 0f, SpriteEffects.None, 0);
 
-            batch.Draw(_gameScreenTR, new Vector2(screenWidth, 0), new Microsoft.Xna.Framework.Rectangle(0, 0, borderSizeX, borderSizeY), Color.White, 0, new Vector2(0, 0), 0f, SpriteEffects.None, 0);
-            batch.Draw(_gameScreenBR, new Vector2(screenWidth, screenHeight), new Microsoft.Xna.Framework.Rectangle(0, 0, borderSizeX, borderSizeY), Color.White, 0, new Vector2(0, 0), 0f, SpriteEffects.None, 0);
+            batch.Draw(_gameScreenTR, new Vector2(rightPos, 0), new Microsoft.Xna.Framework.Rectangle(0, 0, borderSizeX, borderSizeY), Color.White, 0, new Vector2(0, 0), 0f, SpriteEffects.None, 0);
+            batch.Draw(_gameScreenBR, new Vector2(rightPos, bottomPos), new Microsoft.Xna.Framework.Rectangle(0, 0, borderSizeX, borderSizeY), Color.White, 0, new Vector2(0, 0), 0f, SpriteEffects.None, 0);
 
-            batch.Draw(_gameScreenT, new Vector2(borderSizeX, 0), new Microsoft.Xna.Framework.Rectangle(0, 0, screenWidthMid, borderSizeY), Color.White, 0, new Vector2(0, 0), 0f, SpriteEffects.None, 0);
-            batch.Draw(_gameScreenB, new Vector2(borderSizeX, screenHeight), new Microsoft.Xna.Framework.Rectangle(0, 0, screenWidthMid, borderSizeY), Color.White, 0, new Vector2(0, 0), 0f, SpriteEffects.None, 0);
+            batch.Draw(_gameScreenT, new Vector2(borderSizeX, 0), new Microsoft.Xna.Framework.Rectangle(0, 0, horizontalSize, borderSizeY), Color.White, 0, new Vector2(0, 0), 0f, SpriteEffects.None, 0);
+            batch.Draw(_gameScreenB, new Vector2(borderSizeX, bottomPos), new Microsoft.Xna.Framework.Rectangle(0, 0, horizontalSize, borderSizeY), Color.White, 0, new Vector2(0, 0), 0f, SpriteEffects.None, 0);
 
-            batch.Draw(_gameScreenL, new Vector2(0, borderSizeY), new Microsoft.Xna.Framework.Rectangle(0, 0, borderSizeX, screenHeightMid), Color.White, 0, new Vector2(0, 0), 0, SpriteEffects.None, 0);
-            batch.Draw(_gameScreenR, new Vector2(screenWidth, borderSizeY), new Microsoft.Xna.Framework.Rectangle(0, 0, borderSizeX, screenHeightMid), Color.White, 0, new Vector2(0, 0), 0, SpriteEffects.None, 0);
+            batch.Draw(_gameScreenL, new Vector2(0, borderSizeY), new Microsoft.Xna.Framework.Rectangle(0, 0, borderSizeX, verticalSize), Color.White, 0, new Vector2(0, 0), 0, SpriteEffects.None, 0);
+            batch.Draw(_gameScreenR, new Vector2(rightPos, borderSizeY), new Microsoft.Xna.Framework.Rectangle(0, 0, borderSizeX, verticalSize), Color.White, 0, new Vector2(0, 0), 0, SpriteEffects.None, 0);
 
             DrawSettings(batch);
 

@@ -30,7 +30,7 @@ namespace Platformer
 
         public int fontSize = 10;
         public int SelectedItem = 1;
-        public int dsfSelectedItemY = 1;
+        public int SelectedItemY = 1;
         public int SelectedLevel = 1;
         private string Stars = new string(' ', 200);
 
@@ -139,59 +139,59 @@ namespace Platformer
             GraphicsDevice device = batch.GraphicsDevice;
             batch.Begin();
             // Game Screen Menu Border
-            int t1 = borderSize;
+            int leftPos = borderSize;
             // Right-edge pieces start at width minus border minus rightInfoSize. The top and
             // bottom lines span the width minus two borders, and the side lines span the height
             // minus two borders.
-            int t2 = UnityEngine.Screen.width - borderSize - rightInfoSize;
+            int rightPos = UnityEngine.Screen.width - borderSize - rightInfoSize;
 
-            int t3 = UnityEngine.Screen.width - (borderSize * 2) - rightInfoSize;
-            int t4 = (borderSize);
-            int t5 = UnityEngine.Screen.height - borderSize;
-            int t6 = UnityEngine.Screen.height - borderSize * 2;
+            int horizontalSize = UnityEngine.Screen.width - (borderSize * 2) - rightInfoSize;
+            int topPos = (borderSize);
+            int bottomPos = UnityEngine.Screen.height - borderSize;
+            int verticalSize = UnityEngine.Screen.height - borderSize * 2;
             // Top Left Corner 
             batch.Draw(this._gameScreenTL,
                 new Vector2(0f, 0f),
-                new Rectangle(0, 0, t1, t4), Color.White, 0f,
+                new Rectangle(0, 0, leftPos, topPos), Color.White, 0f,
                 new Vector2(0, 0), 0.0f, SpriteEffects.None, 0f);
             // Top Left Corner 
             batch.Draw(this._gameScreenTL,
                 new Vector2(0f, 0f),
-                new Rectangle(0, 0, t1, t4), Color.White, 0f,
+                new Rectangle(0, 0, leftPos, topPos), Color.White, 0f,
                 new Vector2(0, 0), 0.0f, SpriteEffects.None, 0f);
 
             // Bottom Left Corner 
             batch.Draw(this._gameScreenBL,
-                new Vector2(0f, t5),
-                new Rectangle(0, 0, t1, t4), Color.White, 0f,
+                new Vector2(0f, bottomPos),
+                new Rectangle(0, 0, leftPos, topPos), Color.White, 0f,
                 new Vector2(0, 0), 0.0f, SpriteEffects.None, 0f);
             // Top Right Corner 
             batch.Draw(this._gameScreenTR,
-                new Vector2(t2, 0f),
-                new Rectangle(0, 0, t1, t4), Color.White, 0f,
+                new Vector2(rightPos, 0f),
+                new Rectangle(0, 0, leftPos, topPos), Color.White, 0f,
                 new Vector2(0, 0), 0.0f, SpriteEffects.None, 0f);
             // Bottom Right Corner 
             batch.Draw(this._gameScreenBR,
-                new Vector2(t2, t5),
-                new Rectangle(0, 0, t1, t4), Color.White, 0f,
+                new Vector2(rightPos, bottomPos),
+                new Rectangle(0, 0, leftPos, topPos), Color.White, 0f,
                 new Vector2(0, 0), 0.0f, SpriteEffects.None, 0f);
 
             // Top line
             batch.Draw(this._gameScreenT,
-                new Vector2(t1, 0f),
-                new Rectangle(0, 0, t3, t4), Color.White, 0f,
+                new Vector2(leftPos, 0f),
+                new Rectangle(0, 0, horizontalSize, topPos), Color.White, 0f,
                 new Vector2(0, 0), 0.0f, SpriteEffects.None, 0f);
             batch.Draw(this._gameScreenB,
-                new Vector2(t1, t5),
-                new Rectangle(0, 0, t3, t4), Color.White, 0f,
+                new Vector2(leftPos, bottomPos),
+                new Rectangle(0, 0, horizontalSize, topPos), Color.White, 0f,
                 new Vector2(0, 0), 0.0f, SpriteEffects.None, 0f);
             batch.Draw(this._gameScreenL,
-                new Vector2(0f, t4),
-                new Rectangle(0, 0, t1, t6), Color.White, 0f,
+                new Vector2(0f, topPos),
+                new Rectangle(0, 0, leftPos, verticalSize), Color.White, 0f,
                 new Vector2(0, 0), 0.0f, SpriteEffects.None, 0f);
             batch.Draw(this._gameScreenR,
-                new Vector2(t2, t4),
-                new Rectangle(0, 0, t1, t6), Color.White, 0f,
+                new Vector2(rightPos, topPos),
+                new Rectangle(0, 0, leftPos, verticalSize), Color.White, 0f,
                 new Vector2(0, 0), 0.0f, SpriteEffects.None, 0f);
 
             this.DrawSettings(batch);
@@ -211,12 +211,12 @@ namespace Platformer
             Vector2 startposition = new Vector2((float)borderSize , (float)borderSize);
 
             Vector2 center = new Vector2((float)UnityEngine.Screen.width/2, (float)UnityEngine.Screen.height/2);
-            Color textColor = Color.Gray;
-            Color textColor1 = Color.Yellow;
-            Color textColor2 = Color.Blue;
+            Color lockedColor = Color.Gray;
+            Color normalColor = Color.Yellow;
+            Color selectedColor = Color.Blue;
 
             this.DrawShadowedString(batch, _hudFontTitle, "Welcome to the Wizards Maze 2",
-              Vector2.Add(startposition, new Vector2(borderSize/2, 0f)), textColor1);
+              Vector2.Add(startposition, new Vector2(borderSize/2, 0f)), normalColor);
 
 
             // Get the highest level
@@ -226,15 +226,13 @@ namespace Platformer
             // Get the stars
             string stars = this.GetStars();
             int counter;
-            int starsym;
+            int starSum;
             int position;
             int startx;
 
-            int screenh = UnityEngine.Screen.height;
-
             // The screen height is split into 17 rows. Rows 2..11 hold the list, and row 14 holds
             // Start and Settings.
-            int lineItemH = (screenh / 17);
+            int lineItemH = (UnityEngine.Screen.height / 17);
 
             foreach (string item in this.SettingsName)
             {
@@ -245,7 +243,7 @@ namespace Platformer
                 if (ii > 10)
                 {
                     position = ((ii - 10 + 1) * lineItemH);
-                    startx = (int)(UnityEngine.Screen.width / 2) - borderSize;
+                    startx = (UnityEngine.Screen.width / 2) - borderSize;
                 }
                 else
                 {
@@ -257,33 +255,33 @@ namespace Platformer
                 // reads 0..9 and item 20 reads 190..199. Every character is parsed as a digit, and
                 // anything that doesn't parse counts as zero.
                 counter = (ii - 1) * 10;
-                starsym = 0;
+                starSum = 0;
                 for (int i = counter; i < counter + 10; i++)
                 {
-                    int sval = 0;
+                    int starDigit = 0;
                     // Substring throws when the saved string is shorter than counter + 10. A
                     // stored "Stars" value therefore needs at least 200 characters for all twenty
                     // items to draw.
-                    int.TryParse(stars.Substring(i, 1), out sval);
-                    starsym = starsym + sval;
+                    int.TryParse(stars.Substring(i, 1), out starDigit);
+                    starSum = starSum + starDigit;
 
                 }
                 // The grade comes from the ten-digit sum. 1..9 gives C, 10..19 gives B, 20..26
                 // gives A and 27 or more gives *. A sum of zero adds no suffix. For example,
                 // digits 3,3,3,3,3,3,3,3,3,0 sum to 27 and show (*).
-                if (starsym > 0 && starsym < 10)
+                if (starSum > 0 && starSum < 10)
                 {
                     line = line + " (C)";
                 }
-                else if (starsym >= 10 && starsym < 20)
+                else if (starSum >= 10 && starSum < 20)
                 {
                     line = line + " (B)";
                 }
-                else if (starsym >= 20 && starsym < 27)
+                else if (starSum >= 20 && starSum < 27)
                 {
                     line = line + " (A)";
                 }
-                else if (starsym >= 27)
+                else if (starSum >= 27)
                 {
                     line = line + " (*)";
                 }
@@ -300,19 +298,19 @@ namespace Platformer
                 else if(counter == this.SelectedLevel)
                 {
                     this.DrawShadowedString(batch, _hudFont, line,
-                        Vector2.Add(startposition, new Vector2(startx, position)), textColor2);
+                        Vector2.Add(startposition, new Vector2(startx, position)), selectedColor);
 
                 }
                 else if (counter > mlevel && counter <= 200)
                 {
                     this.DrawShadowedString(batch, _hudFont, line,
-                        Vector2.Add(startposition, new Vector2(startx, position)), textColor);
+                        Vector2.Add(startposition, new Vector2(startx, position)), lockedColor);
 
                 }
                 else
                 {
                     this.DrawShadowedString(batch, _hudFont, line,
-                        Vector2.Add(startposition, new Vector2(startx, position)), textColor1);
+                        Vector2.Add(startposition, new Vector2(startx, position)), normalColor);
 
                 }
                 ii++;
@@ -323,20 +321,20 @@ namespace Platformer
                 {
                     position = (14 * lineItemH)  ;
                     this.DrawShadowedString(batch, _hudFontTitle, "START",
-                      new Vector2((int)(borderSize*1.5), (int)position), Color.Black);
+                      new Vector2((int)(borderSize*1.5), position), Color.Black);
                 }
                 else
                 {
                     position = (14 * lineItemH);
                     this.DrawShadowedString(batch, _hudFontTitle, "START",
-                      new Vector2((int)(borderSize *1.5), (int)position), Color.White);
+                      new Vector2((int)(borderSize *1.5), position), Color.White);
                 }
             }
             else
             {
                 position = (14 * lineItemH);
                 this.DrawShadowedString(batch, _hudFontTitle, "START",
-                    new Vector2((int)(borderSize *1.5), (int)position), textColor1);
+                    new Vector2((int)(borderSize *1.5), position), normalColor);
             }
 
 
@@ -346,20 +344,20 @@ namespace Platformer
                 {
                     position = (14 * lineItemH);
                     this.DrawShadowedString(batch, _hudFontTitle, "Settings",
-                      new Vector2((int)(UnityEngine.Screen.width-(borderSize*5)), (int)position), Color.Black);
+                      new Vector2(UnityEngine.Screen.width-(borderSize*5), position), Color.Black);
                 }
                 else
                 {
                    position = (14 * lineItemH);
                     this.DrawShadowedString(batch, _hudFontTitle, "Settings",
-                      new Vector2((int)(UnityEngine.Screen.width-(borderSize*5)), (int)position), Color.White);
+                      new Vector2(UnityEngine.Screen.width-(borderSize*5), position), Color.White);
                 }
             }
             else
             {
               position = (14 * lineItemH);
                 this.DrawShadowedString(batch, _hudFontTitle, "Settings",
-                    new Vector2((int)(UnityEngine.Screen.width-(borderSize*5)), (int)position), textColor1);
+                    new Vector2(UnityEngine.Screen.width-(borderSize*5), position), normalColor);
             }
         }
 
@@ -375,9 +373,7 @@ namespace Platformer
         public void Update(GraphicsDevice device)
         {
           int mlevel = GetMaxLevel();
-          int screenh = UnityEngine.Screen.height;
-
-          int lineItemH = (screenh / 17);
+          int lineItemH = (UnityEngine.Screen.height / 17);
 
           if (UnityEngine.Input.GetKeyUp(UnityEngine.KeyCode.RightArrow))
             {
@@ -399,7 +395,7 @@ namespace Platformer
             int mouseX = (int)UnityEngine.Input.mousePosition.x;
             // Unity measures mouse y from the bottom of the screen. It is flipped here so it
             // matches the top-down y used for drawing.
-            int mouseY = (int)UnityEngine.Screen.height - (int)UnityEngine.Input.mousePosition.y;
+            int mouseY = UnityEngine.Screen.height - (int)UnityEngine.Input.mousePosition.y;
 
             int ii = 1;
             int position = 0;
@@ -417,7 +413,7 @@ namespace Platformer
                 {
                 ypos = ((ii - 10 + 1) * lineItemH) + borderSize;
                 yposNext = ((ii - 10 + 2) * lineItemH) + borderSize;
-                startx = (int)(UnityEngine.Screen.width / 2) ;
+                startx = (UnityEngine.Screen.width / 2) ;
               }
               else 
                 startx = borderSize;

@@ -131,11 +131,11 @@ namespace Platformer
             // Each corner and edge is drawn with a source rectangle the size of the border. This
             // relies on the textures being sampled or tiled over that area.
             int rightPos = Screen.width-borderSize-rightInfoSize;
-            int horiztalSize = Screen.width - borderSize * 2 - rightInfoSize;
+            int horizontalSize = Screen.width - borderSize * 2 - rightInfoSize;
 
             int topPos = borderSize;
             int bottomPos = Screen.height - borderSize;
-            int vertiacalSize = Screen.height - borderSize * 2;
+            int verticalSize = Screen.height - borderSize * 2;
 
 
             //Corners
@@ -146,12 +146,12 @@ namespace Platformer
                 batch.Draw(_gameScreenBR, new Vector2(rightPos, bottomPos), new Rectangle(0, 0, leftPos, topPos), Color.White);
 
             //topbottom
-            batch.Draw(_gameScreenT, new Vector2(leftPos, 0), new Rectangle(0, 0, horiztalSize, topPos), Color.White);
-                batch.Draw(_gameScreenB, new Vector2(leftPos, bottomPos), new Rectangle(0, 0, horiztalSize, topPos), Color.White);
+            batch.Draw(_gameScreenT, new Vector2(leftPos, 0), new Rectangle(0, 0, horizontalSize, topPos), Color.White);
+                batch.Draw(_gameScreenB, new Vector2(leftPos, bottomPos), new Rectangle(0, 0, horizontalSize, topPos), Color.White);
 
             //lr
-            batch.Draw(_gameScreenL, new Vector2(0, topPos), new Rectangle(0, 0, leftPos, vertiacalSize), Color.White);
-            batch.Draw(_gameScreenR, new Vector2(rightPos, topPos), new Rectangle(0, 0, leftPos, vertiacalSize), Color.White);
+            batch.Draw(_gameScreenL, new Vector2(0, topPos), new Rectangle(0, 0, leftPos, verticalSize), Color.White);
+            batch.Draw(_gameScreenR, new Vector2(rightPos, topPos), new Rectangle(0, 0, leftPos, verticalSize), Color.White);
 
             DrawSettings(batch);
             
@@ -319,9 +319,9 @@ namespace Platformer
                     
                     if (PlayerPrefs.GetInt(i + "HScore") < temp)
                     {
-                        int tempgethold = PlayerPrefs.GetInt(i + "HScore");
-                        int tempgetholddif = PlayerPrefs.GetInt(i + "HScoreDifficulty");
-                        string tempgetholdname = PlayerPrefs.GetString(i + "HScoreName");
+                        int displacedScore = PlayerPrefs.GetInt(i + "HScore");
+                        int displacedDifficulty = PlayerPrefs.GetInt(i + "HScoreDifficulty");
+                        string displacedName = PlayerPrefs.GetString(i + "HScoreName");
 
                         PlayerPrefs.SetString(i + "HScoreName", tempname);
                         PlayerPrefs.SetInt(i + "HScoreDifficulty", tempdif);
@@ -331,9 +331,9 @@ namespace Platformer
                         // lower slot swaps with it in turn, which shifts the whole tail down by
                         // one. Example: slots 500, 300, 100 plus a new 400 give 500, 400, 300,
                         // 100.
-                        temp = tempgethold;
-                        tempdif = tempgetholddif;
-                        tempname = tempgetholdname;
+                        temp = displacedScore;
+                        tempdif = displacedDifficulty;
+                        tempname = displacedName;
 
 
 

@@ -81,10 +81,10 @@ namespace Platformer
         /// <summary>
         /// Counts Playing ticks since the last shot. It is reset by a shot and every 500 ticks.
         /// </summary>
-        int fc = 0;
+        int ticksSinceShot = 0;
         int firex;
         int firey;
-        int fireq;
+        int maxFireballs;
         int score;
         int lv;
         int firef;
@@ -97,7 +97,7 @@ namespace Platformer
         bool _NoKey = false;
         private int _AdInterErrorCount = 0;
 
-        bool draw; // To slow down running game on computer
+        bool skipFrame; // To slow down running game on computer
         bool _oldJoy = false;
         #endregion
 
@@ -113,7 +113,7 @@ namespace Platformer
             firex = 8;
             firey = 8;
             // Upper limit on fireballs in flight at once. _fire is indexed up to this value.
-            fireq = 10;
+            maxFireballs = 10;
 
         }
 
@@ -158,7 +158,7 @@ namespace Platformer
             // Flips every frame. Play logic and play drawing run only when this is false, so a
             // normal-speed game ticks every other frame. IsRunningSlowly forces a tick on every
             // frame.
-            draw = !draw;
+            skipFrame = !skipFrame;
 
             if (_gameMode == GameMode.LevelSelect)
             { }
@@ -174,17 +174,17 @@ namespace Platformer
             }
             else if (_gameMode == GameMode.Playing)
             {
-                if (!draw || gameTime.IsRunningSlowly)
+                if (!skipFrame || gameTime.IsRunningSlowly)
                 {
                     UpdateInput();
 
-                    fc++;
-                    // Every 500 ticks, fire slots 1 to fireq are switched off. This needs _fire to
-                    // hold at least fireq + 1 entries; slot 0 is not touched here.
-                    if (fc > 500)
+                    ticksSinceShot++;
+                    // Every 500 ticks, fire slots 1 to maxFireballs are switched off. This needs _fire to
+                    // hold at least maxFireballs + 1 entries; slot 0 is not touched here.
+                    if (ticksSinceShot > 500)
                     {
-                        fc = 0;
-                        for (int i = 1; i < fireq + 1; i++)
+                        ticksSinceShot = 0;
+                        for (int i = 1; i < maxFireballs + 1; i++)
                         {
                             MapLoad.gMapState._fire[i].wobject_on = 0;
                         }
@@ -437,13 +437,13 @@ namespace Platformer
                             // first level is 1 which is really 10 - 19 in gMapState etc
                             if (MapLoad.gMapState.starCount > 0)
                             {
-                                int score = 0;
+                                int bestStars = 0;
                                 if (collectedStars.Substring(this.levelIndex, 1) != " ")
                                 {
-                                    score = System.Convert.ToInt32(collectedStars.Substring(this.levelIndex, 1));
+                                    bestStars = System.Convert.ToInt32(collectedStars.Substring(this.levelIndex, 1));
                                 }
 
-                                if (MapLoad.gMapState.starCount > score)
+                                if (MapLoad.gMapState.starCount > bestStars)
                                 {
                                     collectedStars = collectedStars.Remove(this.levelIndex, 1);
                                     collectedStars = collectedStars.Insert(this.levelIndex, MapLoad.gMapState.starCount.ToString());
@@ -483,9 +483,7 @@ namespace Platformer
         /// </summary>
         private void UpdateInput()
         {
-            Vector2 move;
-
-            move = new Vector2();
+            Vector2 move = new Vector2();
             if (_control.Down)
             {
                 SetMoveY(ref move, 1);
@@ -507,45 +505,45 @@ namespace Platformer
 
             MapLoad.gMapState._wizard.Update(move);
 
-            // The gap test enforces at least 5 ticks between shots. d ends as the index of the
+            // The gap test enforces at least 5 ticks between shots. freeSlot ends as the index of the
             // first free fire slot, or as the slot count when none is free.
-            if (_control.Space && fc > 4)
+            if (_control.Space && ticksSinceShot > 4)
             {
                 // Shoot fireball
-                int d = 0;
-                float half = GameScreen.tileSize / 2 + 4;
+                int freeSlot = 0;
+                float fireOffset = GameScreen.tileSize / 2 + 4;
                 foreach (Fire r in MapLoad.gMapState._fire)
                 {
                     if (r.wobject_on == 0)
                         break;
-                    d++;
+                    freeSlot++;
                 }
 
-                // The number of usable slots is 6 + _firef, capped at fireq. With _firef 1 that is
+                // The number of usable slots is 6 + _firef, capped at maxFireballs. With _firef 1 that is
                 // 7, so a shot needs a free slot among 0 to 6.
-                int corr = 6;
-                corr += MapLoad.gMapState._firef;
-                if (corr > fireq)
-                    corr = fireq;
+                int usableSlots = 6;
+                usableSlots += MapLoad.gMapState._firef;
+                if (usableSlots > maxFireballs)
+                    usableSlots = maxFireballs;
 
-                if (d < corr)
+                if (freeSlot < usableSlots)
                 {
-                    MapLoad.gMapState._fire[d].height = MapLoad.gMapState._wizard.height;
+                    MapLoad.gMapState._fire[freeSlot].height = MapLoad.gMapState._wizard.height;
                     // Uses integer division. A wizard wobject_num of 5 gives (5 + 3) / 4 + 36 =
                     // 38.
-                    MapLoad.gMapState._fire[d].wobject_num = (MapLoad.gMapState._wizard.wobject_num + 3) / 4 + 36;
-                    MapLoad.gMapState._fire[d].direction = MapLoad.gMapState._wizard.direction; // Facing direction at time of fire, also this is the default direction for the fire ball if the player is not moving at the time of the firing
-                    MapLoad.gMapState._fire[d]._speed = GameScreen.speed * 3;
-                    MapLoad.gMapState._fire[d].wobject_on = 1;
-                    MapLoad.gMapState._fire[d].SetMapPosition(MapLoad.gMapState._wizard.mapCenterPosition());
-                    // With a tileSize of 16, half is 16 / 2 + 4 = 12.
-                    MapLoad.gMapState._fire[d].Update(half);
-                    fc = 0;
+                    MapLoad.gMapState._fire[freeSlot].wobject_num = (MapLoad.gMapState._wizard.wobject_num + 3) / 4 + 36;
+                    MapLoad.gMapState._fire[freeSlot].direction = MapLoad.gMapState._wizard.direction; // Facing direction at time of fire, also this is the default direction for the fire ball if the player is not moving at the time of the firing
+                    MapLoad.gMapState._fire[freeSlot]._speed = GameScreen.speed * 3;
+                    MapLoad.gMapState._fire[freeSlot].wobject_on = 1;
+                    MapLoad.gMapState._fire[freeSlot].SetMapPosition(MapLoad.gMapState._wizard.mapCenterPosition());
+                    // With a tileSize of 16, fireOffset is 16 / 2 + 4 = 12.
+                    MapLoad.gMapState._fire[freeSlot].Update(fireOffset);
+                    ticksSinceShot = 0;
                 }
 
-                // fc is above 4 on entry here, so 0 can only come from a launch above. The sound
+                // ticksSinceShot is above 4 on entry here, so 0 can only come from a launch above. The sound
                 // plays only for an actual shot.
-                if (fc == 0)
+                if (ticksSinceShot == 0)
                 {
                     MapLoad.gMapState._wizard.FireSound();
                 }
@@ -600,7 +598,7 @@ namespace Platformer
                     this.collectedStars = this._levelSelect.GetStars();
                     this.UnLockDoors();
                     this.SetStars();
-                    this.SetStarPos();
+                    this.SetStartPos();
                     this.SetSign();
 
                     if (Settings.Gfx > 0)
@@ -949,7 +947,7 @@ namespace Platformer
                             // For lev 10 and above, the count adds the block's first slot to the
                             // level's own slot. With lev 23, slots 20 and 23 holding "4" and "6"
                             // give 10, which opens the door.
-                            star = ((int)(lev / 10)) * 10;
+                            star = (lev / 10) * 10;
 
                             if (this.collectedStars.Length > star)
                             {
@@ -1102,24 +1100,24 @@ namespace Platformer
         private void SetSign()
         {
             int sx = 16;
-            Map.tileType finito = Map.tileType.Nothing;
+            Map.tileType tileType = Map.tileType.Nothing;
 
             for (int x = 0; x < 90; x++)
             {
                 for (int y = 0; y < 90; y++)
                 {
-                    finito = MapLoad.gMapState._map.wgetworld(x * sx, y * sx);
-                    if (finito == Map.tileType.Exit)
+                    tileType = MapLoad.gMapState._map.wgetworld(x * sx, y * sx);
+                    if (tileType == Map.tileType.Exit)
                     {
                         int lev = MapLoad.gMapState._map.keyx(x, y);
                         // The sign is looked up one tile left of the exit and one tile below it.
-                        GameObject neworld = MapLoad.gMapState._map.GetSign(lev, x - 1, y + 1);
+                        GameObject sign = MapLoad.gMapState._map.GetSign(lev, x - 1, y + 1);
                     }
                 }
             }
         }
 
-        private void SetStarPos()
+        private void SetStartPos()
         {
             // secret world for html5
             if (this.prevIndex % 10 == 0)
@@ -1127,14 +1125,14 @@ namespace Platformer
                 return;
             }
             int sx = 16;
-            Map.tileType finito = Map.tileType.Nothing;
+            Map.tileType tileType = Map.tileType.Nothing;
 
             for (int x = 0; x < 90; x++)
             {
                 for (int y = 0; y < 90; y++)
                 {
-                    finito = MapLoad.gMapState._map.wgetworld(x * sx, y * sx);
-                    if (finito == Map.tileType.Exit)
+                    tileType = MapLoad.gMapState._map.wgetworld(x * sx, y * sx);
+                    if (tileType == Map.tileType.Exit)
                     {
                         int lev = MapLoad.gMapState._map.keyx(x, y);
                         // Matches the exit keyed with the last digit of the level just left.
@@ -1150,18 +1148,18 @@ namespace Platformer
             }
         }
 
-        private void SetStarPos2()
+        private void SetStartPos2()
         {
             // secret world for html5
             int sx = 16;
-            Map.tileType finito = Map.tileType.Nothing;
+            Map.tileType tileType = Map.tileType.Nothing;
 
             for (int x = 0; x < 90; x++)
             {
                 for (int y = 0; y < 90; y++)
                 {
-                    finito = MapLoad.gMapState._map.wgetworld(x * sx, y * sx);
-                    if (finito == Map.tileType.Exit)
+                    tileType = MapLoad.gMapState._map.wgetworld(x * sx, y * sx);
+                    if (tileType == Map.tileType.Exit)
                     {
                         int lev = MapLoad.gMapState._map.keyx(x, y);
                         if ((lev == this.prevIndex % 10) && (lev < 10))
@@ -1238,7 +1236,7 @@ namespace Platformer
             else
             {
                 // level drawn
-                if (!draw || gameTime.IsRunningSlowly)
+                if (!skipFrame || gameTime.IsRunningSlowly)
                 {
                     // Scrolls the view of the map. It might be better to have a windows App specific project with this
                     setupScrollWindow();
@@ -1407,9 +1405,9 @@ namespace Platformer
             LightmapData lightmap_data;
             for (int i = 0; i < lightmaps_data.Length; i++)
             {
-                UnityEngine.Texture2D texDir = Resources.Load<UnityEngine.Texture2D>(pathString + "LightmapFar-" + i);
+                UnityEngine.Texture2D farLightmap = Resources.Load<UnityEngine.Texture2D>(pathString + "LightmapFar-" + i);
                 lightmap_data = new LightmapData();
-                lightmap_data.lightmapFar = texDir;
+                lightmap_data.lightmapFar = farLightmap;
                 lightmaps_data[i] = lightmap_data;
             }
 

@@ -35,7 +35,7 @@ namespace Platformer
 		public List<int> SettingsValue;
 		public int fontSize = 10;
 		public int SelectedItem = 1;
-		public int dsfSelectedItemY = 1;
+		public int SelectedItemY = 1;
 		public Rectangle ScrollScreen;
 		public static Vector2 screenpos;
 
@@ -292,13 +292,13 @@ namespace Platformer
             {
                 fs = UnityEngine.Screen.height / 20;
                 _hudFont.Size = fs;
-                _hudFontTitle.Size = (int)((float)fs * 1.5);
+                _hudFontTitle.Size = (int)(fs * 1.5);
             }
             else
             {
                 fs = UnityEngine.Screen.width / 20;
                 _hudFont.Size = fs;
-                _hudFontTitle.Size = (int)((float)fs * 1.2);
+                _hudFontTitle.Size = (int)(fs * 1.2);
             }
                     
         }
@@ -347,13 +347,13 @@ namespace Platformer
 			}
 
 			// title
-			Vector2 ptitle = new Vector2(borderSize, borderSize);
+			Vector2 titlePos = new Vector2(borderSize, borderSize);
 			Vector2 pos = new Vector2(UnityEngine.Screen.width / 2f, UnityEngine.Screen.height / 2f);
 			Color col = Color.Gray;
-			Color dcolor = Color.Yellow;
+			Color textColor = Color.Yellow;
 			Color highlight = Color.Blue;
 
-			DrawShadowedString(batch, _hudFontTitle, "Settings", Vector2.Add(ptitle, new Vector2(borderSize / 2, 0)), dcolor);
+			DrawShadowedString(batch, _hudFontTitle, "Settings", Vector2.Add(titlePos, new Vector2(borderSize / 2, 0)), textColor);
 
 			int i = 1;
 			int offx = 0;
@@ -361,18 +361,18 @@ namespace Platformer
 			// Row height is a seventeenth of screen height. Rows 1 to 10 go in the left column,
 			// starting one row below the title; row 11 onward start again at the top of the right
 			// column.
-			int hitemy = UnityEngine.Screen.height / 17;
+			int rowHeight = UnityEngine.Screen.height / 17;
 
 			foreach (var item in SettingsName)
 			{
 				if (i > 10)
 				{
-					offy = ((i - 10 + 1) * hitemy);
+					offy = ((i - 10 + 1) * rowHeight);
 					offx = (UnityEngine.Screen.width / 2) - borderSize;
 				}
 				else
 				{
-					offy = ((i + 1) * hitemy);
+					offy = ((i + 1) * rowHeight);
 					offx = borderSize;
 				}
 
@@ -380,16 +380,16 @@ namespace Platformer
 				{
 					if (_blink > 10)
 					{ 
-						DrawShadowedString(batch, _hudFont, item, Vector2.Add(ptitle, new Vector2(offx, offy)), Color.Black);
+						DrawShadowedString(batch, _hudFont, item, Vector2.Add(titlePos, new Vector2(offx, offy)), Color.Black);
 					}
 					else
 					{
-						DrawShadowedString(batch, _hudFont, item, Vector2.Add(ptitle, new Vector2(offx, offy)), Color.White);
+						DrawShadowedString(batch, _hudFont, item, Vector2.Add(titlePos, new Vector2(offx, offy)), Color.White);
 					}
 				}
 				else
 				{
-					DrawShadowedString(batch, _hudFont, item, Vector2.Add(ptitle, new Vector2(offx, offy)), dcolor);
+					DrawShadowedString(batch, _hudFont, item, Vector2.Add(titlePos, new Vector2(offx, offy)), textColor);
 				}
 
 				i++;
@@ -399,20 +399,20 @@ namespace Platformer
 			// heights down.
 			if (SelectedItem > SettingsName.Count)
 			{
-				int hexity = (14 * hitemy);
+				int exitY = (14 * rowHeight);
 				if (_blink > 10)
 				{ 
-					DrawShadowedString(batch, _hudFontTitle, "Exit", new Vector2((int)(borderSize * 1.5), hexity), Color.Black);
+					DrawShadowedString(batch, _hudFontTitle, "Exit", new Vector2((int)(borderSize * 1.5), exitY), Color.Black);
 				}
 				else
 				{
-					DrawShadowedString(batch, _hudFontTitle, "Exit", new Vector2((int)(borderSize * 1.5), hexity), Color.White);
+					DrawShadowedString(batch, _hudFontTitle, "Exit", new Vector2((int)(borderSize * 1.5), exitY), Color.White);
 				}
 			}
 			else
 			{
-				int hexity = (14 * hitemy); 
-				DrawShadowedString(batch, _hudFontTitle, "Exit", new Vector2((int)(borderSize * 1.5), hexity), dcolor);
+				int exitY = (14 * rowHeight); 
+				DrawShadowedString(batch, _hudFontTitle, "Exit", new Vector2((int)(borderSize * 1.5), exitY), textColor);
 			}
 
 		}
@@ -425,11 +425,11 @@ namespace Platformer
 
 		/// <summary>
 		/// Hit testing must mirror the layout in DrawSettings, including the borderSize offset the
-		/// draw code adds through ptitle.
+		/// draw code adds through titlePos.
 		/// </summary>
 		public void Update(GraphicsDevice device)
 		{
-            int hexit = (UnityEngine.Screen.height / 17);
+            int rowHeight = (UnityEngine.Screen.height / 17);
 			if (UnityEngine.Input.GetKeyUp(UnityEngine.KeyCode.RightArrow))
 			{
 				// Arrow keys only jump between columns: right goes to row 11, left goes to row 1.
@@ -451,19 +451,19 @@ namespace Platformer
 
 				foreach (var item in SettingsName)
 				{
-					int axisY = ((i + 1) * hexit) + borderSize;
-					int axisY2 = ((i + 2) * hexit) + borderSize;
+					int rowTop = ((i + 1) * rowHeight) + borderSize;
+					int rowBottom = ((i + 2) * rowHeight) + borderSize;
 					if (i > 10)
 					{
-						axisY = ((i - 10 + 1) * hexit) + borderSize;
-						axisY2 = ((i - 10 + 2) * hexit) + borderSize;
+						rowTop = ((i - 10 + 1) * rowHeight) + borderSize;
+						rowBottom = ((i - 10 + 2) * rowHeight) + borderSize;
                         offx = UnityEngine.Screen.width / 2;
 					}
 					else
 					{
 						offx = borderSize;
 					}
-					if (y > axisY && y < axisY2) 
+					if (y > rowTop && y < rowBottom) 
 					{
                         // A row hit also needs the click in the matching screen half, so a row in
                         // one column cannot be picked from the other.
@@ -474,9 +474,9 @@ namespace Platformer
 					}
 					i++;
 				}
-				int hexitY = (14 * hexit);
+				int exitY = (14 * rowHeight);
 				// Any click below 14 row heights selects Exit, overriding a row hit found above.
-				if (y > hexitY)
+				if (y > exitY)
 				{
 					SelectedItem = SettingsName.Count + 1;
 				} 
