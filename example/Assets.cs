@@ -46,9 +46,7 @@ namespace Example
             }
             if (type == typeof(Material))
             {
-                Material material = new Material(Shader.Find("Diffuse"));
-                material.name = name;
-                return material;
+                return BlankMaterial(name);
             }
             if (type == typeof(Sprite))
             {
@@ -114,8 +112,7 @@ namespace Example
                     prefab.tag = "LampLight";
                     break;
                 default:
-                    SpriteRenderer renderer = prefab.AddComponent<SpriteRenderer>();
-                    renderer.sprite = BlankSprite(name);
+                    prefab.AddComponent<SpriteRenderer>().sprite = BlankSprite(name);
                     prefab.AddComponent<Animator>();
                     if (name == "Wizard")
                     {

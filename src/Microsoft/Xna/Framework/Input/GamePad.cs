@@ -12,9 +12,7 @@ namespace Microsoft.Xna.Framework.Input
         /// </summary>
         internal static GamePadState GetState(PlayerIndex playerIndex) 
 		{
-            GamePadState gamePadState = new GamePadState();
-
-            return gamePadState;
+            return new GamePadState();
         }
     }
 
