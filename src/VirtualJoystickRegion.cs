@@ -38,12 +38,12 @@ public class VirtualJoystickRegion : MonoBehaviour
         bool followHeld = false;
         foreach (Touch touch in touches)
         {
-            followHeld |= Point(touch.fingerId, touch.position);
+            followHeld |= ApplyTouch(touch.fingerId, touch.position);
         }
         // The mouse counts only when no finger touches, since Unity also reports a touch as the mouse.
         if (touches.Length == 0 && Input.GetMouseButton(0))
         {
-            followHeld |= Point(MouseId, new Vector2(Input.mousePosition.x, Input.mousePosition.y));
+            followHeld |= ApplyTouch(MouseId, new Vector2(Input.mousePosition.x, Input.mousePosition.y));
         }
         if (!followHeld)
         {
@@ -54,7 +54,7 @@ public class VirtualJoystickRegion : MonoBehaviour
     /// <summary>
     /// Applies one touch; returns true when it is the follow stick's touch.
     /// </summary>
-    bool Point(int id, Vector2 position)
+    bool ApplyTouch(int id, Vector2 position)
     {
         float side = Screen.height / 2.0f;
         float left = (VJRight && !VJFollow) ? Screen.width - side : 0;

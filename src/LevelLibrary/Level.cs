@@ -183,7 +183,7 @@ namespace LevelLibrary
                 return 0;
             }
             int code = codes[x * Size + y];
-            if (code == 25 || code == 42)
+            if (code == (int)Map.tileType.ForceField || code == (int)Map.tileType.Platform)
             {
                 return code;
             }
@@ -191,7 +191,7 @@ namespace LevelLibrary
         }
 
         /// <summary>
-        /// The same as GetConvertedValue3: exactly 1 for a raised cell.
+        /// The same as GetConvertedValue3.
         /// </summary>
         public int GetConvertedValue4(int x, int y)
         {

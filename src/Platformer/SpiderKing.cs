@@ -205,12 +205,12 @@ namespace Platformer
 				direction.y = 0;
 			}
 			//	set animation direction
-			int a = 0;
-			if(direction.y == -1){ a = 0;}
-			if(direction.y == 1){ a = 2;}
-			if(direction.x == -1){ a = 3;}
-			if(direction.x == 1){a = 1;}
-			_anim.SetInteger ("Direction", a);
+			int animation = 0;
+			if(direction.y == -1){ animation = 0;}
+			if(direction.y == 1){ animation = 2;}
+			if(direction.x == -1){ animation = 3;}
+			if(direction.x == 1){animation = 1;}
+			_anim.SetInteger ("Direction", animation);
         }
 
         public void StartSpider()
